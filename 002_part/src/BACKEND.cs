@@ -1,0 +1,6 @@
+public class BACKEND  {
+	public static string PROFILE_PUT_TIMER = "BACKEND_PROFILE_PUT_TIMER";
+	public static string LOGIN_TIMER_ONPAUSE = "BACKEND_LOGIN_TIMER_ONPAUSE";
+	public static string CLOUD_AUTH_TIMER_ONPAUSE = "BACKEND_CLOUD_AUTH_TIMER_ONPAUSE";
+	public static string USE_CLOUD = "BACKEND_USE_CLOUD";
+}

@@ -1,0 +1,77 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Test scene driver that spawns one bike into a generated world and waits until it crashes.
+/// </summary>
+public class BikeTrialManager : AutoSingleton<BikeTrialManager>
+{
+    public BikeController BikeController { get; private set; }
+
+    private float _startTime;
+
+    public void Setup(Bike bike)
+    {
+        PrefabSingleton<CameraGame>.Instance.Create();
+        PrefabSingleton<CameraBackground>.Instance.Create();
+        PrefabSingleton<GameSpecialFXManager>.Instance.Create();
+        
+        BikeController = SpawnBike(bike);
+
+        // The seed is reset before the world is created.
+        SeedUtil.ResetSeed();
+
+        AutoSingleton<WorldManager>.Instance.Create(GameMode.single, true, true, true);      
+        
+        StartCoroutine(PlayGameCR());
+    }
+
+    private BikeController SpawnBike(Bike bike)
+    {
+        // A BikeController already in the scene takes priority over a new instance of the given
+        // bike. Either way it is moved to the origin and set up with the given bike.
+        var playerScene = FindObjectOfType(typeof (BikeController)) as BikeController;
+
+        var pos = Vector3.zero;
+
+        if (playerScene != null)
+        {
+            Debug.Log("Using bike already in the scene with provided bike settings");
+        }
+        else
+        {
+            var item = bike.GameInstance;
+            playerScene = item.GetComponentInChildren<BikeController>();
+        }
+
+        playerScene.transform.root.position = pos;
+        playerScene.transform.root.rotation = Quaternion.identity;
+        playerScene.Setup(bike);
+                 
+        return playerScene;
+    }
+
+    IEnumerator PlayGameCR()
+    {
+        // Waits one frame and one physics step, so the bike is placed before the camera starts
+        // following it.
+        yield return null;
+        yield return new WaitForFixedUpdate();
+        PrefabSingleton<CameraGame>.Instance.SetTarget(BikeController.transform);
+        yield return new WaitForSeconds(0.5f);  
+           
+        while (!BikeController.IsCrashed())
+        {
+            yield return null;
+        }
+    }
+
+    void Update()
+    {
+        // This fires on every frame the key is held, not once per press.
+        if(Input.GetKey(KeyCode.R))
+        {
+            AutoSingleton<LoadingManager>.Instance.Reload();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HoverRedID {
+
+	public static string BODY = "HoverRed/Body";
+	public static string ICON = "HoverRed/Icon";
+}

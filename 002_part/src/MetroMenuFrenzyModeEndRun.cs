@@ -1,0 +1,421 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Results screen for the timed mode. Most widgets start hidden or show their old values, and the
+/// coroutines below reveal or update them.
+/// </summary>
+public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
+{
+	private MetroLabel _distanceLbl;
+
+	private MetroLabel _best;
+
+	private MetroLabel _starsLbl;
+
+	private MetroIcon _starsDoublerIcon;
+
+	private MetroButton _mpBtn;
+
+	private MetroButton _bikeShopBtn;
+
+	private MetroIcon _lockIcon;
+
+	private MetroLayout _socialBtn;
+
+	private MetroSpacer _newBestScoreBackground;
+
+	private bool _retrying;
+
+	private bool _animDone;
+
+	protected override void SetupMiddleLayout(MetroLayout middle)
+	{
+		MetroLayout val = MetroLayout.Create(Direction.vertical);
+		middle.Add(val);
+		MetroLayout val2 = MetroLayout.Create(Direction.horizontal);
+		val2.SetMass(8f);
+		val.Add(val2);
+		MetroLayout val3 = MetroLayout.Create(Direction.horizontal);
+		val3.SetMass(5f);
+		val2.Add(val3);
+		val3.Add(MetroSpacer.Create(6f));
+		MetroLayout val4 = MetroLayout.Create(Direction.vertical);
+		val4.SetMass(8f);
+		val3.Add(val4);
+		val4.Add(MetroSpacer.Create(3f));
+		_newBestScoreBackground = MetroSpacer.Create(4f);
+		val4.Add(_newBestScoreBackground);
+		MetroGlue val5 = MetroGlue.Create(Direction.horizontal);
+		MetroIcon val6 = MetroIcon.Create(GameSpriteID.BANNERRESULTS01, 1.5f);
+		val6.SetOffset(new Vector3(-12f, 0f, 0f));
+		val5.Add(val6);
+		MetroIcon val7 = MetroIcon.Create(GameSpriteID.BANNERRESULTS02, 1.5f);
+		val7.SetOffset(new Vector3(-12f, 0f, 0f));
+		val5.Add(val7);
+		_newBestScoreBackground.Add(val5);
+		// Language 0 picks the EN banner; every other language value falls back to the FR banner.
+		MetroIcon val8 = MetroIcon.Create(AutoSingleton<PersistenceManager>.Instance.Language == 0 ? GameSpriteID.ICONNEWHIGHSCOREEN : GameSpriteID.ICONNEWHIGHSCOREFR, 1.5f);
+		val8.SetOffset(new Vector3(-10f, 0f, 0f));
+		_newBestScoreBackground.Add(val8);
+		_newBestScoreBackground.SetActive(false);
+		_distanceLbl = MetroLabel.Create(string.Empty);
+		_distanceLbl.SetStyle(MetroStyle.CenteredTitle);
+		_distanceLbl.SetMass(7f);
+		_distanceLbl.SetFont(MetroSkin.FontVeryBig);
+		_distanceLbl.SetOffset(new Vector3(0f, 0f, -0.3f));
+		_newBestScoreBackground.Add(_distanceLbl);
+		MetroIcon val9 = MetroIcon.Create(MenuSpriteID.ICONBUCKS, 2f);
+		val9.SetOffset(new Vector3(5f, 0f, -1f));
+		_newBestScoreBackground.Add(val9);
+		MetroLayout val10 = MetroLayout.Create(Direction.vertical);
+		val10.SetMass(6f);
+		val3.Add(val10);
+		val10.Add(MetroSpacer.Create());
+		val10.Add(MetroSpacer.Create());
+		val4.Add(MetroSpacer.Create());
+		MetroLayout val11 = MetroLayout.Create(Direction.horizontal);
+		val11.SetMass(6f);
+		val4.Add(val11);
+		// Shows the previous best at first; ShowDistanceCR rewrites it only when this run beats
+		// it.
+		_best = MetroLabel.Create(string.Format(StringLocalizationExtension.Localize("txt_frenzyEndRunBest"), _previousBest));
+		_best.SetStyle(MetroStyle.SubTitle);
+		_best.AddOutline();
+		_best.SetMass(9f);
+		val11.Add(_best);
+		_best.SetAlignment(MetroAlign.Right);
+		_best.SetColor(Color.white);
+		val11.Add(MetroSpacer.Create(2f));
+		MetroLayout val12 = MetroLayout.Create(Direction.horizontal);
+		val12.SetMass(9f);
+		val11.Add(val12);
+		MetroIcon val13 = MetroIcon.Create(MenuSpriteID.ICONSTARS, 1.25f);
+		val13.SetMass(3f);
+		val12.Add(val13);
+		_starsLbl = MetroLabel.Create($"{_stars}");
+		_starsLbl.SetStyle(MetroStyle.SubTitle);
+		_starsLbl.AddOutline();
+		_starsLbl.SetMass(16f);
+		val12.Add(_starsLbl);
+		_starsLbl.SetAlignment(MetroAlign.Left);
+		_starsLbl.SetColor(Color.white);
+		_starsLbl.AlignmentOffset = 0.5f;
+		// The doubler icon exists only when the player knows the starDoubler item. Otherwise a
+		// spacer of the same mass (28) keeps the row identical. ShowCoindDoublerCR tests the same
+		// condition before touching _starsDoublerIcon, so the two checks must stay in step or that
+		// field is null there.
+		if (AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create("starDoubler")))
+		{
+			_starsDoublerIcon = MetroIcon.Create(GameSpriteID.X2, 1f);
+			_starsDoublerIcon.SetMass(28f);
+			val12.Add(_starsDoublerIcon);
+			// Counts of 500 or more get a larger offset for the icon.
+			_starsDoublerIcon.AlignmentOffset = ((_stars >= 500) ? 1.5f : 1f);
+			_starsDoublerIcon.SetAlignment(MetroAlign.Left);
+			_starsDoublerIcon.SetActive(false);
+		}
+		else
+		{
+			val12.Add(MetroSpacer.Create(28f));
+		}
+		MetroLayout val14 = MetroLayout.Create(Direction.horizontal);
+		val14.SetMass(12f);
+		val.Add(val14);
+		_freeStuff = FreeStuffUIHandler.GetEndrunButton(FreeStuffManager.FreeStuffPlacementId.menuEndRunFrenzy);
+		if (_freeStuff != null)
+		{
+			// Spacer mass is half the button count minus one: 3 buttons give 0.5, and 5 (when
+			// signed in to Play Games) give 1.5.
+			float num = (float)GetNbButtons() / 2f - 1f;
+			MetroLayout val15 = MetroLayout.Create(Direction.vertical);
+			MetroLayout val16 = MetroLayout.Create(Direction.horizontal);
+			val15.Add(MetroSpacer.Create(1f));
+			val15.Add(val16);
+			val16.Add(_freeStuff);
+			val16.Add(MetroSpacer.Create(num));
+			val14.Add(val15);
+			_freeStuff.SetActive(false);
+		}
+		else
+		{
+			val14.Add(MetroSpacer.Create());
+		}
+		val14.Add(MetroPanelLeaderboards.Create(LeaderboardType.mostBucksPickedUpSingleRun));
+	}
+
+	/// <summary>
+	/// Google Play buttons appear only when signed in. Otherwise the row gets mass 0 so it takes no
+	/// space. Either way it starts hidden.
+	/// </summary>
+	private void ShowSocialButtons(MetroLayout layout)
+	{
+		_socialBtn = MetroLayout.Create(Direction.horizontal);
+		layout.Add(_socialBtn);
+		if (PlayGameServices.isSignedIn())
+		{
+			_socialBtn.SetMass(2f);
+			MetroButton val = MetroSkin.CreateMenuButton("txt_googleAchievements", GameSpriteID.ICONGOOGLEPLAYWHITE, 1.5f, true);
+			val.SetStyle(MetroStyle.GooglePlay);
+			((MetroWidget)val).OnButtonClicked += new System.Action(PlayGameServices.showAchievements);
+			_socialBtn.Add(val);
+			MetroButton val2 = MetroSkin.CreateMenuButton("txt_googleLeaderboards", GameSpriteID.ICONGOOGLEPLAYGREY, 1.5f, true);
+			val2.SetStyle(MetroStyle.GooglePlay);
+			((MetroWidget)val2).OnButtonClicked += new System.Action(PlayGameServices.showLeaderboards);
+			_socialBtn.Add(val2);
+		}
+		else
+		{
+			_socialBtn.SetMass(0f);
+		}
+		_socialBtn.SetActive(false);
+	}
+
+	/// <summary>
+	/// Must match ShowSocialButtons: the base 3 plus the 2 Google Play buttons it adds when signed
+	/// in.
+	/// </summary>
+	private int GetNbButtons()
+	{
+		int num = 3;
+		if (PlayGameServices.isSignedIn())
+		{
+			num += 2;
+		}
+		return num;
+	}
+
+	protected override void SetupBottomLayout(MetroLayout bottom)
+	{
+		// The multiplayer button is built only when the MODE_ENABLED key is 1 (default 1).
+		// Otherwise _mpBtn stays null, which OnLevelUp checks.
+		if (Database.KeyValuesDB.Get<int>(MULTIPLAYER.MODE_ENABLED, 1) == 1)
+		{
+			_mpBtn = MetroSkin.CreateMenuButton("txt_multiplayer", MenuSpriteID.ICONMULTIPLAYER, 1.75f, true);
+			_mpBtn.SetActive(false);
+			_mpBtn.Label.AlignmentOffset = 1f;
+			bottom.Add(_mpBtn);
+			// Below the unlock level (default 3), a tap shows the locked popup and a lock icon is
+			// attached. OnLevelUp removes the icon and wires navigation when that level is
+			// reached.
+			if (_previousLevel.Value < Database.KeyValuesDB.Get<int>(MULTIPLAYER.UNLOCK_LEVEL, 3))
+			{
+				((MetroWidget)_mpBtn).OnButtonClicked += delegate
+				{
+					MetroPopupMessage popup = MetroMenuPage.Create<MetroPopupMessage>().Setup("txt_multiplayerLockedTitle", "txt_multiplayerLockedMsg");
+					AutoSingleton<MetroMenuStack>.Instance.Push(popup, MetroAnimation.popup);
+				};
+				MetroLayout val = MetroLayout.Create(Direction.horizontal);
+				_mpBtn.Add(val);
+				val.Add(MetroSpacer.Create(3f));
+				MetroLayout val2 = MetroLayout.Create(Direction.vertical);
+				val.Add(val2);
+				_lockIcon = MetroIcon.Create(MenuSpriteID.ICONLOCK, 1.5f);
+				val2.Add(_lockIcon);
+				val2.Add(MetroSpacer.Create(3f));
+			}
+			else
+			{
+				((MetroWidget)_mpBtn).OnButtonClicked += GoToMultiplayerFunc;
+			}
+		}
+		ShowSocialButtons(bottom);
+		_bikeShopBtn = MetroSkin.CreateMenuButton("txt_endRunBikeShop", MenuSpriteID.ICONCHANGEBIKE, 1.75f, true);
+		((MetroWidget)_bikeShopBtn).OnButtonClicked += GoToBikeShopFunc;
+		_bikeShopBtn.Label.AlignmentOffset = 0.5f;
+		// The badge counts locked bikes that are both affordable now and within the current
+		// license.
+		int count = AutoSingleton<BikesManager>.Instance.GetLockedBikes().FindAll((Bike bike) => AutoSingleton<LootManager>.Instance.CanAfford(bike.BikeConfig.Price) && bike.BikeConfig.LicenseID <= MissionManager.GetCurrentLicenseID()).Count;
+		if (count > 0)
+		{
+			_bikeShopBtn.Add(MetroBadge.Create(count.ToString(), MenuSpriteID.ICONITEMPURCHASEDSMALL, false, 1.5f));
+		}
+		_bikeShopBtn.SetActive(false);
+		bottom.Add(_bikeShopBtn);
+		_actionBtn = MetroButton.Create();
+		_actionBtn.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunSkip", MenuSpriteID.ICONSKIP, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
+		// Escape triggers skip as well.
+		_actionBtn.AddSpecialKey(KeyCode.Escape);
+		_actionBtn.SetStyle(MetroStyle.Highlight);
+		((MetroWidget)_actionBtn).OnButtonClicked += SkipFunc;
+		bottom.Add(_actionBtn);
+	}
+
+	/// <summary>
+	/// Counts the label up from 0 to _distance over 0.5 s with a looping beep; e.g. 800 shows 400
+	/// at 0.25 s. A skip breaks out early, but the sound is still stopped and the final value set.
+	/// </summary>
+	private IEnumerator ShowDistanceCR()
+	{
+		Duration delay = new Duration(0.5f);
+		PrefabSingleton<GameSoundManager>.Instance.StartLoopingSound(GameSoundManager.LoopingSound.Beep, false);
+		while (!delay.IsDone())
+		{
+			if (_skip)
+			{
+				break;
+			}
+			int val = Mathf.RoundToInt(Mathf.Lerp(0f, _distance, delay.Value01()));
+			_distanceLbl.SetText($"{val}");
+			yield return null;
+		}
+		PrefabSingleton<GameSoundManager>.Instance.StopLoopingSound(false);
+		_distanceLbl.SetText($"{_distance}");
+		// Strictly greater: tying the previous best does not show the new-best banner.
+		if (_distance > _previousBest)
+		{
+			_best.SetText(string.Format(StringLocalizationExtension.Localize("txt_frenzyEndRunBest"), _distance));
+			_newBestScoreBackground.SetActive(true);
+		}
+		yield return null;
+	}
+
+	/// <summary>
+	/// Shows twice the stars once the icon animation finishes, e.g. 120 becomes 240. Only the label
+	/// changes, not _stars. Nothing happens for 0 stars.
+	/// </summary>
+	private IEnumerator ShowCoindDoublerCR()
+	{
+		if (AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create("starDoubler")) && _stars > 0)
+		{
+			int stars = _stars * 2;
+			_starsDoublerIcon.SetActive(true);
+			StartCoroutine(BerpFromTo(_starsDoublerIcon, 7f, 1f, delegate
+			{
+				_starsLbl.SetText(stars.ToString());
+			}));
+		}
+		yield return null;
+	}
+
+	private IEnumerator ShowXPCR()
+	{
+		_statusBar.XPWidget.SetNewValue(AutoSingleton<LevelsManager>.Instance.Current);
+		// _skip is part of the condition so a skip ends the animation at once instead of waiting
+		// for it.
+		while (_statusBar.XPWidget.IsAnimating || _skip)
+		{
+			if (_skip)
+			{
+				_statusBar.XPWidget.EndAnimation(_previousLevel, AutoSingleton<LevelsManager>.Instance.Current);
+				break;
+			}
+			yield return null;
+		}
+		yield return null;
+		// Then holds until any popup (e.g. a tutorial) closes and any further XP animation ends.
+		while (_isPopupShown || _statusBar.XPWidget.IsAnimating)
+		{
+			yield return null;
+		}
+	}
+
+	private IEnumerator HandleTutorialCR(TutorialType tt)
+	{
+		if (AutoSingleton<TutorialManager>.Instance.IsTutorialActive(tt))
+		{
+			// Clears the popup flag when the tutorial closes. After the slamming tutorial it also
+			// goes straight to bike selection.
+			System.Action normalFlow = delegate
+			{
+				_isPopupShown = false;
+				if (tt == TutorialType.slamming)
+				{
+					AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.singlePlayerBikeSelection), false);
+				}
+			};
+			// The flag is raised only if a tutorial was actually shown; otherwise the wait loop
+			// below ends at once.
+			if (AutoSingleton<TutorialManager>.Instance.MaybeShowTutorial(tt, normalFlow, true))
+			{
+				_isPopupShown = true;
+			}
+		}
+		while (_isPopupShown)
+		{
+			yield return null;
+		}
+	}
+
+	protected override void OnLevelUp(int level, System.Action<Level> handledFunc)
+	{
+		base.OnLevelUp(level, handledFunc);
+		// Unlocks only on reaching exactly the unlock level.
+		if (_mpBtn != null && level == Database.KeyValuesDB.Get<int>(MULTIPLAYER.UNLOCK_LEVEL, 3))
+		{
+			_mpBtn.Remove(_lockIcon).Destroy();
+			((MetroWidget)_mpBtn).SetStyle(MetroStyle.Highlight);
+			((MetroWidget)_mpBtn).OnButtonClicked += GoToMultiplayerFunc;
+			((MetroWidget)_mpBtn).Reflow();
+		}
+	}
+
+	/// <summary>
+	/// _retrying latches once HandleAccess returns true, so repeated taps do not ask again. A false
+	/// result leaves retry available.
+	/// </summary>
+	private void RetryFunc()
+	{
+		if (!_retrying)
+		{
+			_retrying = AutoSingleton<FrenzyModeManager>.Instance.HandleAccess();
+		}
+	}
+
+	private void GoToBikeShopFunc()
+	{
+		AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.singlePlayerBikeSelection), false);
+	}
+
+	private void GoToMultiplayerFunc()
+	{
+		AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.multiplayerLobby), false);
+	}
+
+	/// <summary>
+	/// The skip button text refreshes every frame, but only after the end-of-run animation is done.
+	/// </summary>
+	protected override void OnMenuUpdate()
+	{
+		if (_animDone)
+		{
+			UpdateNextFrenzyButtonText();
+		}
+		base.OnMenuUpdate();
+	}
+
+	private void UpdateNextFrenzyButtonText()
+	{
+		if ((Object)(object)_actionBtn != null)
+		{
+			if (!_animDone)
+			{
+				return;
+			}
+			string timerString = AutoSingleton<FrenzyModeManager>.Instance.GetTimerString();
+			MetroLabel componentInChildren = ((Component)_actionBtn).GetComponentInChildren<MetroLabel>();
+			if ((Object)(object)componentInChildren != null)
+			{
+				componentInChildren.SetFont(MetroSkin.FontVerySmall);
+				componentInChildren.SetScale(0.8f);
+				// Three states: a running countdown shows the timer; no countdown and an
+				// unvalidated timer shows unavailable; otherwise the badge caption and remaining
+				// text.
+				if (timerString != string.Empty)
+				{
+					timerString = StringLocalizationExtension.Localize("txt_frenzyBtnTimer") + "\n" + timerString;
+					componentInChildren.SetText(timerString);
+				}
+				else if (!AutoSingleton<TimerManager>.Instance.IsValidated)
+				{
+					componentInChildren.SetText(StringLocalizationExtension.Localize("txt_frenzyRunUnavailable"));
+				}
+				else
+				{
+					componentInChildren.SetText(AutoSingleton<FrenzyModeManager>.Instance.GetBadgeCaption() + " \n" + StringLocalizationExtension.Localize("txt_frenzyEndRunRemaining"));
+				}
+			}
+		}
+	}
+}

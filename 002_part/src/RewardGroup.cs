@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds rewards that are always granted, plus weighted lists that each yield one random reward.
+/// </summary>
+public class RewardGroup {
+
+	public enum RewardsType
+	{
+		invalid = -1,
+		fix = 0,
+		random = 1,
+	}
+
+	private List<Reward> _fixedRewards;
+	private List<WeightedList<Reward>> _randomRewards;
+
+	public RewardGroup()
+	{
+		_fixedRewards = new List<Reward>();
+		_randomRewards = new List<WeightedList<Reward>>();
+	}
+	
+	public void AddFixRewards( List<Reward> rewards )
+	{
+		_fixedRewards.AddRange(rewards);
+	}
+	
+	public void AddWeightedRewards( WeightedList<Reward> rewards )
+	{
+		_randomRewards.Add (rewards);
+	}
+	
+	/// <summary>
+	/// Builds a fresh list on every call, with all fixed rewards first and then one pick per
+	/// weighted list, so the picks can differ between calls.
+	/// </summary>
+	public List<Reward> GetRewards()
+	{
+		List<Reward> rewards = new List<Reward>();
+		rewards.AddRange(_fixedRewards);
+		foreach( var wl in _randomRewards )
+		{
+			rewards.Add( wl.Pick() );
+		}
+		return rewards;
+	}
+
+	public ArrayList ToJsonData()
+	{
+		ArrayList arrayList = new ArrayList ();
+
+		// Fixed Rewards
+		if (_fixedRewards != null && _fixedRewards.Count > 0) 
+		{
+			Hashtable fixedRewardGroup = new Hashtable();
+			fixedRewardGroup["Type"] = RewardsType.fix.ToString();
+
+			ArrayList rewardJsonList = new ArrayList();
+			foreach( var r in _fixedRewards )
+				rewardJsonList.Add( r.ToJson() );
+
+			fixedRewardGroup["Rewards"] = rewardJsonList;
+			arrayList.Add( fixedRewardGroup );
+		}
+
+		// Random Rewards
+		if( _randomRewards != null && _randomRewards.Count > 0)
+		{
+			Hashtable randomRewardGroup = new Hashtable();
+			randomRewardGroup["Type"] = RewardsType.random.ToString();
+
+			ArrayList rewardJsonList = new ArrayList();
+			// All weighted lists are written into a single "random" entry, so reading this back
+			// gives one weighted list and one pick instead of one per list.
+			foreach( var r in _randomRewards )
+			{
+				List<WeightedList<Reward>.ListElement<Reward>> list = r.GetList();
+				foreach( var e in list )
+					rewardJsonList.Add( e.obj.ToJson() );
+			}
+			randomRewardGroup["Rewards"] = rewardJsonList;
+			arrayList.Add( randomRewardGroup );
+		}
+
+		return arrayList;
+	}
+}
