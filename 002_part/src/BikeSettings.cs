@@ -1,5 +1,4 @@
 using UnityEngine;
-using FoxConfig;
 
 public class BikeSettings
 {

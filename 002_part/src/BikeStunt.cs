@@ -33,9 +33,9 @@ public class BikeStunt : MonoBehaviour {
 		_consecutiveLandingType = StuntID.invalid;
 		
 		KeyValuesDatabase db = Database.KeyValuesDB;
-		_stuntDecay 	= db.Get<float>(KVDB_KEY.STUNTS.DECAY, 0.1f);
-		_stuntMaxDecay 	= db.Get<float>(KVDB_KEY.STUNTS.MAX_DECAY, 0.6f);
-		_maxItems 		= db.Get<int>(KVDB_KEY.STUNTS.MAX_ITEMS, 50);
+		_stuntDecay 	= db.Get<float>(STUNTS.DECAY, 0.1f);
+		_stuntMaxDecay 	= db.Get<float>(STUNTS.MAX_DECAY, 0.6f);
+		_maxItems 		= db.Get<int>(STUNTS.MAX_ITEMS, 50);
 		
 		// Star objects are created once, up front, and parked out of the world. They are then
 		// reused in turn, so no more than _maxItems stars ever exist.

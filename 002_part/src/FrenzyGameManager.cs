@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Database;
 
 /// <summary>
 /// Runs one solo frenzy round. The ride is timed, then the stars (doubled with starDoubler) and
@@ -90,7 +89,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		PrefabSingleton<CameraGame>.Instance.SetTarget(BikeController.transform);
 
 		// game
-		float frenzyTime = Database.KeyValuesDB.Get(KeyValuesDatabase.FRENZY.TIMER, 45.0f);
+		float frenzyTime = Database.KeyValuesDB.Get(FRENZY.TIMER, 45.0f);
 		float timer = 0.0f;
 
 		_runAsEnded = false;
@@ -158,7 +157,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 
 		KeyValuesDatabase kvdb = Database.KeyValuesDB;
 		// With the defaults, 5 stunts and 320 m give round(5*1.0 + 320*0.1) = 37 XP.
-		int xpGained = Mathf.RoundToInt(stunts * kvdb.Get(KeyValuesDatabase.XP.STUNT, 1.0f) + distance * kvdb.Get(KeyValuesDatabase.XP.ONEMETER, 0.1f));
+		int xpGained = Mathf.RoundToInt(stunts * kvdb.Get(XP.STUNT, 1.0f) + distance * kvdb.Get(XP.ONEMETER, 0.1f));
 		
 		// Display Endgame Results
 		LootManager lootManager = AutoSingleton<LootManager>.Instance;

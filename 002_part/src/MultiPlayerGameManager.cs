@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Database;
 
 /// <summary>
 /// Runs one turn of a head-to-head match. It plays the opponent's replay alongside the player,
@@ -103,7 +102,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 
 		// The opponent is shown only for a non-empty replay whose version equals REPLAY_VERSION
 		// (default 1). Otherwise the turn runs without them.
-		if(opponentReplay != null && opponentReplay.GetLength() > 0 && opponentReplay.Version() == Database.KeyValuesDB.Get(KeyValuesDatabase.MULTIPLAYER.REPLAY_VERSION, 1))
+		if(opponentReplay != null && opponentReplay.GetLength() > 0 && opponentReplay.Version() == Database.KeyValuesDB.Get(MULTIPLAYER.REPLAY_VERSION, 1))
 		{
 			ReplayPuppet.Create(Bike, opponentReplay, 10.0f, _match.OpponentInfo._displayName, _match.GetOpponentSkinsID(), true, _match.Matchup.Opponent.Turn.Score).Play();
 		}
@@ -117,7 +116,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 		PrefabSingleton<CameraGame>.Instance.SetTarget(BikeController.transform);
 
 		// game
-		float multiplayerTime = Database.KeyValuesDB.Get(KeyValuesDatabase.MULTIPLAYER.TIMER, 45.0f);
+		float multiplayerTime = Database.KeyValuesDB.Get(MULTIPLAYER.TIMER, 45.0f);
 		float timer = 0.0f;
 		while (!BikeController.IsCrashed())
 		{
@@ -185,7 +184,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 		AutoSingleton<AchievementsManager>.Instance.CheckStuntsCount(stunts);
 
 		KeyValuesDatabase kvdb = Database.KeyValuesDB;
-		int xpGained = Mathf.RoundToInt(stunts * kvdb.Get(KeyValuesDatabase.XP.STUNT, 1.0f) + score * kvdb.Get(KeyValuesDatabase.XP.ONEMETER, 0.1f));
+		int xpGained = Mathf.RoundToInt(stunts * kvdb.Get(XP.STUNT, 1.0f) + score * kvdb.Get(XP.ONEMETER, 0.1f));
 
 		// SetTurn and show loading overlay
 		BackendEvents.TurnSetSuccessEvent += OnSetTurnSuccess;
@@ -260,7 +259,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 			int stunts = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.numberOfStunts);
 			
 			KeyValuesDatabase kvdb = Database.KeyValuesDB;
-			int xpGained = Mathf.RoundToInt(stunts * kvdb.Get(KeyValuesDatabase.XP.STUNT, 1.0f) + score * kvdb.Get(KeyValuesDatabase.XP.ONEMETER, 0.1f));
+			int xpGained = Mathf.RoundToInt(stunts * kvdb.Get(XP.STUNT, 1.0f) + score * kvdb.Get(XP.ONEMETER, 0.1f));
 
 			// SetTurn
 			if(_match != null)

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJSON;
-using Database;
 
 /// <summary>
 /// Replays the opponent's and the player's turns, then shows the end screen. When the previous
@@ -79,7 +77,7 @@ public class MultiplayerResultsManager : AutoSingleton<MultiplayerResultsManager
 
 
 		// Deserialize replay
-		int replayVersion = Database.KeyValuesDB.Get(KeyValuesDatabase.MULTIPLAYER.REPLAY_VERSION, 1);
+		int replayVersion = Database.KeyValuesDB.Get(MULTIPLAYER.REPLAY_VERSION, 1);
 
 		ReplayPuppet opponentPuppet = null;
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Solnofen.Commons;
-using Solnofen.Extensions.UnityTypes;
 
 /// <summary>
 /// Holds the ragdoll on the bike through joints until a crash, then frees it. While crashed it

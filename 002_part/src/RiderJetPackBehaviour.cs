@@ -1,5 +1,4 @@
 using UnityEngine;
-using Solnofen.Commons;
 
 /// <summary>
 /// Class that tracks the abilities of the rider when a jetpack is equipped

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Solnofen.Commons;
 
 /// <summary>
 /// Class that tracks the abilities of the rider when a stunt ball is equipped

@@ -1,0 +1,7 @@
+public enum BikeCategory {
+	invalid,
+	motocross,
+	touring,
+	speed,
+	scooter
+}

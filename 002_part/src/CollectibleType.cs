@@ -1,0 +1,10 @@
+public enum CollectibleType {
+	invalid,
+	star,
+	buck,
+	gas,
+	pinataStar,
+	pinataGas,
+	jetPack,
+	stuntBall
+}

@@ -1,0 +1,7 @@
+public enum GadgetID {
+	invalid,
+	jetPack,
+	jetPackD,
+	stuntBall,
+	survivalSmall
+}

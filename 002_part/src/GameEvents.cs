@@ -1,0 +1,50 @@
+using System;
+
+public static class GameEvents {
+
+	public static event Action GameSetupStartedEvent;
+	public static event Action GameSetupEndedEvent;
+	public static event Action<bool> SlammingStateChangedEvent;
+	public static event Action CrashEvent;
+	public static event Action<bool> ForceItemCollidedEvent;
+	public static event Action MineItemCollidedEvent;
+	public static event Action GameRecordStartEvent;
+	public static event Action<int, int, int, int, int, int, int, string> GameEndedEvent;
+	public static event Action<int, Price> RetryPurchasedEvent;
+
+	public static void OnGameSetupStarted() {
+		if (GameSetupStartedEvent != null) GameSetupStartedEvent();
+	}
+
+	public static void OnGameSetupEnded() {
+		if (GameSetupEndedEvent != null) GameSetupEndedEvent();
+	}
+
+	public static void OnSlammingStateChanged(bool slamming) {
+		if (SlammingStateChangedEvent != null) SlammingStateChangedEvent(slamming);
+	}
+
+	public static void OnCrash() {
+		if (CrashEvent != null) CrashEvent();
+	}
+
+	public static void OnForceItemCollided(bool entered) {
+		if (ForceItemCollidedEvent != null) ForceItemCollidedEvent(entered);
+	}
+
+	public static void OnMineItemCollided() {
+		if (MineItemCollidedEvent != null) MineItemCollidedEvent();
+	}
+
+	public static void OnGameRecordStart() {
+		if (GameRecordStartEvent != null) GameRecordStartEvent();
+	}
+
+	public static void OnGameEnded(int distance, int stars, int bucks, int starsSingleJump, int ragdollDistance, int level, int totalStars, string bikeID) {
+		if (GameEndedEvent != null) GameEndedEvent(distance, stars, bucks, starsSingleJump, ragdollDistance, level, totalStars, bikeID);
+	}
+
+	public static void OnRetryPurchased(int retries, Price price) {
+		if (RetryPurchasedEvent != null) RetryPurchasedEvent(retries, price);
+	}
+}

@@ -1,0 +1,20 @@
+public enum StuntID {
+	invalid,
+	landing,
+	goodLanding,
+	greatLanding,
+	perfectLanding,
+	perfectSlamLanding,
+	handsFreeLanding,
+	wheelieLanding,
+	backWheelie,
+	frontWheelie,
+	hangTime,
+	bigAir,
+	longJump,
+	longSlam,
+	closeCall,
+	backFlip,
+	frontFlip,
+	tumbler
+}
