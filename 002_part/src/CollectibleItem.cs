@@ -133,8 +133,8 @@ public class CollectibleItem : CollidableItem
                 else if (rider && rider.GetComponent<RiderJetPackBehaviour>() != null)
                 {
 					// The jetpack gadget is used when a single-player manager exists; otherwise it
-					// is survivalSmall.
-					GadgetID id = AutoSingleton<SinglePlayerGameManager>.IsCreated() ? GadgetID.jetpack : GadgetID.survivalSmall;
+					// is jetPackD, as in RiderJetPackBehaviour.
+					GadgetID id = AutoSingleton<SinglePlayerGameManager>.IsCreated() ? GadgetID.jetPack : GadgetID.jetPackD;
 					JetPackGadget jetPack = AutoSingleton<GadgetsManager>.Instance.GetGadget(id) as JetPackGadget;
                     // A rider with a jetpack gets half the gas value, so a value of 10 adds 5.
                     jetPack.GasLeft += _collectible.Value / 2;

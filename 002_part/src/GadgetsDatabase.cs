@@ -71,5 +71,13 @@ public class GadgetsDatabase : BackedDatabase {
     }
   }
   #endregion
+
+  public GadgetConfig GetGadgetConfig(GadgetID id) {
+    if (_gadgets.ContainsKey(id)) {
+      return _gadgets[ id ];
+    }
+
+    return GadgetConfig.Invalid;
+  }
 	
 }

@@ -9,7 +9,10 @@ public static class GameEvents {
 	public static event Action<bool> ForceItemCollidedEvent;
 	public static event Action MineItemCollidedEvent;
 	public static event Action GameRecordStartEvent;
+	public static event Action<Bike> BikeUnlockedEvent;
+	public static event Action<Stunt> StuntEvent;
 	public static event Action<int, int, int, int, int, int, int, string> GameEndedEvent;
+	public static event Action<Bike, int> GameRecordEndEvent;
 	public static event Action<int, Price> RetryPurchasedEvent;
 
 	public static void OnGameSetupStarted() {
@@ -22,6 +25,14 @@ public static class GameEvents {
 
 	public static void OnSlammingStateChanged(bool slamming) {
 		if (SlammingStateChangedEvent != null) SlammingStateChangedEvent(slamming);
+	}
+
+	public static void OnBikeUnlocked(Bike bike) {
+		if (BikeUnlockedEvent != null) BikeUnlockedEvent(bike);
+	}
+
+	public static void OnStunt(Stunt stunt) {
+		if (StuntEvent != null) StuntEvent(stunt);
 	}
 
 	public static void OnCrash() {
@@ -42,6 +53,10 @@ public static class GameEvents {
 
 	public static void OnGameEnded(int distance, int stars, int bucks, int starsSingleJump, int ragdollDistance, int level, int totalStars, string bikeID) {
 		if (GameEndedEvent != null) GameEndedEvent(distance, stars, bucks, starsSingleJump, ragdollDistance, level, totalStars, bikeID);
+	}
+
+	public static void OnGameRecordEnd(Bike bike, int distance) {
+		if (GameRecordEndEvent != null) GameRecordEndEvent(bike, distance);
 	}
 
 	public static void OnRetryPurchased(int retries, Price price) {

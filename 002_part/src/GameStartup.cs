@@ -7,5 +7,12 @@ public class GameStartup : MonoBehaviour {
 
 	void Awake() {
 		AutoSingleton<Database>.Instance.Create();
+		AutoSingleton<PersistenceManager>.Instance.Create();
+		AutoSingleton<SocialManager>.Instance.Create();
+		AutoSingleton<AchievementsManager>.Instance.Create();
+		AutoSingleton<MissionManager>.Instance.Create();
+		AutoSingleton<GadgetsManager>.Instance.Create();
+		AutoSingleton<BikesManager>.Instance.Create();
+		AutoSingleton<GameStatsManager>.Instance.Create();
 	}
 }

@@ -21,6 +21,7 @@ public struct IAPConfig {
 	public bool IsConsumable;
 	public float CashValue;
 	public IAPType IAPType;
+	public RewardGroup Rewards;
 
 	public static IAPConfig Invalid = new IAPConfig {
 		ProductID = string.Empty,
@@ -60,6 +61,7 @@ public class IAPDatabase : BackedDatabase {
 				iapConfig.IsConsumable = Convert.ToBoolean(data.GetInt(index, "IsConsumable"));
 				iapConfig.CashValue = data.GetFloat(index, "CashValue");
 				iapConfig.IAPType = EnumUtil.Parse<IAPType>(data.GetString(index, "IAPType"), IAPType.invalid);
+				iapConfig.Rewards = RewardFactory.FromArrayList(MiniJsonExtensions.arrayListFromJson(data.GetString(index, "Rewards")));
 				_iaps.Add(id, iapConfig);
 			}
 		}

@@ -243,6 +243,44 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 	}
 
 	/// <summary>
+	/// Registers the run's XP and redeems the rewards of the levels it reaches, then shows the
+	/// distance, the XP with its level-ups, the star doubler and the slamming tutorial in turn.
+	/// Then the hidden buttons appear and the skip button becomes the next-run button.
+	/// </summary>
+	protected override IEnumerator ShowDataCR()
+	{
+		if (AutoSingleton<LevelsManager>.Instance.RegisterXP(_xpGained))
+		{
+			foreach (List<Reward> rewards in AutoSingleton<LevelsManager>.Instance.GetCurrentLevelUpRewards())
+			{
+				rewards.ForEach((Reward r) => r.Redeem());
+			}
+		}
+		Preference.Save(false);
+		_statusBar.XPWidget.OnLevelUp += OnLevelUp;
+		yield return StartCoroutine(ShowDistanceCR());
+		yield return StartCoroutine(ShowXPCR());
+		yield return StartCoroutine(ShowCoindDoublerCR());
+		yield return StartCoroutine(HandleTutorialCR(TutorialType.slamming));
+		if (_mpBtn != null)
+		{
+			_mpBtn.SetActive(true);
+		}
+		_bikeShopBtn.SetActive(true);
+		_socialBtn.SetActive(true);
+		if (_freeStuff != null)
+		{
+			_freeStuff.SetActive(true);
+		}
+		_actionBtn.Clear();
+		_actionBtn.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunRetry", MenuSpriteID.ICONRESTART, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
+		((MetroWidget)_actionBtn).OnButtonClicked -= SkipFunc;
+		((MetroWidget)_actionBtn).OnButtonClicked += RetryFunc;
+		_actionBtn.Reflow();
+		_animDone = true;
+	}
+
+	/// <summary>
 	/// Counts the label up from 0 to _distance over 0.5 s with a looping beep; e.g. 800 shows 400
 	/// at 0.25 s. A skip breaks out early, but the sound is still stopped and the final value set.
 	/// </summary>

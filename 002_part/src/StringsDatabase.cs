@@ -18,7 +18,7 @@ public class StringsDatabase : BackedDatabase {
 			string key = data.GetString(index, "Key");
 
 			if (key != string.Empty) {
-				strings.Add(key, data.GetString(index, "en").Replace("\\n", "\n"));
+				strings.Add(key, data.GetString(index, "en"));
 			}
 		}
 		_strings = strings;

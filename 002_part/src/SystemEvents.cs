@@ -8,6 +8,7 @@ public static class SystemEvents {
 	public static event Action<string> DatabaseLoadedEvent;
 	public static event Action<DatabaseContent> DatabaseContentLoadedEvent;
 	public static event Action<bool> BeforePreferenceSaveEvent;
+	public static event Action<IAP> PurchaseSuccessful;
 	public static event Action<KeyCode> KeyPressedEvent;
 
 	public static void OnAppResetEvent() {
@@ -28,6 +29,10 @@ public static class SystemEvents {
 
 	public static void OnBeforePreferenceSaveEvent(bool pause) {
 		if (BeforePreferenceSaveEvent != null) BeforePreferenceSaveEvent(pause);
+	}
+
+	public static void OnPurchaseSuccessful(IAP iap) {
+		if (PurchaseSuccessful != null) PurchaseSuccessful(iap);
 	}
 
 	public static void OnKeyPressedEvent(KeyCode key) {

@@ -4,13 +4,11 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Material : Object {
-		public Color color = Color.white;
-		public Texture mainTexture;
+		public Color color { get; set; } = Color.white;
+		public Texture mainTexture { get; set; }
 		public Material() { }
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; _name = source._name; }
 		public bool HasProperty(string propertyName) { return propertyName == "_Color" || propertyName == "_MainTex"; }
-		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
-		public Color GetColor(string propertyName) { return color; }
 	}
 
 	public class Texture : Object {
@@ -23,14 +21,7 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public Texture2D texture { get; internal set; }
-		public Rect rect { get; internal set; }
 		public Bounds bounds { get; internal set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsToUnits = 100f) {
-			var size = new Vector3(rect.width / pixelsToUnits, rect.height / pixelsToUnits, 0);
-			var center = new Vector3((0.5f - pivot.x) * size.x, (0.5f - pivot.y) * size.y, 0);
-			return new Sprite { texture = texture, rect = rect, bounds = new Bounds(center, size), _name = texture?.name ?? "" };
-		}
 	}
 
 	public class Mesh : Object {
@@ -84,9 +75,8 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		Material _shared;
 		bool _own;
-		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
+		public bool enabled { get; set; } = true;
+		public int sortingOrder { get; set; }
 		public bool isVisible { get { return enabled && _go.activeInHierarchy; } }
 		public Material sharedMaterial { get { return _shared; } set { _shared = value; _own = false; } }
 		public Material material {
@@ -96,8 +86,6 @@ namespace UnityEngine {
 			}
 			set { _shared = value; _own = true; }
 		}
-		public Material[] sharedMaterials { get { return _shared is null ? new Material[0] : new[] { _shared }; } set { sharedMaterial = value.FirstOrDefault(); } }
-		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
 
 		internal virtual Bounds LocalBounds() {
 			MeshFilter mf = _go.GetComponent<MeshFilter>();
@@ -119,42 +107,42 @@ namespace UnityEngine {
 	}
 	public class MeshRenderer : Renderer { }
 	public class TrailRenderer : Renderer {
-		public float time = 5f, startWidth = 1f, endWidth = 1f;
+		public float time { get; set; } = 5f;
+		public float startWidth { get; set; } = 1f;
+		public float endWidth { get; set; } = 1f;
 	}
 	public class SpriteRenderer : Renderer {
-		public Sprite sprite;
-		public Color color = Color.white;
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
 		internal override Bounds LocalBounds() { return sprite is null ? new Bounds() : sprite.bounds; }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextAlignment { Left, Center, Right }
-	public class Font : Object { }
 
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component {
-		public string text = "";
-		public Color color = Color.white;
-		public float characterSize = 1f, lineSpacing = 1f, offsetZ;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public Font font;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public TextAlignment alignment = TextAlignment.Left;
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
+		public float characterSize { get; set; } = 1f;
+		public float lineSpacing { get; set; } = 1f;
+		public int fontSize { get; set; }
+		public TextAnchor anchor { get; set; } = TextAnchor.UpperLeft;
+		public TextAlignment alignment { get; set; } = TextAlignment.Left;
 	}
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class AudioClip : Object {
 		public float length { get; internal set; }
 	}
 	public class AudioSource : Behaviour {
 		double _startedAt = double.NaN;
-		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool mute { get; set; }
 		public void Play() { _startedAt = Time._realtime; }
 		public void Stop() { _startedAt = double.NaN; }
-		public void Pause() { Stop(); }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 		public bool isPlaying {
 			get { return !double.IsNaN(_startedAt) && !(clip is null) && (loop || Time._realtime - _startedAt < clip.length / Math.Max(0.01f, Math.Abs(pitch))); }
@@ -163,26 +151,28 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		bool _playing;
-		public bool loop = true, playOnAwake = true;
-		public float emissionRate = 10f, startSpeed = 5f, startSize = 1f, startLifetime = 5f, duration = 5f;
-		public Color startColor = Color.white;
+		public bool loop { get; set; } = true;
 		public int particleCount { get; private set; }
 		public void Play() { _playing = true; }
-		public void Play(bool withChildren) { foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p._playing = true; }
 		public void Stop() { _playing = false; }
-		public void Stop(bool withChildren) { foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p._playing = false; }
-		public void Pause() { _playing = false; }
 		public void Clear() { particleCount = 0; }
 		public void Emit(int count) { particleCount += count; }
 		public bool isPlaying { get { return _playing; } }
 		public bool isStopped { get { return !_playing; } }
-		public bool isPaused { get { return false; } }
 	}
 
 	public class ParticleEmitter : Component {
-		public bool enabled = true, emit = true, useWorldSpace = true;
-		public Vector3 worldVelocity, localVelocity;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
+		public bool enabled { get; set; } = true;
+		public bool emit { get; set; } = true;
+		public bool useWorldSpace { get; set; } = true;
+		public Vector3 worldVelocity { get; set; }
+		public Vector3 localVelocity { get; set; }
+		public float minSize { get; set; } = 0.1f;
+		public float maxSize { get; set; } = 0.1f;
+		public float minEnergy { get; set; } = 3f;
+		public float maxEnergy { get; set; } = 3f;
+		public float minEmission { get; set; } = 50f;
+		public float maxEmission { get; set; } = 50f;
 		public int particleCount { get; private set; }
 		public void Emit() { particleCount += (int)((minEmission + maxEmission) / 2); }
 		public void Emit(int count) { particleCount += count; }
@@ -192,11 +182,15 @@ namespace UnityEngine {
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour {
-		public bool orthographic;
-		public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
+		public bool orthographic { get; set; }
+		public float orthographicSize { get; set; } = 5f;
+		public float fieldOfView { get; set; } = 60f;
+		public float nearClipPlane { get; set; } = 0.3f;
+		public float farClipPlane { get; set; } = 1000f;
+		public float depth { get; set; }
+		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
+		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+		public int cullingMask { get; set; } = -1;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
@@ -207,7 +201,6 @@ namespace UnityEngine {
 				return cams.FirstOrDefault(c => c._go.CompareTag("MainCamera")) ?? cams.FirstOrDefault();
 			}
 		}
-		public static Camera current { get { return main; } }
 		public static Camera[] allCameras { get { return Host.FindAll(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToArray(); } }
 
 		// half extents of the view at distance z
@@ -224,7 +217,5 @@ namespace UnityEngine {
 			Vector2 h = Half(p.z);
 			return transform.TransformPoint(new Vector3((p.x / Screen.width * 2 - 1) * h.x, (p.y / Screen.height * 2 - 1) * h.y, p.z));
 		}
-		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
 	}
 }

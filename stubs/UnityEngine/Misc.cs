@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -23,9 +22,6 @@ namespace UnityEngine {
 		public static bool isLoadingLevel { get { return Host._pendingLevel != null; } }
 		public static bool isEditor { get { return false; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static int targetFrameRate { get; set; }
-		public static string persistentDataPath { get { return Path.GetTempPath(); } }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
@@ -40,9 +36,6 @@ namespace UnityEngine {
 		public static void LogError(object message) { Write(2, "[error]", message); }
 		public static void LogError(object message, Object context) { Write(2, "[error]", message); }
 		public static void LogException(Exception e) { Host.ReportException(e); }
-		public static bool isDebugBuild { get { return false; } }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
 	}
 
 	public static class Time {
@@ -137,7 +130,6 @@ namespace UnityEngine {
 		public static bool GetKey(KeyCode key) { return _now.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return _now.Contains(key) && !_prev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !_now.Contains(key) && _prev.Contains(key); }
-		public static bool anyKey { get { return _now.Count > 0 || _touchNow.Count > 0; } }
 		public static bool anyKeyDown { get { return _now.Any(k => !_prev.Contains(k)) || GetMouseButtonDown(0); } }
 		public static bool GetMouseButton(int button) { return button == 0 && _touchNow.Count > 0; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _touchNow.Count > 0 && _touchPrev.Count == 0; }
@@ -146,7 +138,6 @@ namespace UnityEngine {
 		public static int touchCount { get { return _touches.Length; } }
 		public static Touch GetTouch(int index) { return _touches[index]; }
 		public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
-		public static bool multiTouchEnabled { get; set; }
 	}
 
 	public static class SleepTimeout {
@@ -239,6 +230,5 @@ namespace UnityEngine {
 			if (i < 0 && _names.Count < 32) { _names.Add(layerName); i = _names.Count - 1; }
 			return i;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < _names.Count ? _names[layer] : ""; }
 	}
 }

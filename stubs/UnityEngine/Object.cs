@@ -63,8 +63,8 @@ namespace UnityEngine {
 		internal readonly List<Component> _components = new List<Component>();
 		internal Transform _transform;
 		internal bool _activeSelf = true, _template, _dontDestroy;
-		public int layer;
-		public string tag = "Untagged";
+		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
@@ -113,7 +113,6 @@ namespace UnityEngine {
 			foreach (Component c in _components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type) { return _components.FirstOrDefault(c => c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component[] GetComponents(Type type) { return _components.Where(type.IsInstanceOfType).ToArray(); }
 
@@ -151,9 +150,6 @@ namespace UnityEngine {
 			foreach (MonoBehaviour mb in _components.OfType<MonoBehaviour>().ToArray()) any |= Messages.Send(mb, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			foreach (GameObject g in Hierarchy()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name) {
 			if (name.Contains('/')) {
@@ -167,7 +163,6 @@ namespace UnityEngine {
 			}
 			return Host._scene.FirstOrDefault(g => g._name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host._scene.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
@@ -196,7 +191,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _go.GetComponent(type); }
-		public Component GetComponent(string type) { return _go.GetComponent(type); }
 		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
 		public Component[] GetComponents(Type type) { return _go.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
@@ -208,7 +202,6 @@ namespace UnityEngine {
 		public T GetComponentInParent<T>() { return _go.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component {
@@ -331,7 +324,6 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string name) { return Find(name); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; !(t is null); t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in _children.ToArray()) c.parent = null; }
 
 		public Vector3 localPosition { get { return _lp; } set { _lp = value; } }
 		public Quaternion localRotation { get { return _lr; } set { _lr = value; } }
@@ -355,33 +347,21 @@ namespace UnityEngine {
 			Vector3 v = _lp + _lr * Vector3.Scale(_ls, p);
 			return _parent is null ? v : _parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			Vector3 v = Quaternion.Inverse(_lr) * ((_parent is null ? p : _parent.InverseTransformPoint(p)) - _lp);
 			return new Vector3(Div(v.x, _ls.x), Div(v.y, _ls.y), Div(v.z, _ls.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(t) : t; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space relativeTo) { Rotate(Quaternion.Euler(euler), relativeTo); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) { Rotate(Quaternion.AngleAxis(angle, axis), relativeTo); }
 		void Rotate(Quaternion q, Space relativeTo) {
 			if (relativeTo == Space.Self) _lr = _lr * q; else rotation = q * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 	}
 }

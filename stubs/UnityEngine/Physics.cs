@@ -11,18 +11,18 @@ namespace UnityEngine {
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
 		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
-	public enum PhysicMaterialCombine { Average, Minimum = 2, Multiply = 1, Maximum = 3 }
 
 	public class PhysicMaterial : Object {
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
-		public PhysicMaterialCombine frictionCombine, bounceCombine;
+		public float dynamicFriction { get; set; } = 0.6f;
+		public float staticFriction { get; set; } = 0.6f;
+		public float bounciness { get; set; }
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { _name = name; }
 	}
 
 	public static class Physics {
 		internal static readonly HashSet<Tuple<Collider, Collider>> _ignored = new HashSet<Tuple<Collider, Collider>>();
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore) {
 			if (ignore) { _ignored.Add(Tuple.Create(a, b)); _ignored.Add(Tuple.Create(b, a)); }
@@ -32,25 +32,32 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-		public bool isKinematic, useGravity = true, detectCollisions = true, freezeRotation;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
+		public float mass { get; set; } = 1f;
+		public float drag { get; set; }
+		public float angularDrag { get; set; } = 0.05f;
+		public float maxAngularVelocity { get; set; } = 7f;
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+		public bool detectCollisions { get; set; } = true;
+		public bool freezeRotation { get; set; }
+		public RigidbodyInterpolation interpolation { get; set; }
+		public CollisionDetectionMode collisionDetectionMode { get; set; }
 		public RigidbodyConstraints constraints;
-		public Vector3 velocity, angularVelocity, centerOfMass;
+		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public Vector3 centerOfMass { get; set; }
 		internal bool _sleeping;
+		internal float _unitInertia = 0.1f;
 		Vector3? _inertia;
 
-		public Vector3 inertiaTensor { get { return _inertia ?? Vector3.one * (0.1f * mass); } set { _inertia = value; } }
+		// unless set, from the extent of the body's colliders (PhysicsWorld fills _unitInertia)
+		public Vector3 inertiaTensor { get { return _inertia ?? Vector3.one * (_unitInertia * mass); } set { _inertia = value; } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-		public void MovePosition(Vector3 p) { position = p; }
-		public void MoveRotation(Quaternion r) { rotation = r; }
 		public void WakeUp() { _sleeping = false; }
 		public void Sleep() { _sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public bool IsSleeping() { return _sleeping; }
-		public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity * Mathf.Deg2Rad * Mathf.Rad2Deg, p - worldCenterOfMass); }
 
 		// velocity change a force gives over one fixed step
 		Vector3 Change(Vector3 f, ForceMode mode, float m) {
@@ -76,8 +83,6 @@ namespace UnityEngine {
 			_sleeping = false;
 		}
 		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(torque), mode); }
-		public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeTorque(new Vector3(x, y, z), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) {
 			AddForce(force, mode);
 			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
@@ -92,8 +97,9 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
-		public bool enabled = true, isTrigger;
-		public PhysicMaterial sharedMaterial;
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public PhysicMaterial sharedMaterial { get; set; }
 		public PhysicMaterial material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Rigidbody attachedRigidbody {
 			get { for (Transform t = transform; !(t is null); t = t._parent) { Rigidbody r = t._go.GetComponent<Rigidbody>(); if (!(r is null)) return r; } return null; }
@@ -101,18 +107,19 @@ namespace UnityEngine {
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public class SphereCollider : Collider {
-		public float radius = 0.5f;
-		public Vector3 center;
+		public float radius { get; set; } = 0.5f;
+		public Vector3 center { get; set; }
 		public override Bounds bounds {
 			get { Vector3 s = transform.lossyScale; float r = radius * Mathf.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); return new Bounds(transform.TransformPoint(center), Vector3.one * (2 * r)); }
 		}
 	}
 	public class BoxCollider : Collider {
-		public Vector3 size = Vector3.one, center;
+		public Vector3 size { get; set; } = Vector3.one;
+		public Vector3 center { get; set; }
 	}
 	public class MeshCollider : Collider {
-		public Mesh sharedMesh;
-		public bool convex;
+		public Mesh sharedMesh { get; set; }
+		public bool convex { get; set; }
 	}
 
 	public struct WheelHit {
@@ -126,9 +133,13 @@ namespace UnityEngine {
 		public Collider collider { get; set; }
 	}
 	public class WheelCollider : Collider {
-		public float radius = 0.5f, suspensionDistance = 0.1f, motorTorque, brakeTorque, mass = 1f;
+		public float radius { get; set; } = 0.5f;
+		public float suspensionDistance { get; set; } = 0.1f;
+		public float motorTorque { get; set; }
+		public float brakeTorque { get; set; }
+		public float mass { get; set; } = 1f;
 		public JointSpring suspensionSpring = new JointSpring { spring = 1, damper = 0 };
-		public Vector3 center;
+		public Vector3 center { get; set; }
 		internal bool _grounded;
 		internal WheelHit _hit;
 		internal float _rpm;
@@ -143,15 +154,20 @@ namespace UnityEngine {
 
 	[RequireComponent(typeof(Rigidbody))]
 	public class Joint : Component {
-		public Rigidbody connectedBody;
-		public Vector3 anchor, axis = Vector3.right, connectedAnchor;
-		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
+		public Rigidbody connectedBody { get; set; }
+		public Vector3 anchor { get; set; }
+		public Vector3 axis { get; set; } = Vector3.right;
+		public Vector3 connectedAnchor { get; set; }
+		public float breakForce { get; set; } = float.PositiveInfinity;
+		public float breakTorque { get; set; } = float.PositiveInfinity;
 	}
 	public class HingeJoint : Joint {
-		public JointLimits limits;
-		public JointSpring spring;
-		public JointMotor motor;
-		public bool useLimits, useSpring, useMotor;
+		public JointLimits limits { get; set; }
+		public JointSpring spring { get; set; }
+		public JointMotor motor { get; set; }
+		public bool useLimits { get; set; }
+		public bool useSpring { get; set; }
+		public bool useMotor { get; set; }
 		internal float _angle, _velocity;
 		public float angle { get { return _angle; } }
 		public float velocity { get { return _velocity; } }

@@ -1,11 +1,12 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
 /// Starts each test on a fresh engine, as a new run of the game: no objects, empty prefs, the game's
-/// resources, no listeners left on the static event hubs, an empty server stand-in.
+/// resources, no listeners left on the static event hubs, no cached save, an empty server stand-in.
 /// </summary>
 public static class TestHost {
 
@@ -23,6 +24,7 @@ public static class TestHost {
 				}
 			}
 		}
+		typeof(Preference).GetField("_data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		GameServer.Configs.Clear();
 	}
 
@@ -32,11 +34,7 @@ public static class TestHost {
 		Host.Step();
 	}
 
-	private static string FindRoot() {
-		string dir = AppContext.BaseDirectory;
-		while (dir != null && !File.Exists(Path.Combine(dir, "Game.csproj"))) {
-			dir = Path.GetDirectoryName(dir);
-		}
-		return dir ?? Path.GetFullPath(Path.Combine(Directory.GetCurrentDirectory(), "../../../../.."));
+	private static string FindRoot([CallerFilePath] string source = "") {
+		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
 	}
 }

@@ -1,0 +1,7 @@
+public enum GameMode {
+	single,
+	frenzy,
+	multiplayerRandom,
+	multiplayerRematch,
+	slammingTutorial
+}

@@ -1,0 +1,5 @@
+using System.Collections;
+
+public class HashedProfileData {
+	public Hashtable PrivateData { get; set; }
+}

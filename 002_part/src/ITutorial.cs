@@ -1,0 +1,5 @@
+using System;
+
+public interface ITutorial {
+	void Show(Action continuation);
+}

@@ -1,0 +1,7 @@
+public enum LeaderboardType {
+	longestDistance,
+	best1kTime,
+	best2kTime,
+	best5kTime,
+	mostBucksPickedUpSingleRun
+}

@@ -1,0 +1,70 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Loads the scene of a LoadConfig (what isn't kept across loads goes), then, a frame later, pushes the
+/// menu page it names or has the manager of its game mode set the game up.
+/// </summary>
+public class LoadingManager : AutoSingleton<LoadingManager> {
+
+	private LoadConfig _config;
+
+	protected override void OnAwake() {
+		DontDestroyOnLoad(gameObject);
+	}
+
+	public void Load(LoadConfig config, bool showOverlay = true) {
+		_config = config;
+		if (showOverlay) {
+			AutoSingleton<MetroMenuStack>.Instance.Push(MetroMenuPage.Create<MetroMenuLoadingOverlay>().Setup());
+		}
+		StartCoroutine(LoadCR(config));
+	}
+
+	public void Reload() {
+		Load(_config, false);
+	}
+
+	private IEnumerator LoadCR(LoadConfig config) {
+		Application.LoadLevel(config.SceneName);
+		yield return null;
+		LoadConfigMenu menu = config as LoadConfigMenu;
+		if (menu != null) {
+			OpenPage(menu.NextPage);
+		} else {
+			SetupGame((LoadConfigGame)config);
+		}
+	}
+
+	private void OpenPage(LoadConfigMenu.NextMenuPage nextPage) {
+		switch (nextPage) {
+		case LoadConfigMenu.NextMenuPage.singlePlayerBikeSelection:
+			PushBikeSelection(GameMode.single);
+			break;
+		case LoadConfigMenu.NextMenuPage.multiplayerLobby:
+			AutoSingleton<MetroMenuStack>.Instance.Push(MetroMenuPage.Create<MetroMenuLobby>().Setup());
+			break;
+		case LoadConfigMenu.NextMenuPage.multiplayerBikeSelection:
+			AutoSingleton<MetroMenuStack>.Instance.Push(MetroMenuPage.Create<MetroMenuLobby>().Setup());
+			PushBikeSelection(GameMode.multiplayerRematch);
+			break;
+		default:
+			Debug.LogWarning("No page is wired for " + nextPage);
+			break;
+		}
+	}
+
+	private void PushBikeSelection(GameMode gameMode) {
+		MetroMenuSelectBike page = MetroMenuPage.Create<MetroMenuSelectBike>();
+		page.Setup(gameMode);
+		AutoSingleton<MetroMenuStack>.Instance.Push(page);
+	}
+
+	private void SetupGame(LoadConfigGame config) {
+		switch (config.GameMode) {
+		default:
+			Debug.LogWarning("No manager sets up the game mode " + config.GameMode);
+			break;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Location : MonoBehaviour {
+	public string ID { get; set; }
+	public string DisplayName { get; set; }
+}

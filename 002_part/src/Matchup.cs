@@ -1,0 +1,27 @@
+using System.Collections;
+
+public enum MatchupState {
+	ACTIVE,
+	OVER
+}
+
+/// <summary>
+/// A matchup as the server shows it to the player: the round is over once both turns are in. After
+/// a rematch, a finished round the player has not seen yet is shown first (IsPreviousResult).
+/// </summary>
+public class Matchup {
+
+	public Matchup(Hashtable data) {
+		State = EnumUtil.Parse(data.ExtractString("State"), MatchupState.ACTIVE);
+		IsPreviousResult = true.Equals(data["IsPreviousResult"]);
+		IsPreviousResultSeen = true.Equals(data["IsPreviousResultSeen"]);
+		Player = new MatchupPlayer(data.ExtractHashtable("Player"));
+		Opponent = new MatchupPlayer(data.ExtractHashtable("Opponent", new Hashtable()));
+	}
+
+	public MatchupState State { get; private set; }
+	public bool IsPreviousResult { get; private set; }
+	public bool IsPreviousResultSeen { get; private set; }
+	public MatchupPlayer Player { get; private set; }
+	public MatchupPlayer Opponent { get; private set; }
+}

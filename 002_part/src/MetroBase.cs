@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MetroBase : MonoBehaviour {
+
+	public virtual void Destroy() {
+		Destroy(gameObject);
+	}
+}

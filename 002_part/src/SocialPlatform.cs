@@ -1,0 +1,6 @@
+public enum SocialPlatform {
+	offline,
+	googlePlay,
+	facebook,
+	gameCenter
+}

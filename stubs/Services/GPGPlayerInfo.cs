@@ -1,0 +1,5 @@
+// Stands in for the Google Play games plugin's player record (GPGPlayerInfo).
+public class GPGPlayerInfo {
+	public string playerId;
+	public string name;
+}
