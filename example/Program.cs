@@ -15,6 +15,8 @@ using UnityEngine;
 ///   touch:X,Y / untouch     holds or releases a touch
 ///   pause:SECONDS           suspends the app for SECONDS of real time, then resumes it
 ///   screen                  prints what is on the screen
+///   opponent:NAME,SCORE[,FILE]  another player, on the server stand-in, sends its turn (replay JSON in
+///                           FILE): in its match waiting for it, else in a new random match for the player
 /// </summary>
 public static class Program {
 
@@ -77,6 +79,10 @@ public static class Program {
 			System.Threading.Thread.Sleep((int)(1000 * float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)));
 			Host.SendApplicationPause(false);
 			Host.Step();
+			break;
+		case "opponent":
+			string[] o = arg.Split(',');
+			GameServer.PlayOpponentTurn(o[0], int.Parse(o[1]), o.Length > 2 ? File.ReadAllText(o[2]) : null);
 			break;
 		case "screen":
 			Console.Write(Host.ListScreen());

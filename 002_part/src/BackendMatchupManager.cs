@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game's client for the server's matchups. Each answer comes a frame later, as over the
-/// network, through BackendEvents; the match being played, CurrentMatchLoaded, is updated in place.
+/// The game's client for the server's matchups. The answers come through BackendEvents, most a frame
+/// later as over the network; the match being played, CurrentMatchLoaded, is updated in place.
 /// </summary>
 public class BackendMatchupManager : AutoSingleton<BackendMatchupManager> {
 
@@ -16,7 +16,8 @@ public class BackendMatchupManager : AutoSingleton<BackendMatchupManager> {
 	}
 
 	/// <summary>
-	/// Sorted for the player: its turn (or a result to see), the opponent's turn, and over.
+	/// Sorted for the player: its turn (or a result to see), the opponent's turn, and over. Answered
+	/// at once, so a page asking as it opens lists them before the page below it is hidden.
 	/// </summary>
 	public void GetMatches() {
 		Credentials c = CurrentCredentials();
@@ -27,7 +28,7 @@ public class BackendMatchupManager : AutoSingleton<BackendMatchupManager> {
 			MultiplayerMatch mm = new MultiplayerMatch(data);
 			(mm.IsPlayableForPlayer() || mm.PlayerNeedsToSeeResultsScreen() ? playerTurn : (mm.Matchup.State == MatchupState.OVER) ? over : opponentTurn).Add(mm);
 		}
-		Answer(() => BackendEvents.OnMatchesReceived(false, true, playerTurn, opponentTurn, over));
+		BackendEvents.OnMatchesReceived(false, true, playerTurn, opponentTurn, over);
 	}
 
 	public void RefreshCurrentMatch() {

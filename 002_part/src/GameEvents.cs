@@ -11,6 +11,7 @@ public static class GameEvents {
 	public static event Action GameRecordStartEvent;
 	public static event Action<Bike> BikeUnlockedEvent;
 	public static event Action<Stunt> StuntEvent;
+	public static event Action<BikeBoost.BoostState, BikeBoost.BoostState> BoostStateChangedEvent;
 	public static event Action<int, int, int, int, int, int, int, string> GameEndedEvent;
 	public static event Action<Bike, int> GameRecordEndEvent;
 	public static event Action<int, Price> RetryPurchasedEvent;
@@ -61,5 +62,9 @@ public static class GameEvents {
 
 	public static void OnRetryPurchased(int retries, Price price) {
 		if (RetryPurchasedEvent != null) RetryPurchasedEvent(retries, price);
+	}
+
+	public static void OnBoostStateChanged(BikeBoost.BoostState previous, BikeBoost.BoostState current) {
+		if (BoostStateChangedEvent != null) BoostStateChangedEvent(previous, current);
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The start component the first scene carries: creates the persistent managers, data tables first.
+/// The start component the first scene carries: creates the persistent managers, data tables first,
+/// then opens the main menu through the loader.
 /// </summary>
 public class GameStartup : MonoBehaviour {
 
@@ -14,5 +15,6 @@ public class GameStartup : MonoBehaviour {
 		AutoSingleton<GadgetsManager>.Instance.Create();
 		AutoSingleton<BikesManager>.Instance.Create();
 		AutoSingleton<GameStatsManager>.Instance.Create();
+		AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.main), false);
 	}
 }

@@ -1,9 +1,10 @@
 /// <summary>
-/// The menu scene, opened on the page it names.
+/// The menu scene, opened on the main menu and the page it names over it.
 /// </summary>
 public class LoadConfigMenu : LoadConfig {
 
 	public enum NextMenuPage {
+		main,
 		singlePlayerBikeSelection,
 		multiplayerLobby,
 		multiplayerBikeSelection

@@ -37,7 +37,12 @@ public class LoadingManager : AutoSingleton<LoadingManager> {
 	}
 
 	private void OpenPage(LoadConfigMenu.NextMenuPage nextPage) {
+		MetroMenuMain main = MetroMenuPage.Create<MetroMenuMain>();
+		AutoSingleton<MetroMenuStack>.Instance.Push(main);
+		main.SetActive(nextPage == LoadConfigMenu.NextMenuPage.main);
 		switch (nextPage) {
+		case LoadConfigMenu.NextMenuPage.main:
+			break;
 		case LoadConfigMenu.NextMenuPage.singlePlayerBikeSelection:
 			PushBikeSelection(GameMode.single);
 			break;
@@ -62,6 +67,23 @@ public class LoadingManager : AutoSingleton<LoadingManager> {
 
 	private void SetupGame(LoadConfigGame config) {
 		switch (config.GameMode) {
+		case GameMode.single:
+			AutoSingleton<BikeTrialManager>.Instance.Setup(config.Bike);
+			break;
+		case GameMode.frenzy:
+			AutoSingleton<FrenzyGameManager>.Instance.Setup(config);
+			break;
+		case GameMode.multiplayerRandom:
+		case GameMode.multiplayerRematch:
+			if (((MultiplayerMatch)config.Match).IsPlayableForPlayer()) {
+				AutoSingleton<MultiPlayerGameManager>.Instance.Setup(config);
+			} else {
+				AutoSingleton<MultiplayerResultsManager>.Instance.Setup(config);
+			}
+			break;
+		case GameMode.slammingTutorial:
+			AutoSingleton<SlamTutorialGameManager>.Instance.Setup(config);
+			break;
 		default:
 			Debug.LogWarning("No manager sets up the game mode " + config.GameMode);
 			break;

@@ -6,8 +6,9 @@ public enum MatchupState {
 }
 
 /// <summary>
-/// A matchup as the server shows it to the player: the round is over once both turns are in. After
-/// a rematch, a finished round the player has not seen yet is shown first (IsPreviousResult).
+/// A matchup as the server shows it to the player: the round is over once both turns are in. Its
+/// turns are then a result (IsPreviousResult), as are, after a rematch, those of the round before
+/// while the player has not seen it.
 /// </summary>
 public class Matchup {
 

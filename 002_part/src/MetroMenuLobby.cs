@@ -24,6 +24,9 @@ public class MetroMenuLobby : MetroMenuPage {
 			AutoSingleton<MetroMenuStack>.Instance.Pop(MetroAnimation.fade);
 		};
 		root.Add(back);
+		if (AutoSingleton<BackendManager>.Instance.ArePlayerCredentialsValid()) {
+			AutoSingleton<BackendMatchupManager>.Instance.GetMatches();
+		}
 		return this;
 	}
 
@@ -42,9 +45,6 @@ public class MetroMenuLobby : MetroMenuPage {
 	}
 
 	protected override void OnStart() {
-		if (AutoSingleton<BackendManager>.Instance.ArePlayerCredentialsValid()) {
-			AutoSingleton<BackendMatchupManager>.Instance.GetMatches();
-		}
 		AutoSingleton<TutorialManager>.Instance.MaybeShowTutorial(TutorialType.lobby, delegate {});
 		base.OnStart();
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Hangs over a ghost rider in the world: an arrow down to it, its helmet, its name and the distance
-/// it reached. Goes with the ghost.
+/// it reached, if any. Goes with the ghost.
 /// </summary>
 public class MetroWidgetGhostIndicator : MetroWidget {
 
@@ -14,7 +14,9 @@ public class MetroWidgetGhostIndicator : MetroWidget {
 		MetroLayout l = MetroLayout.Create(Direction.vertical);
 		indicator.Add(l);
 		l.Add(MetroLabel.Create(name).SetFont(MetroSkin.FontVerySmall));
-		l.Add(MetroLabel.Create(distance + " m").SetFont(MetroSkin.FontVerySmall));
+		if (distance > 0) {
+			l.Add(MetroLabel.Create(distance + " m").SetFont(MetroSkin.FontVerySmall));
+		}
 		l.Add(MetroIcon.Create(spriteId, 0.5f));
 		l.Add(MetroIcon.Create(GameSpriteID.GHOSTARROW, 0.5f));
 		indicator.Layout(new Rect(-1f, -2f, 2f, 4f));

@@ -32,7 +32,6 @@ public static partial class GameServer {
 	public static Dictionary<string, string[]> Players = new Dictionary<string, string[]>();
 	public static List<Matchup> Matchups = new List<Matchup>();
 	public static Dictionary<string, string> Replays = new Dictionary<string, string>();
-	private static System.Random _seeds = new System.Random(1);
 
 	/// <summary>
 	/// Registers a new player id with its password, or checks a known one's; the name is kept for
@@ -56,7 +55,7 @@ public static partial class GameServer {
 		if (!IsSignedIn(rid, pwd)) {
 			return null;
 		}
-		Matchup m = new Matchup { Id = Matchups.Count + 1, Seed = _seeds.Next(), GameMode = "multiplayerRandom" };
+		Matchup m = new Matchup { Id = Matchups.Count + 1, Seed = new System.Random(Matchups.Count + 1).Next(), GameMode = "multiplayerRandom" };
 		m.Sides[0] = new Side { Rid = rid };
 		Matchups.Add(m);
 		return Data(m, 0).toJson();
@@ -155,7 +154,7 @@ public static partial class GameServer {
 			side.PreviousTurn = side.Turn;
 			side.Turn = new Turn();
 		}
-		m.Seed = _seeds.Next();
+		m.Seed = new System.Random(m.Seed).Next();
 		m.GameMode = "multiplayerRematch";
 		return Data(m, SideOf(m, rid)).toJson();
 	}
@@ -166,12 +165,14 @@ public static partial class GameServer {
 	}
 
 	/// <summary>
-	/// Plays another player's client through the calls above: signs in as name, opens a random
-	/// matchup and sends and finalizes its turn. Returns the matchup's id.
+	/// Plays another player's client through the calls above: signs in as name and sends and
+	/// finalizes its turn, in its matchup waiting for it or else in a new random one. Returns the
+	/// matchup's id.
 	/// </summary>
 	public static int PlayOpponentTurn(string name, int score, string replayJson) {
 		SignIn(name, name, name);
-		int id = RandomMatchup(name, name).hashtableFromJson().ExtractInt("Id", 0);
+		Matchup m = Matchups.Find(x => SideOf(x, name) >= 0 && !x.Sides[SideOf(x, name)].Turn.Finalized);
+		int id = (m != null) ? m.Id : RandomMatchup(name, name).hashtableFromJson().ExtractInt("Id", 0);
 		SetTurn(name, name, id, score, 0, 0, 0, score, replayJson, new Hashtable());
 		FinalizeTurn(name, name, id);
 		return id;
@@ -191,20 +192,20 @@ public static partial class GameServer {
 	}
 
 	/// <summary>
-	/// The matchup seen from one side: while a finished round waits to be seen after a rematch, the
-	/// turns shown are that round's.
+	/// The matchup seen from one side. The turns shown are a finished round's result when the match is
+	/// over, or when the round before a rematch waits to be seen (then that round's turns).
 	/// </summary>
 	private static Hashtable Data(Matchup m, int s) {
 		Side player = m.Sides[s];
 		Side opponent = m.Sides[1 - s];
-		bool previous = !player.ResultSeen && player.PreviousTurn != null;
 		bool over = player.Turn.Finalized && opponent != null && opponent.Turn.Finalized;
+		bool previous = !player.ResultSeen && !over && player.PreviousTurn != null;
 		Hashtable data = new Hashtable();
 		data["Id"] = m.Id;
 		data["Seed"] = m.Seed;
 		data["GameMode"] = m.GameMode;
 		data["State"] = over ? "OVER" : "ACTIVE";
-		data["IsPreviousResult"] = previous;
+		data["IsPreviousResult"] = over || previous;
 		data["IsPreviousResultSeen"] = player.ResultSeen;
 		data["Player"] = SideData(player, previous);
 		if (opponent != null) {

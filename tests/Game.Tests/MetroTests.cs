@@ -14,7 +14,6 @@ public class MetroTests {
 
 	private static void Boot() {
 		TestHost.Fresh();
-		StoreBilling.Paid = false;
 		AutoSingleton<Database>.Instance.Create();
 		Host.Step();
 	}
@@ -26,23 +25,6 @@ public class MetroTests {
 
 	private static bool Shows(string what) {
 		return Host.ListScreen().Contains(what + " at (");
-	}
-
-	/// <summary>Taps the screen where the listing shows it, as a person would.</summary>
-	private static void TapOn(string what) {
-		string line = Host.ListScreen().Split('\n').First(l => l.StartsWith(what + " at ("));
-		string[] xy = line.Substring(line.LastIndexOf('(') + 1).TrimEnd(')').Split(", ");
-		Tap(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-	}
-
-	private static void Tap(float x, float y) {
-		Host.Tap(x, y);
-		Host.RunFrames(2);
-	}
-
-	private static void Press(KeyCode key) {
-		Host.PressKey(key);
-		Host.RunFrames(2);
 	}
 
 	private static int Amount(string lootItemId) {
@@ -63,14 +45,14 @@ public class MetroTests {
 	public void CreditsOpenFromOptionsAndBackOrEscapeReplacesThemWithOptions() {
 		Boot();
 		Open(MetroMenuPage.Create<MetroMenuOptions>());
-		TapOn("text \"Credits\"");
+		TestHost.TapOn("text \"Credits\"");
 		Assert.IsType<MetroMenuCredits>(Stack.Peek());
 		Assert.True(Shows("text \"Programming\""));
-		Press(KeyCode.Escape);
+		TestHost.Press(KeyCode.Escape);
 		Assert.IsType<MetroMenuOptions>(Stack.Peek());
 		Assert.False(Shows("text \"Programming\""));
-		TapOn("text \"Credits\"");
-		TapOn("text \"Back\"");
+		TestHost.TapOn("text \"Credits\"");
+		TestHost.TapOn("text \"Back\"");
 		Assert.IsType<MetroMenuOptions>(Stack.Peek());
 	}
 
@@ -92,11 +74,11 @@ public class MetroTests {
 		Assert.True(Shows("text \"Tap the crates to open.\""));
 		while (Shows("sprite " + GameSpriteID.CRATE)) {
 			Assert.False(Shows("text \"Next\""));
-			TapOn("sprite " + GameSpriteID.CRATE);
+			TestHost.TapOn("sprite " + GameSpriteID.CRATE);
 		}
 		Assert.True(Shows("text \"Bucks x50\""));
 		Assert.False(Shows("text \"Tap the crates to open.\""));
-		TapOn("text \"Next\"");
+		TestHost.TapOn("text \"Next\"");
 		Assert.True(dismissed);
 		Assert.Null(Stack.Peek());
 
@@ -111,15 +93,15 @@ public class MetroTests {
 		Open(MetroMenuPage.Create<MetroMenuIAP>().Setup(new Price(LootItemFactory.Create("buck"), 100), () => succeeded = true, () => failed = true));
 		Assert.True(Shows("text \"Get more Bucks\""));
 		Assert.True(Shows("text \"12000\"") && Shows("text \"20% BONUS!\"") && Shows("text \"$9.99\""));
-		TapOn("text \"$9.99\"");
+		TestHost.TapOn("text \"$9.99\"");
 		Assert.IsType<MetroMenuIAP>(Stack.Peek());
 		Assert.Equal(0, Amount("buck"));
 
-		TapOn("text \"Like us on Facebook\"");
+		TestHost.TapOn("text \"Like us on Facebook\"");
 		Assert.Equal(500, Amount("buck"));
 		Assert.False(Shows("text \"Like us on Facebook\""));
 
-		TapOn("text \"Back\"");
+		TestHost.TapOn("text \"Back\"");
 		Assert.True(failed);
 		Assert.False(succeeded);
 		Assert.Null(Stack.Peek());
@@ -127,7 +109,7 @@ public class MetroTests {
 		Open(MetroMenuPage.Create<MetroMenuIAP>().Setup(new Price(LootItemFactory.Create("buck"), 100), () => succeeded = true, null));
 		Assert.False(Shows("text \"Like us on Facebook\""));
 		StoreBilling.Paid = true;
-		TapOn("text \"$0.99\"");
+		TestHost.TapOn("text \"$0.99\"");
 		StoreBilling.Paid = false;
 		Assert.True(succeeded);
 		Assert.Equal(1500, Amount("buck"));
@@ -144,14 +126,14 @@ public class MetroTests {
 		foreach (string part in new[] { "text \"Special offer\"", "sprite " + MenuSpriteID.ICONSTARS, "text \"Do you really want to quit?\"", "text \"50% OFF\"", "text \"" + iap.DefaultPrice + "\"" }) {
 			Assert.True(Shows(part), part);
 		}
-		TapOn("text \"Continue\"");
+		TestHost.TapOn("text \"Continue\"");
 		Assert.True(ran);
 		Assert.Null(Stack.Peek());
 
 		Open(MetroMenuPage.Create<MetroPopupOffer>().Setup("Special offer", null, "txt_quitMsg", "txt_continue", null));
 		Assert.False(Shows("sprite " + MenuSpriteID.ICONSTARS));
 		Assert.False(Shows("text \"50% OFF\""));
-		TapOn("text \"X\"");
+		TestHost.TapOn("text \"X\"");
 		Assert.Null(Stack.Peek());
 	}
 
@@ -169,17 +151,17 @@ public class MetroTests {
 		new FirstLobbyTutorial().Show(() => continued++);
 		Host.RunFrames(2);
 		Assert.True(Shows("sprite " + TutorialSpriteID.TUTORIALLOBBY));
-		TapOn("text \"OK\"");
+		TestHost.TapOn("text \"OK\"");
 		Assert.Equal(3, continued);
 		Assert.IsType<MetroMenuSelectBike>(Stack.Peek());
 
 		BikeConfig bike = AutoSingleton<BikesManager>.Instance.GetUnlockedBikes()[0].BikeConfig;
-		TapOn("text \"" + bike.DisplayName + "\"");
+		TestHost.TapOn("text \"" + bike.DisplayName + "\"");
 		Assert.Equal(bike.BikeID, Preference.GetString("lastSelectedBike", null));
 		new SlamTutorial().Show(() => continued++);
 		Host.RunFrames(2);
 		Assert.True(Shows("text \"Slamming\""));
-		TapOn("text \"Driving test\"");
+		TestHost.TapOn("text \"Driving test\"");
 		Host.RunFrames(2);
 		Assert.Equal("Game", Application.loadedLevelName);
 	}
@@ -222,9 +204,11 @@ public class MetroTests {
 		row.Add(firstButton);
 		row.Add(MetroSpacer.Create());
 		Open(first);
-		Tap(100f, 320f);
+		Host.Tap(100f, 320f);
+		Host.RunFrames(2);
 		Assert.Equal(0, below);
-		Tap(480f, 320f);
+		Host.Tap(480f, 320f);
+		Host.RunFrames(2);
 		Assert.Equal(1, below);
 
 		MetroPopupPage popup = MetroMenuPage.Create<MetroPopupPage>();
@@ -232,8 +216,10 @@ public class MetroTests {
 		popupButton.OnButtonClicked += () => above++;
 		popup.Add(popupButton);
 		Open(popup);
-		Tap(480f, 320f);
-		Tap(20f, 20f);
+		Host.Tap(480f, 320f);
+		Host.RunFrames(2);
+		Host.Tap(20f, 20f);
+		Host.RunFrames(2);
 		Assert.Equal(1, below);
 		Assert.Equal(1, above);
 
@@ -241,7 +227,8 @@ public class MetroTests {
 		Host.RunFrames(2);
 		Assert.Same(first, Stack.Peek());
 		Assert.False(Shows("text \"popup\""));
-		Tap(480f, 320f);
+		Host.Tap(480f, 320f);
+		Host.RunFrames(2);
 		Assert.Equal(2, below);
 		Assert.Equal(1, above);
 	}
@@ -262,8 +249,8 @@ public class MetroTests {
 		List<KeyCode> pressed = new List<KeyCode>();
 		SystemEvents.KeyPressedEvent += pressed.Add;
 		AutoSingleton<InputManager>.Instance.RegisterKeyToWatch(KeyCode.Space);
-		Press(KeyCode.Space);
-		Press(KeyCode.A);
+		TestHost.Press(KeyCode.Space);
+		TestHost.Press(KeyCode.A);
 		Assert.Equal(new[] { KeyCode.Space }, pressed);
 
 		int clicks = 0;
@@ -273,7 +260,7 @@ public class MetroTests {
 		button.OnButtonClicked += () => clicks++;
 		page.Add(button);
 		Open(page);
-		Press(KeyCode.Return);
+		TestHost.Press(KeyCode.Return);
 		Assert.Equal(1, clicks);
 	}
 

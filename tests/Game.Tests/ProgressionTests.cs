@@ -15,7 +15,6 @@ public class ProgressionTests {
 	/// <summary>A fresh engine and save, the tables loaded and the persistent managers up, as at the start.</summary>
 	private static void Boot(Hashtable save = null) {
 		TestHost.Fresh();
-		PlayGameServices.signOut();
 		Preference.OverwriteData(save ?? new Hashtable());
 		AutoSingleton<Database>.Instance.Create();
 		AutoSingleton<PersistenceManager>.Instance.Create();

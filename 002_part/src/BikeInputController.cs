@@ -1,0 +1,6 @@
+/// <summary>
+/// The input of the bike (see InputController).
+/// </summary>
+public class BikeInputController : InputController
+{
+}
