@@ -14,6 +14,7 @@ using UnityEngine;
 ///   hold:NAME / release:NAME holds or releases a key
 ///   touch:X,Y / untouch     holds or releases a touch
 ///   pause:SECONDS           suspends the app for SECONDS of real time, then resumes it
+///   server:ID=FILE          as --server, while the game runs
 ///   screen                  prints what is on the screen
 ///   opponent:NAME,SCORE[,FILE]  another player, on the server stand-in, sends its turn (replay JSON in
 ///                           FILE): in its match waiting for it, else in a new random match for the player
@@ -83,6 +84,10 @@ public static class Program {
 		case "opponent":
 			string[] o = arg.Split(',');
 			GameServer.PlayOpponentTurn(o[0], int.Parse(o[1]), o.Length > 2 ? File.ReadAllText(o[2]) : null);
+			break;
+		case "server":
+			string[] config = arg.Split('=', 2);
+			GameServer.PutConfig(config[0], File.ReadAllText(config[1]));
 			break;
 		case "screen":
 			Console.Write(Host.ListScreen());
