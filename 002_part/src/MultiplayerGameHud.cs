@@ -21,33 +21,11 @@ public class MultiplayerGameHud : GameHud {
 	}
 
 	protected override void OnStart() {
-		new GameObject("Stunt Hud").AddComponent<StuntHud>().Setup(_bike);
-		MetroLayout root = MetroLayout.Create(Direction.horizontal);
-		Add(root);
-		MetroLayout left = MetroLayout.Create(Direction.vertical);
-		left.Add(CreatePauseButton());
-		left.Add(CreateLeftArrow().SetMass(6f));
-		root.Add(left.SetMass(2f));
-		MetroLayout center = MetroLayout.Create(Direction.vertical);
-		root.Add(center.SetMass(6f));
 		string opponent = (_match.OpponentInfo == null) ? "txt_endRunPendingOpponent".Localize() : _match.OpponentInfo._displayName;
 		MetroLabel toBeat = MetroLabel.Create((_match.GetOpponentScore() > 0) ? opponent + ": " + _match.GetOpponentScore() + " m" : opponent);
 		toBeat.AddOutline();
-		center.Add(toBeat);
-		_meters = new MetroWidgetMeter[] {
-			MetroWidgetMeter.Create(GameSpriteID.ICONGAS, MetroSkin.Slice9StatsMeterFillNegative, 1.5f, 2.5f, 100, 2.5f),
-			MetroWidgetMeter.Create(GameSpriteID.ICONNITRO, MetroSkin.Slice9NitroMeterFill, 1.5f, 2.5f, 0, 2.5f),
-			MetroWidgetMeter.Create(GameSpriteID.ICONMEGABOOST, MetroSkin.Slice9StatsMeterFill, 1.5f, 2.5f, 0, 2.5f)
-		};
-		foreach (MetroWidgetMeter meter in _meters) {
-			center.Add(meter);
-		}
 		_retrySpace = MetroSpacer.Create(6f);
-		center.Add(_retrySpace);
-		MetroLayout right = MetroLayout.Create(Direction.vertical);
-		right.Add(MetroSpacer.Create());
-		right.Add(CreateRightArrow().SetMass(6f));
-		root.Add(right.SetMass(2f));
+		CreateLayout(_bike, toBeat).Add(_retrySpace);
 		base.OnStart();
 	}
 
