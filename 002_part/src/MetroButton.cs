@@ -44,7 +44,7 @@ public class MetroButton : MetroWidget {
 
 	internal bool Contains(Vector3 worldPosition) {
 		Vector3 center = transform.position;
-		return new Rect(center.x - _zone.width * 0.5f, center.y - _zone.height * 0.5f, _zone.width, _zone.height).Contains(worldPosition);
+		return _shown && new Rect(center.x - _zone.width * 0.5f, center.y - _zone.height * 0.5f, _zone.width, _zone.height).Contains(worldPosition);
 	}
 
 	private void OnKeyPressed(KeyCode key) {
@@ -58,7 +58,7 @@ public class MetroButton : MetroWidget {
 		while (root.Parent != null) {
 			root = root.Parent;
 		}
-		return gameObject.activeInHierarchy && root == AutoSingleton<MetroMenuStack>.Instance.Peek();
+		return _shown && gameObject.activeInHierarchy && root == AutoSingleton<MetroMenuStack>.Instance.Peek();
 	}
 
 	internal void Click() {

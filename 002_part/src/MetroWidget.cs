@@ -20,6 +20,7 @@ public class MetroWidget : MetroBase {
 	internal float _mass = 1f;
 	protected List<MetroWidget> _childs = new List<MetroWidget>();
 	protected Rect _zone;
+	protected bool _shown = true;
 	protected Rect _childsZone;
 	protected MetroStyle _style;
 	private Vector3 _offset;
@@ -95,8 +96,18 @@ public class MetroWidget : MetroBase {
 		transform.localScale = new Vector3(scale, scale, scale);
 	}
 
+	/// <summary>
+	/// Shows or hides what the widget holds now, its own visuals and children, and a button's input; a
+	/// child added later keeps its own state.
+	/// </summary>
 	public void SetActive(bool active) {
-		gameObject.SetActive(active);
+		_shown = active;
+		foreach (Renderer visual in GetComponents<Renderer>()) {
+			visual.enabled = active;
+		}
+		foreach (Transform child in transform) {
+			child.gameObject.SetActive(active);
+		}
 	}
 
 	public void SetLayer(int layer) {
