@@ -30,15 +30,17 @@ public class LoadingManager : AutoSingleton<LoadingManager> {
 		yield return null;
 		LoadConfigMenu menu = config as LoadConfigMenu;
 		if (menu != null) {
-			OpenPage(menu.NextPage);
+			yield return StartCoroutine(OpenPageCR(menu.NextPage));
 		} else {
 			SetupGame((LoadConfigGame)config);
 		}
 	}
 
-	private void OpenPage(LoadConfigMenu.NextMenuPage nextPage) {
+	private IEnumerator OpenPageCR(LoadConfigMenu.NextMenuPage nextPage) {
 		MetroMenuMain main = MetroMenuPage.Create<MetroMenuMain>();
 		AutoSingleton<MetroMenuStack>.Instance.Push(main);
+		// SetActive hides only what the page holds, so the main menu is hidden once its OnStart has built it.
+		yield return null;
 		main.SetActive(nextPage == LoadConfigMenu.NextMenuPage.main);
 		switch (nextPage) {
 		case LoadConfigMenu.NextMenuPage.main:
