@@ -439,7 +439,8 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
 
             CheckAchievements(_result);
 
-            if (_result == Result.win)
+            // A result already seen has had its win rewards paid.
+            if (_result == Result.win && !_match.Matchup.IsPreviousResultSeen)
             {
                 // Win rewards come from a JSON list in the key-value store. A missing key yields
                 // "{}".

@@ -183,6 +183,7 @@ public class MultiplayerTests {
 		TestHost.RunUntil(() => Stack.Peek() is MetroMenuMultiplayerModeEndRun, 10f);
 		Host.Run(2f);
 		Assert.True(Shows("text \"40 m\"") && Shows("text \"30 m\"") && Shows("sprite MenuSprite/trophy") && Shows("text \"Play your turn\""));
+		int bucks = AutoSingleton<LootManager>.Instance.Get(LootItemFactory.Create("buck")).Amount;
 
 		MainMenu();
 		TestHost.TapOn("text \"Multiplayer\"");
@@ -190,6 +191,8 @@ public class MultiplayerTests {
 		Host.Run(1f);
 		Assert.IsType<MetroMenuMultiplayerModeEndRun>(Stack.Peek());
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(ReplayPuppet)));
+		Host.Run(2f);
+		Assert.Equal(bucks, AutoSingleton<LootManager>.Instance.Get(LootItemFactory.Create("buck")).Amount);
 	}
 
 	[Fact]
