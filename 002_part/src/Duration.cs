@@ -6,15 +6,19 @@ public class Duration {
 	private float _duration;
 
 	public Duration(float duration) {
-		_start = Time.time;
+		_start = Now();
 		_duration = duration;
 	}
 
+	protected virtual float Now() {
+		return Time.time;
+	}
+
 	public bool IsDone() {
-		return Time.time - _start >= _duration;
+		return Now() - _start >= _duration;
 	}
 
 	public float Value01() {
-		return Mathf.Clamp01((Time.time - _start) / _duration);
+		return Mathf.Clamp01((Now() - _start) / _duration);
 	}
 }

@@ -1,20 +1,13 @@
 using UnityEngine;
 
-public class RealtimeDuration {
+/// <summary>
+/// A Duration on real time, which runs on while the game is paused.
+/// </summary>
+public class RealtimeDuration : Duration {
 
-	private float _start;
-	private float _duration;
+	public RealtimeDuration(float duration) : base(duration) {}
 
-	public RealtimeDuration(float duration) {
-		_start = Time.realtimeSinceStartup;
-		_duration = duration;
-	}
-
-	public bool IsDone() {
-		return Time.realtimeSinceStartup - _start >= _duration;
-	}
-
-	public float Value01() {
-		return Mathf.Clamp01((Time.realtimeSinceStartup - _start) / _duration);
+	protected override float Now() {
+		return Time.realtimeSinceStartup;
 	}
 }
