@@ -19,8 +19,8 @@ namespace UnityEngine {
 		internal static int _fixedStep;
 		internal static string _pendingLevel;
 
-		/// <summary>Seconds of game time one Step() simulates (default 0.02 = one fixed step per frame).</summary>
-		public static float FrameTime = 0.02f;
+		/// <summary>Seconds of game time one Step() simulates (default 1/60 = one fixed step per frame).</summary>
+		public static float FrameTime = 1f / 60f;
 		/// <summary>Folder Resources.Load reads text assets from.</summary>
 		public static string ResourcesFolder;
 		/// <summary>0 all logs, 1 warnings and errors, 2 errors only, 3 nothing.</summary>

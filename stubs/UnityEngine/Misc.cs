@@ -43,9 +43,9 @@ namespace UnityEngine {
 		internal static float _delta, _unscaledDelta;
 		internal static int _frame;
 		internal static bool _inFixed;
-		static float _scale = 1, _fixedDelta = 0.02f;
+		static float _scale = 1, _fixedDelta = 1f / 60f;
 
-		internal static void Reset() { _time = _fixedTime = _realtime = 0; _delta = _unscaledDelta = 0; _frame = 0; _inFixed = false; _scale = 1; _fixedDelta = 0.02f; }
+		internal static void Reset() { _time = _fixedTime = _realtime = 0; _delta = _unscaledDelta = 0; _frame = 0; _inFixed = false; _scale = 1; _fixedDelta = 1f / 60f; }
 		internal static void NewFrame(float frameTime) {
 			_frame++;
 			_unscaledDelta = frameTime;

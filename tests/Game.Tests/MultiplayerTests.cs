@@ -212,10 +212,9 @@ public class MultiplayerTests {
 		Host.Run(1f);
 		recorder.StopRecording();
 		Replay replay = Replay.FromJsonData(recorder.GetReplay().ToJsonData());
-		int every = Device.GetFixedUpdateRate() / replay.Rate();
-		Assert.InRange(replay.GetLength(), 150 / every, 150 / every + 2);
+		Assert.InRange(replay.GetLength(), 3 * replay.Rate() - 1, 3 * replay.Rate() + 1);
 		ReplayEvent slam = replay.GetEvents().First(e => e.EventType() == ReplayEvent.Type.slamStart);
-		Assert.InRange(slam.Frame(), 100 / every - 1, 100 / every + 1);
+		Assert.InRange(slam.Frame(), 2 * replay.Rate() - 1, 2 * replay.Rate() + 1);
 		Assert.Contains("Bike/Rider/Pivot/Butt", replay.GetSamples().Keys);
 
 		ReplayPuppet puppet = ReplayPuppet.Create(bike, replay, 10f, "Ann", AutoSingleton<SkinsManager>.Instance.GetCurrentSkins(), true);

@@ -66,7 +66,7 @@ public class RidingTests {
 		float before = bike.Velocity.y;
 		Host.RunFrames(10);
 		Assert.True(bike.Slamming);
-		Assert.True(bike.Velocity.y < before - 10 * 0.02f * 9.81f - 4f);
+		Assert.True(bike.Velocity.y < before - 10 * Time.fixedDeltaTime * 9.81f - 4f);
 		Hold(KeyCode.DownArrow, false);
 		Host.RunFrames(2);
 		Assert.Equal(new[] { true, false }, slams);
@@ -169,7 +169,7 @@ public class RidingTests {
 		Assert.InRange(gadget.GasLeft, gas - 0.52f, gas - 0.48f);
 
 		// A gas pickup gives the jetpack half its value (2.5), up to its capacity.
-		Pickup(CollectibleType.gas, bike.RiderController.Position + bike.RiderController.Velocity * 0.02f);
+		Pickup(CollectibleType.gas, bike.RiderController.Position + bike.RiderController.Velocity * Time.fixedDeltaTime);
 		Assert.Equal(gadget.GasCapacity, gadget.GasLeft);
 	}
 
@@ -291,14 +291,14 @@ public class RidingTests {
 	[InlineData(2, StuntID.greatLanding)]
 	[InlineData(4, StuntID.goodLanding)]
 	[InlineData(10, StuntID.landing)]
-	[InlineData(40, StuntID.wheelieLanding)]
+	[InlineData(50, StuntID.wheelieLanding)]
 	public void LandingsAreGradedByTheTimeOnOneWheel(int steps, StuntID grade) {
 		BikeController bike = Trial();
 		Air(bike, 10);
 		Contact(bike, true, false, steps);
 		Contact(bike, true, true, 1);
 		Assert.Equal(grade, _stunts[_stunts.Count - 1]);
-		Assert.Equal(steps == 40, _stunts.Contains(StuntID.backWheelie));
+		Assert.Equal(steps == 50, _stunts.Contains(StuntID.backWheelie));
 	}
 
 	[Fact]
