@@ -1,15 +1,28 @@
 using System;
 
 /// <summary>
-/// The player's sign-ins: Google Play through its plugin, Facebook through GameFacebookManager.
+/// The player's sign-ins: Google Play through its plugin, Facebook through GameFacebookManager; and the
+/// local leaderboards.
 /// </summary>
 public class SocialManager : AutoSingleton<SocialManager> {
 
 	public event Action OnGameCenterAuthentificationEvent;
 
+	private ScoreProviderLocal _localScores;
+
 	protected override void OnAwake() {
 		DontDestroyOnLoad(this);
+		_localScores = new ScoreProviderLocal();
+		GameEvents.GameEndedEvent += OnGameEnded;
 		base.OnAwake();
+	}
+
+	/// <summary>
+	/// Every run's distance and bucks go to the local leaderboards, with the bike that rode it.
+	/// </summary>
+	private void OnGameEnded(int distance, int stars, int bucks, int starsSingleJump, int ragdollDistance, int level, int totalStars, string bikeID) {
+		_localScores.SubmitScore(LeaderboardType.longestDistance, string.Empty, distance, bikeID);
+		_localScores.SubmitScore(LeaderboardType.mostBucksPickedUpSingleRun, string.Empty, bucks, bikeID);
 	}
 
 	public bool IsLoggedIn(SocialPlatform platform) {

@@ -134,6 +134,18 @@ public class FrenzyTests {
 		Assert.Equal(3, AutoSingleton<SlamTutorialGameManager>.Instance.SlamCount);
 	}
 
+	[Fact]
+	public void TimedRunsBucksAreKeptOnTheLocalLeaderboardAndShownInItsPanel() {
+		TestHost.Boot("FRENZY_TIMER", "3");
+		BikeController bike = TimedRun(bucks: 7);
+		int run = Run.GetValue(bike.Bike, GameStats.BikeStats.Type.bucksPickedUp);
+		Hashtable best = Preference.GetString("LocalLeaderboards", "{}").hashtableFromJson().ExtractHashtable("mostBucksPickedUpSingleRun", new Hashtable());
+		Assert.Equal(run, best.ExtractLong("score", 0L));
+		Assert.Equal(bike.Bike.BikeConfig.BikeID, best.ExtractString("bikeID"));
+		MetroPanelLeaderboards panel = UnityEngine.Object.FindObjectOfType<MetroPanelLeaderboards>();
+		Assert.Contains(run.ToString(), panel.GetComponentsInChildren<TextMesh>().Select(t => t.text));
+	}
+
 	// ---- rules ----
 
 	[Theory]
