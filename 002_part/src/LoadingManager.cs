@@ -70,7 +70,7 @@ public class LoadingManager : AutoSingleton<LoadingManager> {
 	private void SetupGame(LoadConfigGame config) {
 		switch (config.GameMode) {
 		case GameMode.single:
-			AutoSingleton<BikeTrialManager>.Instance.Setup(config.Bike);
+			AutoSingleton<SinglePlayerGameManager>.Instance.Setup(config);
 			break;
 		case GameMode.frenzy:
 			AutoSingleton<FrenzyGameManager>.Instance.Setup(config);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's unlocked bikes, a button each: the one tapped becomes the last selected bike.
+/// The player's unlocked bikes, a button each: the one tapped becomes the last selected bike (and in single
+/// player is ridden).
 /// </summary>
 public class MetroMenuSelectBike : MetroMenuPage {
 
@@ -26,6 +27,8 @@ public class MetroMenuSelectBike : MetroMenuPage {
 				if (_gameMode == GameMode.multiplayerRematch) {
 					AutoSingleton<BackendMatchupManager>.Instance.Rematch(bike);
 					AutoSingleton<MetroMenuStack>.Instance.Push(MetroMenuPage.Create<MetroMenuLoadingOverlay>().Setup());
+				} else if (_gameMode == GameMode.single) {
+					AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigGame(bike, GameMode.single, null));
 				}
 			};
 			bikes.Add(button);

@@ -134,6 +134,27 @@ public class FrenzyTests {
 		Assert.Equal(3, AutoSingleton<SlamTutorialGameManager>.Instance.SlamCount);
 	}
 
+	[Fact]
+	public void SinglePlayerRidesTheTappedBikeUntilTheRiderStopsPaysItsPickupsAndReturnsToTheBikeSelection() {
+		TestHost.Boot();
+		int[] ended = null;
+		GameEvents.GameEndedEvent += (distance, stars, bucks, jump, ragdoll, level, total, bikeID) => ended = new[] { distance, stars, bucks };
+		Host.Run(1.5f);
+		TestHost.TapOn("text \"Single\\nplayer\"");
+		Host.RunFrames(3);
+		TestHost.TapOn("text \"Free Rider\"");
+		BikeController bike = UnityEngine.Object.FindObjectOfType<BikeController>();
+		Assert.Equal("free", bike.Bike.BikeConfig.BikeID);
+		TestHost.RunUntil(() => ended != null, 60f);
+		Assert.True(bike.IsCrashed() && bike.RiderController.HasStoppedMoving());
+		Assert.True(ended[0] > 100 && ended[1] > 0);
+		Assert.Equal(ended[1], Amount("star"));
+		Assert.Equal(ended[2], Amount("buck"));
+		Assert.Equal(ended[0], AutoSingleton<GameStatsManager>.Instance.Overall.GetMax(GameStats.BikeStats.Type.maxDistance));
+		Host.RunFrames(3);
+		Assert.IsType<MetroMenuSelectBike>(Stack.Peek());
+	}
+
 	// ---- rules ----
 
 	[Theory]

@@ -8,7 +8,7 @@ public class RidingTests {
 
 	private readonly List<StuntID> _stunts = new List<StuntID>();
 
-	/// <summary>The trial scene as the loader sets it up: data, prefabs, then BikeTrialManager with the bike.</summary>
+	/// <summary>The single-player ride as the loader sets it up: data, prefabs, then BikeTrialManager with the bike (through SinglePlayerGameManager).</summary>
 	private BikeController Trial(string bikeId = "free", int seed = 1) {
 		TestHost.Fresh();
 		AutoSingleton<Database>.Instance.Create();
@@ -155,7 +155,7 @@ public class RidingTests {
 	public void TheJetpackThrustsWhileTouchedOnItsGasAndTakesGasPickups() {
 		BikeController bike = Trial();
 		bike.RiderController.AddGadget(GadgetID.jetPack);
-		JetPackGadget gadget = (JetPackGadget)AutoSingleton<GadgetsManager>.Instance.GetGadget(GadgetID.jetPackD);
+		JetPackGadget gadget = (JetPackGadget)AutoSingleton<GadgetsManager>.Instance.GetGadget(GadgetID.jetPack);
 		Host.Run(1f);
 		bike.Crash();
 		Host.RunFrames(2);
