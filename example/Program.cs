@@ -18,6 +18,8 @@ using UnityEngine;
 ///   screen                  prints what is on the screen
 ///   opponent:NAME,SCORE[,FILE]  another player, on the server stand-in, sends its turn (replay JSON in
 ///                           FILE): in its match waiting for it, else in a new random match for the player
+///   cloud:FILE              puts another device's saved game (a prefs file the example wrote) on the server
+///                           stand-in as the cloud copy under the IDs the Google Play and Facebook stand-ins give
 /// </summary>
 public static class Program {
 
@@ -88,6 +90,12 @@ public static class Program {
 		case "server":
 			string[] config = arg.Split('=', 2);
 			GameServer.PutConfig(config[0], File.ReadAllText(config[1]));
+			break;
+		case "cloud":
+			System.Collections.Hashtable saved = File.ReadAllText(arg).hashtableFromJson().ExtractHashtable("string").ExtractString("Preference").hashtableFromJson();
+			foreach (string socialId in new[] { "g-" + Environment.UserName, "fb-" + Environment.UserName }) {
+				GameServer.PutProfile(socialId, saved, new System.Collections.Hashtable());
+			}
 			break;
 		case "screen":
 			Console.Write(Host.ListScreen());

@@ -10,6 +10,7 @@ public class GameStartup : MonoBehaviour {
 		AutoSingleton<Database>.Instance.Create();
 		AutoSingleton<PersistenceManager>.Instance.Create();
 		AutoSingleton<SocialManager>.Instance.Create();
+		AutoSingleton<BackendCloudApiClient>.Instance.Create();
 		AutoSingleton<AchievementsManager>.Instance.Create();
 		AutoSingleton<MissionManager>.Instance.Create();
 		AutoSingleton<GadgetsManager>.Instance.Create();

@@ -13,6 +13,8 @@ public class MetroMenuMain : MetroMenuPage
     {
         // Subscribed here and unsubscribed in Cleanup, so the handler doesn't outlive the page.
         BackendEvents.MatchesReceivedEvent += OnMatchesReceived;
+        // The page reads the level once, so it is built again on the save loaded from the cloud.
+        BackendCloudEvents.GameLoadedFromCloudEvent += OnGameLoadedFromCloud;
 
 
         // Escape has to be registered with the input manager so that KeyPressedEvent is raised for
@@ -26,9 +28,15 @@ public class MetroMenuMain : MetroMenuPage
     {
 
         BackendEvents.MatchesReceivedEvent -= OnMatchesReceived;
+        BackendCloudEvents.GameLoadedFromCloudEvent -= OnGameLoadedFromCloud;
         SystemEvents.KeyPressedEvent -= OnKeyPressed;
         base.Cleanup();
     } 
+
+    void OnGameLoadedFromCloud()
+    {
+        AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.main), false);
+    }
 
   
 

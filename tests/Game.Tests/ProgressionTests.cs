@@ -226,6 +226,24 @@ public class ProgressionTests {
 		Assert.Null(Preference.Data()["Backend"]);
 	}
 
+	[Fact]
+	public void SigningInRestoresABetterCloudCopyAndPutsThisDevicesOverAWorseOne() {
+		TestHost.Boot();
+		string google = "g-" + Environment.UserName, facebook = "fb-" + Environment.UserName;
+		GameServer.PutProfile(google, new Hashtable { { "XP", 1000 }, { "LootManager", "{\"LootInventory\":{\"buck\":42}}" } }, new Hashtable());
+		GameServer.PutProfile(facebook, new Hashtable { { "XP", 10 } }, new Hashtable());
+		Host.Run(1f);
+		TestHost.TapOn("text \"Google Play\"");
+		Host.Run(1f);
+		Assert.Equal(5, AutoSingleton<LevelsManager>.Instance.Current.Value);
+		Assert.Equal(42, AutoSingleton<LootManager>.Instance.Get(Buck).Amount);
+		Assert.DoesNotContain("iconLock", Host.ListScreen());
+
+		TestHost.TapOn("text \"Login\"");
+		Assert.Equal(5, AutoSingleton<LevelsManager>.Instance.Current.Value);
+		Assert.Equal(1000, GameServer.GetProfile(facebook).ExtractHashtable("PrivateData").ExtractInt("XP", 0));
+	}
+
 	[Theory]
 	[InlineData(101, 0, 0, true)]
 	[InlineData(99, 9, 999, false)]

@@ -36,6 +36,7 @@ public static class TestHost {
 		GameServer.Matchups.Clear();
 		GameServer.Players.Clear();
 		GameServer.Replays.Clear();
+		GameServer.CloudProfiles.Clear();
 	}
 
 	/// <summary>Starts the game as the first scene does.</summary>
