@@ -12,7 +12,7 @@ public class RiderCollider : MonoBehaviour {
 	
 	private int _soundStaggerRate = 0;
 	private bool _headHitGround;
-	private DateTime _crashTime;
+	private DateTime _crashTime = DateTime.MaxValue; // no crash yet
 
 	private Rigidbody _rigidbody;
 	private float _timeLastEmit = 0.0f;
@@ -98,7 +98,7 @@ public class RiderCollider : MonoBehaviour {
 		// impact sounds for 40 fixed steps, about 0.8 s at Unity's default 0.02 s step.
 		if (_soundStaggerRate <= 0 && sqRelVel >= 15)
 		{
-			float volume = Mathf.Clamp01 (sqRelVel / 10);
+			float volume = Mathf.Clamp01 (Mathf.Sqrt (sqRelVel) / 10);
 
 
 			if (_playHurtSound == false)
