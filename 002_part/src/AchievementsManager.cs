@@ -248,17 +248,13 @@ public class AchievementsManager : AutoSingleton<AchievementsManager>
         {
             // update local progress only if it increased
             string achID = _achId[achievement];
-            // Only an entry already in the table is raised here; an id with no entry is not added
-            // by this method.
-            if (_completedAchievement.Contains(achID))
+            // An id with no entry yet counts as 0, so its first progress adds the entry.
+            if (JsonUtil.ToFloat(_completedAchievement[achID], 0f) < percentage)
             {
-                if (JsonUtil.ToFloat(_completedAchievement[achID], 0f) < percentage)
-                {
-                    _completedAchievement[achID] = percentage;
+                _completedAchievement[achID] = percentage;
 
-                    // The whole table is rewritten on every change.
-                    Preference.SetString(ACHIEVEMENT_SAVE, _completedAchievement.toJson());
-                }
+                // The whole table is rewritten on every change.
+                Preference.SetString(ACHIEVEMENT_SAVE, _completedAchievement.toJson());
             }
 
             // update google play achievements
@@ -295,7 +291,7 @@ public class AchievementsManager : AutoSingleton<AchievementsManager>
         {
             // try complete local
             string achID = _achId[achievement];
-            if (!_completedAchievement.Contains(achID))
+            if (JsonUtil.ToFloat(_completedAchievement[achID], 0f) < 100f)
             {
                 _completedAchievement[achID] = 100f;
                 Preference.SetString(ACHIEVEMENT_SAVE, _completedAchievement.toJson());

@@ -28,8 +28,8 @@ public class ActionPropsDatabase : BackedDatabase {
 	}
 	protected override void ParseConfig(string config) {
 		// A new dictionary is built on every parse, so a reload replaces every entry rather than
-		// merging.
-		_actionPropsSequences = new Dictionary<string, ActionPropsConfig>();
+		// merging. It takes the place of the old one only once the whole table has parsed.
+		Dictionary<string, ActionPropsConfig> actionPropsSequences = new Dictionary<string, ActionPropsConfig>();
 		CSVData data = new CSVData(config, '\t');
 		
 		for (int index = 0; index < data.Count; index++) {
@@ -49,9 +49,10 @@ public class ActionPropsDatabase : BackedDatabase {
 				actionPropsConfig.MaxDistance = data.GetFloat(index, "MaxDistance");
 
 				// A duplicate ActionPropsID throws here and fails the entire parse.
-				_actionPropsSequences.Add(id, actionPropsConfig);
+				actionPropsSequences.Add(id, actionPropsConfig);
 			}
 		}
+		_actionPropsSequences = actionPropsSequences;
 	}
 	#endregion implemented abstract members of BackedDatabase
 	

@@ -210,7 +210,7 @@ public class BikeAnalyzer : MonoBehaviour {
                 CheckForLongestJump();
                 StartOnGroundMeter();
             }
-            UpdateWheelie( StuntID.backWheelie );
+            UpdateWheelie( StuntID.backWheelie, doBikeAnalysis );
         }
         break;
 
@@ -221,7 +221,7 @@ public class BikeAnalyzer : MonoBehaviour {
                 CheckForLongestJump();
                 StartOnGroundMeter();
             }
-            UpdateWheelie( StuntID.frontWheelie );
+            UpdateWheelie( StuntID.frontWheelie, doBikeAnalysis );
         }
         break;
 
@@ -459,11 +459,11 @@ public class BikeAnalyzer : MonoBehaviour {
         }
     }
 
-    void UpdateWheelie( StuntID wheelieStunt ) 
+    void UpdateWheelie( StuntID wheelieStunt, bool stateChanged ) 
     {   
         if ( _wheelie ) 
         {
-            if ( _prevState == State.airborne ) 
+            if ( _prevState == State.airborne && stateChanged ) 
             {
                 // Landing from the air on the other wheel ends the current wheelie. Either way,
                 // the distance is measured again from the landing point.

@@ -21,7 +21,11 @@ public class BikeController : MonoBehaviour
 		{
 			if (_bikeInputController == null)
 			{
-				_bikeInputController = GetComponent<BikeInputController>() ?? gameObject.AddComponent<BikeInputController>();
+				_bikeInputController = GetComponent<BikeInputController>();
+				if (_bikeInputController == null)
+				{
+					_bikeInputController = gameObject.AddComponent<BikeInputController>();
+				}
 			}
 			return _bikeInputController; 
 		} 
@@ -151,8 +155,7 @@ public class BikeController : MonoBehaviour
     {
         this.RiderController = GetComponentInChildren<RiderController>();
 
-        // A rider already under the bike is reused; RiderAnalyser is only filled in when a new
-        // rider is created.
+        // A rider already under the bike is reused; otherwise a new rider is created.
         if (this.RiderController == null)
         {
             // Create Rider
@@ -163,11 +166,11 @@ public class BikeController : MonoBehaviour
             RiderGO.transform.localPosition = Vector3.zero;
 
             this.RiderController = RiderGO.GetComponent<RiderController>();
-            this.RiderAnalyser = RiderGO.GetComponent<RiderAnalyser>();
         }
 
         if (this.RiderController != null)
         {
+            this.RiderAnalyser = this.RiderController.GetComponent<RiderAnalyser>();
             this.RiderController.Setup(this, AutoSingleton<SkinsManager>.Instance.GetCurrentSkins(),
                 Bike.BikeConfig.HeadMinAngle, Bike.BikeConfig.HeadMaxAngle, Bike.BikeConfig.HeadTargetAngle);
         }

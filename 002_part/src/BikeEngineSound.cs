@@ -117,9 +117,10 @@ public class BikeEngineSound : MonoBehaviour
         _audio.volume = Mathf.Lerp(_audio.volume, targetVolume, isPausedNow ? 0.05f : Time.deltaTime);
     }
 
-    //Silences bike sounds when the player crashes
+    //Silences bike sounds when the player crashes, and keeps the loop from starting after it
     private void OnCrash()
     {
+        StopAllCoroutines();
         _audio.Stop();
         _audio.volume = 0;
     }

@@ -5,7 +5,7 @@ public class BikeReward : Reward
 {
     public BikeReward(int weight, string bikeID) : base(weight)
     {
-        // List.Find yields null when no bike has this ID. GetWidget and Redeem check for that.
+        // List.Find yields null when no bike has this ID. GetWidget, Redeem and GetName check for that.
         this._bike = AutoSingleton<BikesManager>.Instance.GetAllBikes().Find((Bike b) => b.BikeConfig.BikeID == bikeID);
     }
 
@@ -34,13 +34,13 @@ public class BikeReward : Reward
         Hashtable hashtable = new Hashtable();
         hashtable["Weight"] = this.Weight;
         hashtable["RewardType"] = RewardType.bikeReward.ToString();
+        hashtable["BikeID"] = this.GetName();
         return hashtable;
     }
 
     public override string GetName()
     {
-        BikeConfig bikeConfig = this._bike.BikeConfig;
-        if (bikeConfig.BikeID != null)
+        if (this._bike != null)
         {
             // Returns the raw bike ID, not a localized name.
             return this._bike.BikeConfig.BikeID;
@@ -66,7 +66,7 @@ public class BikeReward : Reward
 
     public override string ToString()
     {
-        return this._bike.BikeConfig.BikeID + " - " + this.GetAmount();
+        return this.GetName() + " - " + this.GetAmount();
     }
 
     private Bike _bike;

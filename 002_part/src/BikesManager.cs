@@ -77,7 +77,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 		foreach(Bike bike in _profile.GetBikeInventory())
 		{			
 			// Copies the saved paint job onto the catalog entry, matched by bike ID rather than by
-			// reference.
+			// reference. A saved bike left out of the catalog (a prefab is missing) is passed over.
 			Bike currentBike = _allBikes.Find(
 					delegate(Bike b)
 					{
@@ -85,7 +85,10 @@ public class BikesManager : AutoSingleton<BikesManager>
 						return bikeConfig.BikeID == bike.BikeConfig.BikeID;
 					}
 			);
-			currentBike.PaintJobConfig = bike.PaintJobConfig;
+			if (currentBike != null)
+			{
+				currentBike.PaintJobConfig = bike.PaintJobConfig;
+			}
 		}
 	}
 				

@@ -21,7 +21,7 @@ public class BounceBehaviour : MonoBehaviour {
 			if( collision.collider.CompareTag("GroundCollider"))
 			{
 				Debug.Log ("HELLO");
-				Vector3 pointOfCollision = collision.contacts[0].point - transform.position;
+				Vector3 pointOfCollision = collision.contacts[0].point;
 				// Impulse of magnitude 2, pointing from the contact toward this object's position.
 				Vector3 bounceDirection = (transform.position - collision.contacts[0].point).normalized * 2.0f;
 				_rigidbody.AddForceAtPosition(bounceDirection, pointOfCollision, ForceMode.Impulse);

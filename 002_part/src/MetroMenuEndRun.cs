@@ -154,13 +154,12 @@ public abstract class MetroMenuEndRun : MetroMenuPage
 
 	protected void CloseRewardsPopup()
 	{
-		// _rewardRedeemed is only ever set, never cleared, so rewards reach the status bar at most
-		// once per page. The index still advances on every close.
+		// Each level-up's rewards reach the status bar as its popup closes, unless the page set
+		// _rewardRedeemed. The index advances on every close.
 		if (!_rewardRedeemed)
 		{
 			List<List<Reward>> rewards = AutoSingleton<LevelsManager>.Instance.GetCurrentLevelUpRewards();
 			HandleRewards(rewards[_nbLvlUpHandled]);
-			_rewardRedeemed = true;
 		}
 		_nbLvlUpHandled++;
 		ClosePopup();

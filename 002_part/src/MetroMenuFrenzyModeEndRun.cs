@@ -197,15 +197,11 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			_mpBtn.Label.AlignmentOffset = 1f;
 			bottom.Add(_mpBtn);
 			// Below the unlock level (default 3), a tap shows the locked popup and a lock icon is
-			// attached. OnLevelUp removes the icon and wires navigation when that level is
-			// reached.
+			// attached. OnLevelUp removes the icon and the popup and wires navigation when that
+			// level is reached.
 			if (_previousLevel.Value < Database.KeyValuesDB.Get<int>(MULTIPLAYER.UNLOCK_LEVEL, 3))
 			{
-				((MetroWidget)_mpBtn).OnButtonClicked += delegate
-				{
-					MetroPopupMessage popup = MetroMenuPage.Create<MetroPopupMessage>().Setup("txt_multiplayerLockedTitle", "txt_multiplayerLockedMsg");
-					AutoSingleton<MetroMenuStack>.Instance.Push(popup, MetroAnimation.popup);
-				};
+				((MetroWidget)_mpBtn).OnButtonClicked += MultiplayerLockedFunc;
 				MetroLayout val = MetroLayout.Create(Direction.horizontal);
 				_mpBtn.Add(val);
 				val.Add(MetroSpacer.Create(3f));
@@ -384,6 +380,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		{
 			_mpBtn.Remove(_lockIcon).Destroy();
 			((MetroWidget)_mpBtn).SetStyle(MetroStyle.Highlight);
+			((MetroWidget)_mpBtn).OnButtonClicked -= MultiplayerLockedFunc;
 			((MetroWidget)_mpBtn).OnButtonClicked += GoToMultiplayerFunc;
 			((MetroWidget)_mpBtn).Reflow();
 		}
@@ -404,6 +401,12 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 	private void GoToBikeShopFunc()
 	{
 		AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.singlePlayerBikeSelection), false);
+	}
+
+	private void MultiplayerLockedFunc()
+	{
+		MetroPopupMessage popup = MetroMenuPage.Create<MetroPopupMessage>().Setup("txt_multiplayerLockedTitle", "txt_multiplayerLockedMsg");
+		AutoSingleton<MetroMenuStack>.Instance.Push(popup, MetroAnimation.popup);
 	}
 
 	private void GoToMultiplayerFunc()

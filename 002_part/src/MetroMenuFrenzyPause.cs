@@ -37,13 +37,13 @@ public class MetroMenuFrenzyPause : MetroMenuPause
 		((MetroWidget)val).OnButtonClicked += delegate
 		{
 			MetroPopupYesNoLater popup = MetroMenuPage.Create<MetroPopupYesNoLater>().Setup("txt_popupProgressLostTitle", "txt_popupProgressLostMsg", "txt_continue", MenuSpriteID.ICONHOME, "txt_cancel", MenuSpriteID.ICONPLAY, true, null);
-			// Resumes first, ends the game record with 0, unregisters mission events, then loads
+			// Resumes first, unregisters mission events, ends the game record with 0, then loads
 			// bike selection.
 			popup.OnButtonYes(delegate
 			{
 				AutoSingleton<PauseManager>.Instance.Resume();
-				GameEvents.OnGameRecordEnd(_bike, 0);
 				AutoSingleton<MissionManager>.Instance.UnRegisterGameEvents(_bike);
+				GameEvents.OnGameRecordEnd(_bike, 0);
 				AutoSingleton<LoadingManager>.Instance.Load(new LoadConfigMenu(LoadConfigMenu.NextMenuPage.singlePlayerBikeSelection), false);
 			});
 			popup.OnButtonNo(delegate

@@ -98,6 +98,13 @@ public class MetroMenuMain : MetroMenuPage
                 _multiplayerBadge.GetComponentInChildren<MetroLabel>().SetText(playerTurnMatches.Count.ToString());
             }
         }
+        else if (_multiplayerBadge != null)
+        {
+            // No match waits for the player any more, so the badge goes.
+            _multi.Remove(_multiplayerBadge).Destroy();
+            _multiplayerBadge = null;
+            _multi.Reflow();
+        }
     }
 
     MetroButton _facebookBtn;

@@ -56,7 +56,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
             h.Add(_leftFlag);
 
             _rightFlag = MetroIcon.Create(GameSpriteID.BANNERMULTIPLAYERFLAG, 2f);
-            _rightFlag.SetOffset(new Vector3(-7.8f, 12, 0.25f));
+            _rightFlag.SetOffset(new Vector3(7.8f, 12, 0.25f));
             h.Add(_rightFlag);
         }
 

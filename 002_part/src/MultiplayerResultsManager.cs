@@ -112,9 +112,9 @@ public class MultiplayerResultsManager : AutoSingleton<MultiplayerResultsManager
 		}
 
 		// Wait for replay end
-		if (opponentPuppet != null && playerPuppet != null)
+		if (opponentPuppet != null || playerPuppet != null)
 		{
-			while (!_stop && (!opponentPuppet.IsOver || !playerPuppet.IsOver))
+			while (!_stop && ((opponentPuppet != null && !opponentPuppet.IsOver) || (playerPuppet != null && !playerPuppet.IsOver)))
 			{
 				yield return null;
 			}

@@ -7,7 +7,7 @@ public static class RewardFactory
 {
 	/// <summary>
 	/// Builds a group from parsed JSON entries. A null list gives an empty group, and entries whose
-	/// Type is missing or unknown are skipped.
+	/// Type is missing or unknown are skipped, as are rewards whose RewardType is.
 	/// </summary>
 	public static RewardGroup FromArrayList(ArrayList al)
 	{
@@ -31,7 +31,11 @@ public static class RewardFactory
 				Hashtable[] rewardsData = JsonUtil.ExtractArrayList (jsonData, "Rewards").ToArray (typeof(Hashtable)) as Hashtable[];
 
 				for (int i=0; i<rewardsData.Length; ++i)
-					list.Add( Create (rewardsData[i]) );
+				{
+					Reward reward = Create (rewardsData[i]);
+					if (reward != null)
+						list.Add( reward );
+				}
 
 				if (al != null)
 				{
@@ -56,8 +60,7 @@ public static class RewardFactory
 	}
 	
 	/// <summary>
-	/// Returns null for a missing or unknown RewardType, so the lists built above can hold null
-	/// entries.
+	/// Returns null for a missing or unknown RewardType, which the lists built above leave out.
 	/// </summary>
 	public static Reward Create (Hashtable jsonData)
 	{

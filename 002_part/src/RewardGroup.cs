@@ -44,7 +44,10 @@ public class RewardGroup {
 		rewards.AddRange(_fixedRewards);
 		foreach( var wl in _randomRewards )
 		{
-			rewards.Add( wl.Pick() );
+			// A list with nothing to pick (no reward left, or no weight) gives no reward.
+			Reward pick = wl.Pick();
+			if( pick != null )
+				rewards.Add( pick );
 		}
 		return rewards;
 	}
@@ -68,20 +71,17 @@ public class RewardGroup {
 		}
 
 		// Random Rewards
-		if( _randomRewards != null && _randomRewards.Count > 0)
+		// Each weighted list is written as its own "random" entry, so reading this back gives one
+		// weighted list and one pick per list again.
+		foreach( var r in _randomRewards )
 		{
 			Hashtable randomRewardGroup = new Hashtable();
 			randomRewardGroup["Type"] = RewardsType.random.ToString();
 
 			ArrayList rewardJsonList = new ArrayList();
-			// All weighted lists are written into a single "random" entry, so reading this back
-			// gives one weighted list and one pick instead of one per list.
-			foreach( var r in _randomRewards )
-			{
-				List<WeightedList<Reward>.ListElement<Reward>> list = r.GetList();
-				foreach( var e in list )
-					rewardJsonList.Add( e.obj.ToJson() );
-			}
+			List<WeightedList<Reward>.ListElement<Reward>> list = r.GetList();
+			foreach( var e in list )
+				rewardJsonList.Add( e.obj.ToJson() );
 			randomRewardGroup["Rewards"] = rewardJsonList;
 			arrayList.Add( randomRewardGroup );
 		}

@@ -36,8 +36,8 @@ public class RiderJetPackBehaviour : RiderGadgetBehaviour
     {
         if (_rider != null && _rider.BikeController != null)
         {
-            // Enabled while crashed with gas left. The first true builds the prefab, and running
-            // out of gas only clears the flag.
+            // Enabled while crashed with gas left. The first true builds the prefab, which
+            // breaks away when the gas runs out.
             IsEnabled = _rider.BikeController.IsCrashed() && _gadget.GasLeft > 0;
         }
 
@@ -68,11 +68,17 @@ public class RiderJetPackBehaviour : RiderGadgetBehaviour
 
                 float groundHeight = AutoSingleton<GroundManager>.Instance.GetGroundHeight(rb.position.x);
                 float heightFromGround = rb.position.y - groundHeight;
-                // The division binds first: with MaxHeight 10 and height 12, t = min(12 - 2, 1) =
-                // 1, so vertical speed drops to 0. x is capped at MaxSpeed and z is reset to 0.
-                rb.velocity = new Vector3(Mathf.Min(rb.velocity.x, _gadget.MaxSpeed), heightFromGround > _gadget.MaxHeight ? Mathf.Lerp(rb.velocity.y, 0, Mathf.Min(heightFromGround - _gadget.MaxHeight / 5, 1)) : rb.velocity.y);
-                // Gas drains by the step length, so GasLeft counts seconds of thrust.
+                // Above MaxHeight, vertical speed is damped over 5 units: with MaxHeight 10 and
+                // height 12, t = min((12 - 10) / 5, 1) = 0.4. x is capped at MaxSpeed and z is
+                // reset to 0.
+                rb.velocity = new Vector3(Mathf.Min(rb.velocity.x, _gadget.MaxSpeed), heightFromGround > _gadget.MaxHeight ? Mathf.Lerp(rb.velocity.y, 0, Mathf.Min((heightFromGround - _gadget.MaxHeight) / 5, 1)) : rb.velocity.y);
+                // Gas drains by the step length, so GasLeft counts seconds of thrust. An empty
+                // jetpack breaks away.
                 _gadget.GasLeft -= Time.fixedDeltaTime;
+                if (_gadget.GasLeft <= 0)
+                {
+                    Breakaway();
+                }
             }
             else
             {

@@ -48,7 +48,8 @@ public class StuntBallCollider : MonoBehaviour
             Vector2 normalxy = new Vector2(normal.x, normal.y);
             normalxy.Normalize();
 
-            Vector3 vertical = _transform.TransformDirection(Vector3.one);            
+            // The pivot's own up axis, in the same local space as the normal.
+            Vector3 vertical = Vector3.up;
             Vector2 verticalxy = new Vector2(vertical.x, vertical.y);
             verticalxy.Normalize();
             

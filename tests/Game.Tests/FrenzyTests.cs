@@ -205,7 +205,7 @@ public class FrenzyTests {
 			TestHost.TapOn("text \"Next\"");
 		}
 		TestHost.RunUntil(() => Shows("sprite MenuSprite/iconRestart"), 5f);
-		Assert.True(Shows("text \"Level 3 - " + XP + " XP\"") && Shows("text \"" + (bucks + 200) + "\""));
+		Assert.True(Shows("text \"Level 3 - " + XP + " XP\"") && Shows("text \"" + (bucks + 200 + 300) + "\""));
 		Assert.False(Shows("sprite MenuSprite/iconLock"));
 
 		TestHost.Boot("FRENZY_TIMER", "1", "XP_STUNT", "2", "XP_ONEMETER", "0.5");

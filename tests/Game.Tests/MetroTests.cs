@@ -59,8 +59,9 @@ public class MetroTests {
 	[Fact]
 	public void RewardsFromJsonAreRedeemedExpensedAndOpenedCrateByCrate() {
 		Boot();
-		List<Reward> rewards = Rewards("[{\"Type\":\"fix\",\"Rewards\":[" + Loot("buck", 50) + ",{\"RewardType\":\"bikeReward\",\"BikeID\":\"dirt450\"}]},"
-			+ "{\"Type\":\"random\",\"Rewards\":[" + Loot("star", 5) + "]},{\"Type\":\"surprise\",\"Rewards\":[" + Loot("star", 9) + "]}]");
+		// Rewards of an unknown RewardType are left out, in a fixed list and in a weighted one.
+		List<Reward> rewards = Rewards("[{\"Type\":\"fix\",\"Rewards\":[" + Loot("buck", 50) + ",{\"RewardType\":\"bikeReward\",\"BikeID\":\"dirt450\"},{\"RewardType\":\"mystery\"}]},"
+			+ "{\"Type\":\"random\",\"Rewards\":[" + Loot("star", 5) + ",{\"RewardType\":\"mystery\"}]},{\"Type\":\"random\",\"Rewards\":[{}]},{\"Type\":\"surprise\",\"Rewards\":[" + Loot("star", 9) + "]}]");
 		Assert.Equal(new[] { "buck - 50", "dirt450 - 1", "star - 5" }, rewards.Select(r => r.ToString()));
 		rewards.ForEach(r => r.Redeem());
 		Assert.Equal(50, Amount("buck"));
@@ -241,6 +242,12 @@ public class MetroTests {
 		Assert.InRange(picks.Count(p => p == "star - 1"), 270, 330);
 		Assert.InRange(picks.Count(p => p == "buck - 1"), 70, 130);
 		Assert.DoesNotContain("battery - 1", picks);
+
+		// Saved and read back, a group still gives one pick per weighted list, and a bike its ID.
+		group = RewardFactory.FromArrayList(("[{\"Type\":\"fix\",\"Rewards\":[{\"RewardType\":\"bikeReward\",\"BikeID\":\"dirt450\"}]},"
+			+ "{\"Type\":\"random\",\"Rewards\":[" + Loot("buck", 1) + "]},{\"Type\":\"random\",\"Rewards\":[" + Loot("star", 1) + "]}]").arrayListFromJson());
+		Assert.Equal(new[] { "dirt450 - 1", "buck - 1", "star - 1" }, RewardFactory.FromArrayList(group.ToJsonData()).GetRewards().Select(r => r.ToString()));
+		Assert.Equal(" - 1", RewardFactory.Create("{\"RewardType\":\"bikeReward\",\"BikeID\":\"gone\"}".hashtableFromJson()).ToString());
 	}
 
 	[Fact]

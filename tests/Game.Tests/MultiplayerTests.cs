@@ -160,8 +160,10 @@ public class MultiplayerTests {
 		Assert.True(Shows("sprite MenuSprite/trophy") && !Shows("text \"Send\""));
 	}
 
-	[Fact]
-	public void ResultsPlayBothReplaysThenTheEndScreenAndGoStraightToItOnceSeen() {
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ResultsPlayTheReplaysThenTheEndScreenAndGoStraightToItOnceSeen(bool opponentReplay) {
 		TestHost.Boot("MULTIPLAYER_UNLOCK_LEVEL", "1");
 		Host.Run(0.5f);
 		Assert.True(AutoSingleton<BackendManager>.Instance.ArePlayerCredentialsValid());
@@ -172,14 +174,14 @@ public class MultiplayerTests {
 		GameServer.SignIn("Ann", "Ann", "Ann");
 		GameServer.GetMatchups("Ann", "Ann");
 		Assert.False(GameServer.SignIn(c.Rid, "wrong", "x"));
-		GameServer.PlayOpponentTurn("Ann", 30, GhostRun(30f, 2f));
+		GameServer.PlayOpponentTurn("Ann", 30, opponentReplay ? GhostRun(30f, 2f) : null);
 		MainMenu();
 		TestHost.TapOn("text \"Multiplayer\"");
 		TestHost.TapOn("text \"OK\"");
 		TestHost.TapOn("text \"See the result\"");
 		Host.Run(1f);
 		Assert.IsType<MultiplayerResultsHud>(Stack.Peek());
-		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(ReplayPuppet)).Length);
+		Assert.Equal(opponentReplay ? 2 : 1, UnityEngine.Object.FindObjectsOfType(typeof(ReplayPuppet)).Length);
 		TestHost.RunUntil(() => Stack.Peek() is MetroMenuMultiplayerModeEndRun, 10f);
 		Host.Run(2f);
 		Assert.True(Shows("text \"40 m\"") && Shows("text \"30 m\"") && Shows("sprite MenuSprite/trophy") && Shows("text \"Play your turn\""));

@@ -171,6 +171,12 @@ public class RidingTests {
 		// A gas pickup gives the jetpack half its value (2.5), up to its capacity.
 		Pickup(CollectibleType.gas, bike.RiderController.Position + bike.RiderController.Velocity * Time.fixedDeltaTime);
 		Assert.Equal(gadget.GasCapacity, gadget.GasLeft);
+
+		// Touched on, it burns all its gas and then breaks away.
+		Host.HoldTouch(0, 100f, 100f);
+		Host.Run(gadget.GasCapacity + 0.5f);
+		Host.ReleaseTouch(0);
+		Assert.Null(bike.RiderController.Rigidbody.transform.Find("JetPack(Clone)"));
 	}
 
 	[Fact]
@@ -185,6 +191,8 @@ public class RidingTests {
 		Assert.True(ball.IsEnabled && ball.Rigidbody != null);
 		TestHost.RunUntil(() => gadget.BounceLeft < 5, 5f);
 		Assert.Equal(4, gadget.BounceLeft);
+		// Each ground contact turns the squash axis to the ground's normal.
+		Assert.InRange(Mathf.Abs(ball.transform.Find("StuntBall(Clone)/MeshPivot").up.y), 0.98f, 1f);
 		TestHost.RunUntil(() => !ball.IsEnabled, 30f);
 		Assert.Equal(0, gadget.BounceLeft);
 		Assert.True(ball.transform.Find("StuntBall(Clone)/Pivot").gameObject.activeSelf);
@@ -299,6 +307,19 @@ public class RidingTests {
 		Contact(bike, true, true, 1);
 		Assert.Equal(grade, _stunts[_stunts.Count - 1]);
 		Assert.Equal(steps == 50, _stunts.Contains(StuntID.backWheelie));
+	}
+
+	[Fact]
+	public void AWheelieGoesOnAfterAJumpLandedOnItsWheelMeasuredFromTheLanding() {
+		BikeController bike = Trial();
+		Air(bike, 10);
+		Contact(bike, true, false, 50);
+		Contact(bike, false, false, 5);
+		Contact(bike, true, false, 1);
+		bike.transform.position += new Vector3(8f, 0f, 0f);
+		Contact(bike, true, false, 3);
+		Contact(bike, true, true, 1);
+		Assert.Equal(8, Stat(bike, GameStats.BikeStats.Type.maxWheelieDistance));
 	}
 
 	[Fact]
