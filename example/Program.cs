@@ -35,7 +35,7 @@ public static class Program {
 				GameServer.PutConfig(pair[0], File.ReadAllText(pair[1]));
 			}
 		}
-		Host.ResourcesFolder = Path.Combine(root, "002_part", "Resources");
+		Host.ResourcesFolder = Path.Combine(root, "Resources");
 		Host.PrefsPath = prefs;
 		Prefabs.Register();
 		new GameObject("Start", typeof(GameStartup));

@@ -19,7 +19,7 @@ public static class TestHost {
 	public static void Fresh() {
 		Host.Reset();
 		Host.LogLevel = 2;
-		Host.ResourcesFolder = Path.Combine(Root, "002_part", "Resources");
+		Host.ResourcesFolder = Path.Combine(Root, "Resources");
 		Host.PrefsPath = null;
 		foreach (Type hub in new[] { typeof(GameEvents), typeof(SystemEvents), typeof(BackendEvents), typeof(BackendCloudEvents), typeof(FacebookEvents), typeof(AdEvents) }) {
 			foreach (FieldInfo field in hub.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)) {
@@ -49,7 +49,7 @@ public static class TestHost {
 	public static void Boot(params string[] keyValues) {
 		Fresh();
 		Prefabs.Register();
-		string content = (string)File.ReadAllText(Path.Combine(Root, "002_part", "Resources", "KeyValues")).hashtableFromJson()["Content"];
+		string content = (string)File.ReadAllText(Path.Combine(Root, "Resources", "KeyValues")).hashtableFromJson()["Content"];
 		for (int i = 0; i < keyValues.Length; i += 2) {
 			content = string.Join("\n", content.Split('\n').Select(l => l.StartsWith(keyValues[i] + "\t") ? keyValues[i] + "\t" + keyValues[i + 1] : l));
 		}
