@@ -4,9 +4,9 @@ public class GameCloud
 {
 	public static Credentials CreateCredentials()
 	{
-		Hashtable hashtable = MiniJsonExtensions.hashtableFromJson(Preference.GetString("Backend", "{}"));
-		string rid = JsonUtil.ExtractString(hashtable, "Rid", null, false);
-		string rpwd = JsonUtil.ExtractString(hashtable, "Rpwd", null, false);
+		Hashtable backend = MiniJsonExtensions.hashtableFromJson(Preference.GetString("Backend", "{}"));
+		string rid = JsonUtil.ExtractString(backend, "Rid", null, false);
+		string rpwd = JsonUtil.ExtractString(backend, "Rpwd", null, false);
 		string gameCenterID = AutoSingleton<SocialManager>.Instance.GetGameCenterID();
 		string id_AndroidGameCenter = string.Empty;
 		string nick_GooglePlay = StringUtil.TruncName(AutoSingleton<SocialManager>.Instance.GooglePlayPlayerAlias(), 1);
@@ -20,8 +20,8 @@ public class GameCloud
 	public static Credentials CreateCredentials(Identity identity)
 	{
 		string id_AndroidGameCenter = string.Empty;
-		string nick_GooglePlay = ((identity.GoogleId != AutoSingleton<SocialManager>.Instance.GetGooglePlayID()) ? string.Empty : StringUtil.TruncName(AutoSingleton<SocialManager>.Instance.GooglePlayPlayerAlias(), 1));
-		string nick_Facebook = ((identity.FacebookId != AutoSingleton<SocialManager>.Instance.GetFacebookID()) ? string.Empty : AutoSingleton<GameFacebookManager>.Instance.PlayerAlias());
+		string nick_GooglePlay = (identity.GoogleId == AutoSingleton<SocialManager>.Instance.GetGooglePlayID()) ? StringUtil.TruncName(AutoSingleton<SocialManager>.Instance.GooglePlayPlayerAlias(), 1) : string.Empty;
+		string nick_Facebook = (identity.FacebookId == AutoSingleton<SocialManager>.Instance.GetFacebookID()) ? AutoSingleton<GameFacebookManager>.Instance.PlayerAlias() : string.Empty;
 		return new Credentials(identity.Rid(), identity.Pwd(), string.Empty, identity.FacebookId, GameFacebookManager.GetFacebookToken(), nick_Facebook, identity.GameCenterId, id_AndroidGameCenter, identity.GoogleId, nick_GooglePlay);
 	}
 
@@ -32,59 +32,59 @@ public class GameCloud
 
 	public static Hashtable GetPublicData()
 	{
-		Hashtable hashtable = new Hashtable();
+		Hashtable publicData = new Hashtable();
 		System.Collections.Generic.Dictionary<SkinSection, SkinConfig> currentSkins = AutoSingleton<SkinsManager>.Instance.GetCurrentSkins();
-		hashtable["headSkinID"] = ((!currentSkins.ContainsKey(SkinSection.head)) ? string.Empty : currentSkins[SkinSection.head].SkinID);
-		hashtable["bodySkinID"] = ((!currentSkins.ContainsKey(SkinSection.body)) ? string.Empty : currentSkins[SkinSection.body].SkinID);
-		return hashtable;
+		publicData["headSkinID"] = currentSkins.ContainsKey(SkinSection.head) ? currentSkins[SkinSection.head].SkinID : string.Empty;
+		publicData["bodySkinID"] = currentSkins.ContainsKey(SkinSection.body) ? currentSkins[SkinSection.body].SkinID : string.Empty;
+		return publicData;
 	}
 
 	public static void OnOverwriteData(Hashtable newPreferenceData)
 	{
-		Hashtable hashtable = Preference.Data();
+		Hashtable currentData = Preference.Data();
 		if (newPreferenceData == null)
 		{
 			newPreferenceData = new Hashtable();
 		}
-		string text = "FacebookPlayerId";
-		string text2 = "FacebookPlayerAlias";
-		string text3 = "FacebookLoginHistory";
-		string text4 = "OldValnevexID";
-		newPreferenceData[text] = ((!hashtable.ContainsKey(text)) ? string.Empty : hashtable[text]);
-		newPreferenceData[text2] = ((!hashtable.ContainsKey(text2)) ? string.Empty : hashtable[text2]);
-		newPreferenceData[text4] = ((!hashtable.ContainsKey(text4)) ? string.Empty : hashtable[text4]);
-		newPreferenceData[text3] = ((!hashtable.ContainsKey(text3)) ? string.Empty : hashtable[text3]);
+		string facebookPlayerIdKey = "FacebookPlayerId";
+		string facebookPlayerAliasKey = "FacebookPlayerAlias";
+		string facebookLoginHistoryKey = "FacebookLoginHistory";
+		string oldValnevexIdKey = "OldValnevexID";
+		newPreferenceData[facebookPlayerIdKey] = currentData.ContainsKey(facebookPlayerIdKey) ? currentData[facebookPlayerIdKey] : string.Empty;
+		newPreferenceData[facebookPlayerAliasKey] = currentData.ContainsKey(facebookPlayerAliasKey) ? currentData[facebookPlayerAliasKey] : string.Empty;
+		newPreferenceData[oldValnevexIdKey] = currentData.ContainsKey(oldValnevexIdKey) ? currentData[oldValnevexIdKey] : string.Empty;
+		newPreferenceData[facebookLoginHistoryKey] = currentData.ContainsKey(facebookLoginHistoryKey) ? currentData[facebookLoginHistoryKey] : string.Empty;
 		Preference.OverwriteData(newPreferenceData);
 		BackendCloudEvents.OnGameLoadedFromCloud();
 	}
 
 	public static bool AutoResolveProfileConflict(HashedProfileData conflictingProfile)
 	{
-		int xP = AutoSingleton<LevelsManager>.Instance.Current.GetXP();
-		int xP2 = GetXP(conflictingProfile.PrivateData);
-		bool result = xP2 > xP;
-		if (xP == xP2)
+		int localXP = AutoSingleton<LevelsManager>.Instance.Current.GetXP();
+		int cloudXP = GetXP(conflictingProfile.PrivateData);
+		bool result = cloudXP > localXP;
+		if (localXP == cloudXP)
 		{
 			int bucksTransactionCount = AutoSingleton<PersistenceManager>.Instance.BucksTransactionCount;
-			int num = 0;
+			int cloudBucksTransactionCount = 0;
 			if (conflictingProfile.PrivateData != null)
 			{
-				num = JsonUtil.ExtractInt(conflictingProfile.PrivateData, "_bucksTransactionCount", 0, false);
-				result = num > bucksTransactionCount;
-				if (bucksTransactionCount == num)
+				cloudBucksTransactionCount = JsonUtil.ExtractInt(conflictingProfile.PrivateData, "_bucksTransactionCount", 0, false);
+				result = cloudBucksTransactionCount > bucksTransactionCount;
+				if (bucksTransactionCount == cloudBucksTransactionCount)
 				{
 					LootItem lootItem = LootItemFactory.Create("buck");
-					int amount = AutoSingleton<LootManager>.Instance.Get(lootItem).Amount;
-					int num2 = 0;
-					string text = JsonUtil.ExtractString(conflictingProfile.PrivateData, "LootManager", null, false);
-					if (!string.IsNullOrEmpty(text))
+					int bucks = AutoSingleton<LootManager>.Instance.Get(lootItem).Amount;
+					int cloudBucks = 0;
+					string lootManagerJson = JsonUtil.ExtractString(conflictingProfile.PrivateData, "LootManager", null, false);
+					if (!string.IsNullOrEmpty(lootManagerJson))
 					{
-						Hashtable hashtable = MiniJsonExtensions.hashtableFromJson(text);
-						Hashtable hash = JsonUtil.ExtractHashtable(hashtable, "LootInventory", new Hashtable(), false);
-						LootManager.LootInventory lootInventory = new LootManager.LootInventory(hash);
-						num2 = ((!lootInventory.ContainsKey(lootItem)) ? 0 : lootInventory[lootItem].Amount);
+						Hashtable lootManagerData = MiniJsonExtensions.hashtableFromJson(lootManagerJson);
+						Hashtable inventoryData = JsonUtil.ExtractHashtable(lootManagerData, "LootInventory", new Hashtable(), false);
+						LootManager.LootInventory lootInventory = new LootManager.LootInventory(inventoryData);
+						cloudBucks = lootInventory.ContainsKey(lootItem) ? lootInventory[lootItem].Amount : 0;
 					}
-					result = num2 > amount;
+					result = cloudBucks > bucks;
 				}
 			}
 		}
