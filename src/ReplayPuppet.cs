@@ -35,47 +35,46 @@ public class ReplayPuppet : MonoBehaviour
     /// </summary>
     public static ReplayPuppet Create(Bike bike, Replay replay, float zOffset, string displayName, Dictionary<SkinSection, string> skins, bool fade, int distance = 0)
     {
-        Dictionary<SkinSection, SkinConfig> dictionary = new Dictionary<SkinSection, SkinConfig>();
-        dictionary.Add(SkinSection.head, AutoSingleton<SkinsManager>.Instance.GetSkin(SkinSection.head, skins[SkinSection.head]));
-        dictionary.Add(SkinSection.body, AutoSingleton<SkinsManager>.Instance.GetSkin(SkinSection.body, skins[SkinSection.body]));
-        return ReplayPuppet.Create(bike, replay, zOffset, displayName, dictionary, fade, distance);
+        Dictionary<SkinSection, SkinConfig> skinConfigs = new Dictionary<SkinSection, SkinConfig>();
+        skinConfigs.Add(SkinSection.head, AutoSingleton<SkinsManager>.Instance.GetSkin(SkinSection.head, skins[SkinSection.head]));
+        skinConfigs.Add(SkinSection.body, AutoSingleton<SkinsManager>.Instance.GetSkin(SkinSection.body, skins[SkinSection.body]));
+        return Create(bike, replay, zOffset, displayName, skinConfigs, fade, distance);
     }
 
     public static ReplayPuppet Create(Bike bike, Replay replay, float zOffset, string displayName, Dictionary<SkinSection, SkinConfig> skins, bool fade, int distance = 0)
     {
-        GameObject gameObject = bike.VisualInstance;
+        GameObject bikeObject = bike.VisualInstance;
         // Only x and y are replayed later, so this z is kept for the whole run.
-        gameObject.transform.position = Vector3.forward * zOffset;
-        gameObject.name = "Bike";
-        GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("Basic/GhostRider"), Vector3.forward * zOffset, Quaternion.identity) as GameObject;
-        gameObject2.name = "Rider";
+        bikeObject.transform.position = Vector3.forward * zOffset;
+        bikeObject.name = "Bike";
+        GameObject riderObject = UnityEngine.Object.Instantiate(Resources.Load("Basic/GhostRider"), Vector3.forward * zOffset, Quaternion.identity) as GameObject;
+        riderObject.name = "Rider";
         // The rider stays a child of the bike while sample paths are resolved and the fade runs.
         // This lets paths into the rider resolve and fades its renderers too. It is detached
         // afterwards.
-        gameObject2.transform.parent = gameObject.transform;
-        Dictionary<Transform, List<ReplayFrame>> dictionary = new Dictionary<Transform, List<ReplayFrame>>();
+        riderObject.transform.parent = bikeObject.transform;
+        Dictionary<Transform, List<ReplayFrame>> playedSamples = new Dictionary<Transform, List<ReplayFrame>>();
         Dictionary<string, List<ReplayFrame>> samples = replay.GetSamples();
         foreach (string key in samples.Keys)
         {
             // The part of each path up to the first '/' is dropped and the rest is looked up under
             // this bike, e.g. "A/Pivot/Wheel" becomes "Pivot/Wheel". A path without '/' maps to
             // the bike root. Paths that are not found are skipped and never played.
-            int num = key.IndexOf('/');
-            Transform transform = (num >= 0) ? gameObject.transform.Find(key.Remove(0, num + 1)) : gameObject.transform;
-            if (transform != null)
+            int slash = key.IndexOf('/');
+            Transform part = (slash >= 0) ? bikeObject.transform.Find(key.Remove(0, slash + 1)) : bikeObject.transform;
+            if (part != null)
             {
-                dictionary.Add(transform, samples[key]);
+                playedSamples.Add(part, samples[key]);
             }
         }
-        RiderController component = gameObject2.GetComponent<RiderController>();
-        SkinConfig skinConfig = skins[SkinSection.head];
-        SkinConfig skinConfig2 = skins[SkinSection.body];
-        component.ApplySkin(skinConfig);
-        component.ApplySkin(skinConfig2);
+        RiderController rider = riderObject.GetComponent<RiderController>();
+        SkinConfig headSkin = skins[SkinSection.head];
+        SkinConfig bodySkin = skins[SkinSection.body];
+        rider.ApplySkin(headSkin);
+        rider.ApplySkin(bodySkin);
         if (fade)
         {
-            Renderer[] componentsInChildren = gameObject.GetComponentsInChildren<Renderer>();
-            foreach (Renderer renderer in componentsInChildren)
+            foreach (Renderer renderer in bikeObject.GetComponentsInChildren<Renderer>())
             {
                 if (renderer.material.HasProperty("_Color"))
                 {
@@ -88,47 +87,45 @@ public class ReplayPuppet : MonoBehaviour
                 }
             }
         }
-        gameObject.name = "GhostBike";
-        gameObject2.name = "GhostRider";
-        gameObject2.transform.parent = null;
-        Transform butt = component._butt;
-        MetroWidgetGhostIndicator.Create(butt, displayName, "RiderSprite/" + skinConfig.Path + "/Helmet", distance);
-        ReplayPuppet result = gameObject.AddComponent<ReplayPuppet>().Setup(bike, replay, dictionary, butt, distance);
-        return result;
+        bikeObject.name = "GhostBike";
+        riderObject.name = "GhostRider";
+        riderObject.transform.parent = null;
+        Transform butt = rider._butt;
+        MetroWidgetGhostIndicator.Create(butt, displayName, "RiderSprite/" + headSkin.Path + "/Helmet", distance);
+        return bikeObject.AddComponent<ReplayPuppet>().Setup(bike, replay, playedSamples, butt, distance);
     }
 
     private ReplayPuppet Setup(Bike bike, Replay replay, Dictionary<Transform, List<ReplayFrame>> samples, Transform target, int distance)
     {
         Bike = bike;
-        _crashBehaviour = base.gameObject.AddComponent<BikeCrashBehaviour>();
-        _bikeTransform = base.transform;
+        _crashBehaviour = gameObject.AddComponent<BikeCrashBehaviour>();
+        _bikeTransform = transform;
         _target = target;
         _distance = distance;
         _replay = replay;
         _samples = samples;
-        MetroSkin.SetLayer(base.gameObject, 0);
+        MetroSkin.SetLayer(gameObject, 0);
         _wheels = new List<Transform>();
         // The bike must have a "Pivot" child. Its direct children whose names contain "Wheel" are
         // spun during playback.
-        Transform transform = _bikeTransform.Find("Pivot");
-        foreach (object obj in transform)
+        Transform pivot = _bikeTransform.Find("Pivot");
+        foreach (Transform child in pivot)
         {
-            Transform transform2 = (Transform)obj;
-            if (transform2.name.Contains("Wheel"))
+            if (child.name.Contains("Wheel"))
             {
-                _wheels.Add(transform2);
+                _wheels.Add(child);
             }
         }
         if (_wheels.Count <= 0)
         {
-            Debug.LogWarning("Giving up on rotating wheels on bike: " + base.name);
+            Debug.LogWarning("Giving up on rotating wheels on bike: " + name);
         }
         else
         {
-            float x = RendererBounds.ComputeBounds(_wheels[0]).extents.x;
+            float radius = RendererBounds.ComputeBounds(_wheels[0]).extents.x;
             // Half the bounds width is taken as the radius. For example, r = 0.5 gives 1 / 3.14,
             // about 0.318 turns per unit travelled.
-            _invWheelCircumference = 1f / (6.28318548f * x);
+            _invWheelCircumference = 1f / (6.28318548f * radius);
         }
         return this;
     }
@@ -140,7 +137,7 @@ public class ReplayPuppet : MonoBehaviour
 
     public void Play()
     {
-        base.StartCoroutine(PlayReplayCR());
+        StartCoroutine(PlayReplayCR());
     }
 
     private IEnumerator PlayReplayCR()
@@ -148,7 +145,7 @@ public class ReplayPuppet : MonoBehaviour
         IsOver = false;
         int len = _replay.GetLength();
         int rate = _replay.Rate();
-        float invRate = 1f / (float)rate;
+        float invRate = 1f / rate;
         // Starts at 1 because each step blends from frame i-1 to frame i. With fewer than two
         // frames nothing plays and IsOver is set at once.
         int i = 1;
@@ -159,7 +156,7 @@ public class ReplayPuppet : MonoBehaviour
         ParticleSystem megaBoostFX = PrefabSingleton<GameSpecialFXManager>.Instance.AddBikeMegaBoostFX(_bikeTransform);
         ParticleSystem slammingFX = PrefabSingleton<GameSpecialFXManager>.Instance.AddSlamLinesFX(_target);
         ParticleSystem forceItemFX = null;
-        bool _crashed = false;
+        bool crashed = false;
         while (i < len)
         {
             // Events are consumed in list order, which the recording keeps ascending by frame.
@@ -187,7 +184,7 @@ public class ReplayPuppet : MonoBehaviour
                     case ReplayEvent.Type.forceItemStart:
                         // After a crash, effects are placed on the rider target instead of the
                         // bike.
-                        forceItemFX = PrefabSingleton<GameSpecialFXManager>.Instance.AddAccelLinesFX((!_crashed) ? _bikeTransform : _target);
+                        forceItemFX = PrefabSingleton<GameSpecialFXManager>.Instance.AddAccelLinesFX(crashed ? _target : _bikeTransform);
                         forceItemFX.Play();
                         PrefabSingleton<GameSoundManager>.Instance.PlayAccelSound();
                         break;
@@ -199,12 +196,12 @@ public class ReplayPuppet : MonoBehaviour
                         }
                         break;
                     case ReplayEvent.Type.mineItem:
-                        Vector3 pos = (!_crashed) ? _bikeTransform.position : _target.position;
+                        Vector3 pos = crashed ? _target.position : _bikeTransform.position;
                         pos += new Vector3(1f, -0.5f, 0f);
                         AutoSingleton<ExplosionManager>.Instance.Explode(pos, true, true, true);
                         break;
                     case ReplayEvent.Type.crash:
-                        _crashed = true;
+                        crashed = true;
                         megaBoostFX.Stop();
                         PrefabSingleton<GameSoundManager>.Instance.StopOverdriveSound();
                         AutoSingleton<ExplosionManager>.Instance.Explode(_bikeTransform.position, true, true, false);
@@ -229,8 +226,8 @@ public class ReplayPuppet : MonoBehaviour
             }
             // Frame i is due i / rate seconds after the start, e.g. frame 3 at 0.2 s for a rate of
             // 15.
-            float prevFrametime = startingTime + (float)(i - 1) * invRate;
-            float frameTime = startingTime + (float)i * invRate;
+            float prevFrametime = startingTime + (i - 1) * invRate;
+            float frameTime = startingTime + i * invRate;
             // Time only advances by deltaTime. After a slow frame, whole sample steps are skipped
             // without being drawn so playback catches up with real time.
             while (time < frameTime)
@@ -239,36 +236,36 @@ public class ReplayPuppet : MonoBehaviour
                 // This is read before the transforms move, so the wheel spin follows the bike
                 // root's x change during this tick.
                 float prevTXPos = _bikeTransform.position.x;
-                foreach (Transform transform in _samples.Keys)
+                foreach (Transform part in _samples.Keys)
                 {
                     // Every played list must have at least len entries, or this index throws.
-                    List<ReplayFrame> samples = _samples[transform];
+                    List<ReplayFrame> samples = _samples[part];
                     ReplayFrame prevFrame = samples[i - 1];
                     ReplayFrame frame = samples[i];
                     Vector2 prevPosition = prevFrame.Position();
                     Quaternion prevRotation = prevFrame.Rotation();
                     Vector2 position = frame.Position();
                     Quaternion rotation = frame.Rotation();
-                    Vector2 vector = Vector2.Lerp(prevPosition, position, t);
-                    Quaternion rotation2 = Quaternion.Lerp(prevRotation, rotation, t);
+                    Vector2 lerpedPosition = Vector2.Lerp(prevPosition, position, t);
+                    Quaternion lerpedRotation = Quaternion.Lerp(prevRotation, rotation, t);
                     // z is kept, so only the recorded x and y are applied.
-                    transform.position = new Vector3(vector.x, vector.y, transform.position.z);
-                    transform.rotation = rotation2;
+                    part.position = new Vector3(lerpedPosition.x, lerpedPosition.y, part.position.z);
+                    part.rotation = lerpedRotation;
                 }
                 if (_wheels.Count > 0)
                 {
-                    float num = _bikeTransform.position.x - prevTXPos;
-                    foreach (Transform transform2 in _wheels)
+                    float travelled = _bikeTransform.position.x - prevTXPos;
+                    foreach (Transform wheel in _wheels)
                     {
                         // One circumference of travel turns the wheel -360 degrees about z, and
                         // moving backwards spins it the other way.
-                        transform2.Rotate(0f, 0f, num * _invWheelCircumference * -360f);
+                        wheel.Rotate(0f, 0f, travelled * _invWheelCircumference * -360f);
                     }
                 }
-                int num2 = Mathf.CeilToInt(_target.position.x);
+                int targetDistance = Mathf.CeilToInt(_target.position.x);
                 // A distance of 0 disables the flag. Once the distance is reached, the flag is
                 // requested on every tick.
-                if (_distance > 0 && num2 >= _distance)
+                if (_distance > 0 && targetDistance >= _distance)
                 {
                     AutoSingleton<GroundManager>.Instance.ShowOpponentFlag();
                 }
