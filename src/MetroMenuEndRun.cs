@@ -141,13 +141,13 @@ public abstract class MetroMenuEndRun : MetroMenuPage
 			// Only buck and star items update the status bar. Any other reward is ignored here.
 			if (reward is LootItemReward)
 			{
-				LootItemReward b = (LootItemReward)reward;
+				LootItemReward lootReward = (LootItemReward)reward;
 
-				LootItem item = b.Inventory.LootItem;
+				LootItem item = lootReward.Inventory.LootItem;
 				if (item.ID == "buck")
-					_statusBar.BucksWidget.AddInventory(b.Inventory);
-				else if (b.Inventory.LootItem.ID == "star")
-					_statusBar.StarsWidget.AddInventory(b.Inventory);
+					_statusBar.BucksWidget.AddInventory(lootReward.Inventory);
+				else if (lootReward.Inventory.LootItem.ID == "star")
+					_statusBar.StarsWidget.AddInventory(lootReward.Inventory);
 			}
 		}
 	}
@@ -170,12 +170,12 @@ public abstract class MetroMenuEndRun : MetroMenuPage
 		yield return null;
 		// The scale is eased over the whole span. For example, from 2 to 1 gives a span of -1, so
 		// x = 0.5 yields a scale of 1.5.
-		float at = to - from;
+		float span = to - from;
 		RealtimeDuration delay = new RealtimeDuration(MetroSkin.MetroAnimationDuration);
 		while (!delay.IsDone())
 		{
 			float x = Mathfx.Berp(0, 1, delay.Value01());
-			icon.SetScale(from + at * x);
+			icon.SetScale(from + span * x);
 			yield return null;
 		}
 		PrefabSingleton<GameSoundManager>.Instance.PlayStampSound();

@@ -30,8 +30,8 @@ public class MetroPopupOffer : MetroPopupPage 				// SPECIAL OFFER POPUP
 		else contentLayout.Add(MetroSpacer.Create(2.0f));
 		
 		// MESSAGE
-		string messageMessage = messageString.Localize().Wrap(GetPopupMsgWrapLength());
-		MetroLabel messageTextLabel = MetroLabel.Create(messageMessage);
+		string message = messageString.Localize().Wrap(GetPopupMsgWrapLength());
+		MetroLabel messageTextLabel = MetroLabel.Create(message);
 		messageTextLabel.SetMass(7);
 		messageTextLabel.SetStyle(MetroStyle.PopupMsg);
 		messageTextLabel.SetAlignment(MetroAlign.Center);
@@ -82,7 +82,6 @@ public class MetroPopupOffer : MetroPopupPage 				// SPECIAL OFFER POPUP
 	
 	protected override Rect ViewRect()
 	{
-		Rect rect = new Rect(-Camera.HalfScreenWidth * 0.8f, -Camera.HalfScreenHeight * 0.9f, Camera.ScreenWidth * 0.8f, Camera.ScreenHeight * 0.9f);
-		return rect;
+		return new Rect(-Camera.HalfScreenWidth * 0.8f, -Camera.HalfScreenHeight * 0.9f, Camera.ScreenWidth * 0.8f, Camera.ScreenHeight * 0.9f);
 	}
 }

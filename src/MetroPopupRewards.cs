@@ -16,16 +16,16 @@ public class MetroPopupRewards : MetroPopupPage
 		layout.Add(titleLayout);
 		
 		if (iconName != null) {	// Header
-			MetroIcon icon1 = MetroIcon.Create(iconName, 1.0f);
-			titleLayout.Add(icon1);
+			MetroIcon leftIcon = MetroIcon.Create(iconName, 1.0f);
+			titleLayout.Add(leftIcon);
 		}
 		titleLayout.Add(MetroLabel.Create (titleStr).SetStyle (MetroStyle.UnderlinedCenteredTitle));		
 		if (iconName != null) {
-			MetroIcon icon2 = MetroIcon.Create(iconName, 1.0f);
-			Vector3 scale = icon2.transform.localScale;
+			MetroIcon rightIcon = MetroIcon.Create(iconName, 1.0f);
+			Vector3 scale = rightIcon.transform.localScale;
 			scale.x = -scale.x;
-			icon2.transform.localScale = scale;
-			titleLayout.Add(icon2);
+			rightIcon.transform.localScale = scale;
+			titleLayout.Add(rightIcon);
 		}
 		
 		MetroLabel subtitle = MetroLabel.Create (subtitleStr);
@@ -86,7 +86,7 @@ public class MetroPopupRewards : MetroPopupPage
 		
 		layout.Add(MetroSpacer.Create(1.0f));
 		
-		return layout as MetroWidget;
+		return layout;
 	}
 	
 	private void ClosePopup() {

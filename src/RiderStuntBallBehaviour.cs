@@ -110,11 +110,11 @@ public class RiderStuntBallBehaviour : RiderGadgetBehaviour
         if (_pivot != null)
         {
             _pivot.gameObject.SetActive(true);
-            foreach (Rigidbody r in _pivot.GetComponentsInChildren<Rigidbody>())
+            foreach (Rigidbody piece in _pivot.GetComponentsInChildren<Rigidbody>())
             {
                 // Pieces fly with x between -25 and 25 and y between 20 and 30.
-                r.velocity = new Vector3(randomX.Pick(), randomY.Pick(), 0);
-                r.angularVelocity = new Vector3(0, 0, randomAngularVelocity.Pick());
+                piece.velocity = new Vector3(randomX.Pick(), randomY.Pick(), 0);
+                piece.angularVelocity = new Vector3(0, 0, randomAngularVelocity.Pick());
             }
         }
 

@@ -63,12 +63,12 @@ public class ScoreProviderLocal : ScoreProvider
 			foreach (KeyValuePair<LeaderboardType, List<LeaderboardScore>> entry in _scoresCache)
 			{
 				List<LeaderboardScore> scores = entry.Value;
-				Hashtable t = new Hashtable();
+				Hashtable best = new Hashtable();
 				if (scores.Count > 0)
 				{
-					t["score"] = scores[0]._value;
-					t["bikeID"] = scores[0]._bikeID;
-					data[entry.Key.ToString()] = t;
+					best["score"] = scores[0]._value;
+					best["bikeID"] = scores[0]._bikeID;
+					data[entry.Key.ToString()] = best;
 				}
 			}
 			Preference.SetString("LocalLeaderboards", data.toJson());
@@ -88,23 +88,23 @@ public class ScoreProviderLocal : ScoreProvider
 				: (AutoSingleton<SocialManager>.Instance.IsLoggedIn(SocialPlatform.gameCenter) ? SocialPlatform.gameCenter : SocialPlatform.offline));
 			if (!string.IsNullOrEmpty(playerId))
 			{
-				Action<LeaderboardType> now = delegate(LeaderboardType leaderboardType)
+				Action<LeaderboardType> loadSaved = delegate(LeaderboardType leaderboardType)
 				{
-					Hashtable value = data.ExtractHashtable(leaderboardType.ToString(), new Hashtable());
-					long score = value.ExtractLong("score", 0L);
-					string bikeId = value.ExtractString("bikeID");
+					Hashtable saved = data.ExtractHashtable(leaderboardType.ToString(), new Hashtable());
+					long score = saved.ExtractLong("score", 0L);
+					string bikeId = saved.ExtractString("bikeID");
 					if (score > 0)
 					{
-						List<LeaderboardScore> list = new List<LeaderboardScore>();
-						list.Add(new LeaderboardScore("txt_otherYou".Localize(), playerId, score, platform, bikeId));
-						OnRetrieveScores(leaderboardType, list);
+						List<LeaderboardScore> scores = new List<LeaderboardScore>();
+						scores.Add(new LeaderboardScore("txt_otherYou".Localize(), playerId, score, platform, bikeId));
+						OnRetrieveScores(leaderboardType, scores);
 					}
 				};
-				now(LeaderboardType.longestDistance);
-				now(LeaderboardType.best1kTime);
-				now(LeaderboardType.best2kTime);
-				now(LeaderboardType.best5kTime);
-				now(LeaderboardType.mostBucksPickedUpSingleRun);
+				loadSaved(LeaderboardType.longestDistance);
+				loadSaved(LeaderboardType.best1kTime);
+				loadSaved(LeaderboardType.best2kTime);
+				loadSaved(LeaderboardType.best5kTime);
+				loadSaved(LeaderboardType.mostBucksPickedUpSingleRun);
 			}
 		}
 	}
