@@ -8,30 +8,30 @@ public class ReplayEvent
 {
     public ReplayEvent(int frame, ReplayEvent.Type type)
     {
-        this._data = new byte[8];
-        Buffer.BlockCopy(BitConverter.GetBytes(frame), 0, this._data, 0, 4);
-        Buffer.BlockCopy(BitConverter.GetBytes((int)type), 0, this._data, 4, 4);
+        _data = new byte[Size];
+        Buffer.BlockCopy(BitConverter.GetBytes(frame), 0, _data, 0, 4);
+        Buffer.BlockCopy(BitConverter.GetBytes((int)type), 0, _data, 4, 4);
     }
 
     public ReplayEvent(byte[] data)
     {
-        this._data = new byte[8];
-        Buffer.BlockCopy(data, 0, this._data, 0, 8);
+        _data = new byte[Size];
+        Buffer.BlockCopy(data, 0, _data, 0, Size);
     }
 
     public int Frame()
     {
-        return BitConverter.ToInt32(this._data, 0);
+        return BitConverter.ToInt32(_data, 0);
     }
 
     public ReplayEvent.Type EventType()
     {
-        return (ReplayEvent.Type)BitConverter.ToInt32(this._data, 4);
+        return (ReplayEvent.Type)BitConverter.ToInt32(_data, 4);
     }
 
     public byte[] ToByteArray()
     {
-        return this._data;
+        return _data;
     }
 
     public const int Size = 8;
