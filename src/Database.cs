@@ -85,11 +85,11 @@ public class Database : AutoSingleton<Database> {
 	}
 
 	public void OnApplicationPause(bool pause) {
-		if (pause == true) {
+		if (pause) {
 			
-			_timeLastPause = DateTime.UtcNow;;
+			_timeLastPause = DateTime.UtcNow;
 			
-		} else if (pause == false) {
+		} else {
 			TimeSpan elapsedTime = DateTime.UtcNow - _timeLastPause;
 			// A resume after more than 10 seconds triggers a refresh, and exactly 10 does not. A
 			// resume with no recorded pause measures from DateTime.MinValue and always refreshes.
