@@ -25,11 +25,11 @@ public class BikeEngineSound : MonoBehaviour
         GameEvents.CrashEvent += OnCrash; //Don't muck the sound!
         _bikeBoost = this.GetComponent<BikeBoost>();
 
-        BikeCategory bModel = _bike.Bike.BikeConfig.Category;
+        BikeCategory category = _bike.Bike.BikeConfig.Category;
         String clipStart = string.Empty;
         String clipLoop = string.Empty;
         
-        switch (bModel)
+        switch (category)
         {
             case BikeCategory.motocross:
                 clipStart = "MotocrossEngineStart";

@@ -40,8 +40,8 @@ public class CollectibleItem : CollidableItem
 
 		// Move to bike
         Duration delay = new Duration(0.5f);
-        GameSpecialFXManager gsfxm = PrefabSingleton<GameSpecialFXManager>.Instance;
-        Transform trail = gsfxm.AddCollectibleTrail(_transform.GetChild(0), _collectibleType);
+        GameSpecialFXManager specialFX = PrefabSingleton<GameSpecialFXManager>.Instance;
+        Transform trail = specialFX.AddCollectibleTrail(_transform.GetChild(0), _collectibleType);
         Vector3 from = Position;
         Quaternion rotFrom = _transform.rotation;
         float scaleFrom = 1.0f;
@@ -67,7 +67,7 @@ public class CollectibleItem : CollidableItem
 	
         // End settings
         PrefabSingleton<GameSoundManager>.Instance.PlayCollectibleSound(_collectibleType);
-        gsfxm.AddCollectibleCollectFX(Position, _collectibleType);
+        specialFX.AddCollectibleCollectFX(Position, _collectibleType);
 
         // The award is made however the flight ended, including when the target was lost.
         OnCollect(bike, rider);

@@ -14,27 +14,27 @@ public class MetroMenuFrenzyPause : MetroMenuPause
 
 	protected override MetroLayout CreateMiddleLayout()
 	{
-		MetroLayout val = MetroLayout.Create(Direction.vertical);
-		val.Add(MetroSpacer.Create());
-		return val;
+		MetroLayout layout = MetroLayout.Create(Direction.vertical);
+		layout.Add(MetroSpacer.Create());
+		return layout;
 	}
 
 	protected override MetroLayout CreateBottomLayout()
 	{
-		MetroLayout val = MetroLayout.Create(Direction.horizontal);
-		val.Add(CreateSoundFXButton().SetMass(3f));
-		val.Add(CreateMusicButton().SetMass(3f));
-		val.Add(MetroSpacer.Create(3f));
-		val.Add(CreateBikeButton().SetMass(4f));
-		val.Add(MetroSpacer.Create());
-		val.Add(CreateResumeButton().SetMass(6f));
-		return val;
+		MetroLayout layout = MetroLayout.Create(Direction.horizontal);
+		layout.Add(CreateSoundFXButton().SetMass(3f));
+		layout.Add(CreateMusicButton().SetMass(3f));
+		layout.Add(MetroSpacer.Create(3f));
+		layout.Add(CreateBikeButton().SetMass(4f));
+		layout.Add(MetroSpacer.Create());
+		layout.Add(CreateResumeButton().SetMass(6f));
+		return layout;
 	}
 
 	protected MetroWidget CreateBikeButton()
 	{
-		MetroButton val = MetroButton.Create();
-		((MetroWidget)val).OnButtonClicked += delegate
+		MetroButton button = MetroButton.Create();
+		((MetroWidget)button).OnButtonClicked += delegate
 		{
 			MetroPopupYesNoLater popup = MetroMenuPage.Create<MetroPopupYesNoLater>().Setup("txt_popupProgressLostTitle", "txt_popupProgressLostMsg", "txt_continue", MenuSpriteID.ICONHOME, "txt_cancel", MenuSpriteID.ICONPLAY, true, null);
 			// Resumes first, unregisters mission events, ends the game record with 0, then loads
@@ -52,14 +52,14 @@ public class MetroMenuFrenzyPause : MetroMenuPause
 			});
 			AutoSingleton<MetroMenuStack>.Instance.Push(popup, MetroAnimation.popup);
 		};
-		val.Add(MetroIcon.Create(MenuSpriteID.ICONCHANGEBIKE, 1.7f));
-		return val;
+		button.Add(MetroIcon.Create(MenuSpriteID.ICONCHANGEBIKE, 1.7f));
+		return button;
 	}
 
 	protected MetroWidget CreateRetryButton()
 	{
-		MetroButton val = MetroButton.Create();
-		((MetroWidget)val).OnButtonClicked += delegate
+		MetroButton button = MetroButton.Create();
+		((MetroWidget)button).OnButtonClicked += delegate
 		{
 			MetroPopupYesNoLater popup = MetroMenuPage.Create<MetroPopupYesNoLater>().Setup("txt_popupProgressLostTitle", "txt_popupProgressLostMsg", "txt_continue", MenuSpriteID.ICONHOME, "txt_cancel", MenuSpriteID.ICONPLAY, true, null);
 			popup.OnButtonYes(Retry);
@@ -69,8 +69,8 @@ public class MetroMenuFrenzyPause : MetroMenuPause
 			});
 			AutoSingleton<MetroMenuStack>.Instance.Push(popup, MetroAnimation.popup);
 		};
-		val.Add(MetroIcon.Create(MenuSpriteID.ICONRESTART, 1.7f));
-		return val;
+		button.Add(MetroIcon.Create(MenuSpriteID.ICONRESTART, 1.7f));
+		return button;
 	}
 
 	/// <summary>

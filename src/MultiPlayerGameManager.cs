@@ -76,10 +76,10 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 			Bike = AutoSingleton<BikesManager>.Instance.GetRandomUnlockedBike();
 		}
 
-		var obj = Bike.GameInstance;
-		obj.name = "Bike";
+		var bikeObject = Bike.GameInstance;
+		bikeObject.name = "Bike";
 
-		var bikeController = obj.GetComponent<BikeController>() ?? obj.GetComponentInChildren<BikeController>();
+		var bikeController = bikeObject.GetComponent<BikeController>() ?? bikeObject.GetComponentInChildren<BikeController>();
 		bikeController.Setup(Bike);
 
 		return bikeController;
@@ -139,7 +139,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 		// Record bike distance
 		int score = Mathf.RoundToInt(statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.maxDistance));
 
-		// calculate ragdoll distnace
+		// calculate ragdoll distance
 		float ragdollDistance = score - _bikeDistance;
 		
 		statsManager.CurrentRun.RecordAfterCrashMaxDistance(Bike, ragdollDistance);
@@ -152,7 +152,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 		statsManager.CurrentRun.RecordLongestRaceInTime(Bike, timer);
 		
 		// calculate stats
-		int starsPickeUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
+		int starsPickedUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
 		int previousBest = statsManager.Overall.GetMax(GameStats.BikeStats.Type.maxDistance);
 
 		// Wait for retry or continue
@@ -192,7 +192,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 
 		AutoSingleton<BackendMatchupManager>.Instance.SetTurn(score,
 		                                                      xpGained,
-		                                                      starsPickeUp,
+		                                                      starsPickedUp,
 															  Mathf.Max(_match.RetryCount, _match.GetPlayerRetryCount()),
 		                                                      _bikeDistance,
 		                                                      recorder.GetReplay());
@@ -207,16 +207,16 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 		LootManager lootManager = AutoSingleton<LootManager>.Instance;
 		int previousBucks = lootManager.Get(LootItemFactory.Create(LootItemType.buck)).Amount;
 		int previousStars = lootManager.Get(LootItemFactory.Create(LootItemType.star)).Amount;
-		int starsPickeUpSingleJump = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUpSingleJump);
+		int starsPickedUpSingleJump = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUpSingleJump);
 
 		int totalStars = (int)statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
 		
-		GameEvents.OnGameEnded(score, starsPickeUp, 0, starsPickeUpSingleJump, Mathf.RoundToInt(ragdollDistance), AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
+		GameEvents.OnGameEnded(score, starsPickedUp, 0, starsPickedUpSingleJump, Mathf.RoundToInt(ragdollDistance), AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
 		GameEvents.OnGameRecordEnd(Bike, score);
 		
 		MetroMenuEndRun endRun = MetroMenuPage.Create<MetroMenuMultiplayerModeEndRun>();
 		endRun.Setup(Bike, score, _bikeDistance, previousBest, AutoSingleton<LevelsManager>.Instance.Current, xpGained,
-		             previousBucks, previousStars, starsPickeUp, MissionManager.GetStampCount(), null);
+		             previousBucks, previousStars, starsPickedUp, MissionManager.GetStampCount(), null);
 		
 		AutoSingleton<MetroMenuStack>.Instance.Push(endRun, MetroAnimation.slideDown);
 		Preference.Save(false);
@@ -254,7 +254,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 			int score = Mathf.RoundToInt(statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.maxDistance));
 
 			// calculate stats
-			int starsPickeUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
+			int starsPickedUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
 			
 			int stunts = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.numberOfStunts);
 			
@@ -265,7 +265,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 			if(_match != null)
 			AutoSingleton<BackendMatchupManager>.Instance.SetTurn(score,
 			                                                      xpGained,
-			                                                      starsPickeUp,
+			                                                      starsPickedUp,
 			                                                      Mathf.Max(_match.RetryCount, _match.GetPlayerRetryCount()),
 																  _bikeDistance <= 0 ? score : _bikeDistance,
 			                                                      null);

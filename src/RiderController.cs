@@ -133,23 +133,23 @@ public class RiderController : MonoBehaviour
         if (_butt != null)
         {
             _bikeRigidbodyAnchor = bikeGO.rigidbody;
-            Transform bT = bikeGO.transform;
-            Transform _hT = bT.Find("HandsTarget");
-            Transform _fT = bT.Find("FeetTarget");
-            Transform _bT = bT.Find("ButtTarget");
+            Transform bikeTransform = bikeGO.transform;
+            Transform handsTarget = bikeTransform.Find("HandsTarget");
+            Transform feetTarget = bikeTransform.Find("FeetTarget");
+            Transform buttTarget = bikeTransform.Find("ButtTarget");
 
             // Each part is moved onto its bike target before the loose joints below are bound to
             // the bike body.
-            SetupTarget(_bT, _butt);
+            SetupTarget(buttTarget, _butt);
 
             foreach (Transform hand in _hands)
             {
-                SetupTarget(_hT, hand);
+                SetupTarget(handsTarget, hand);
             }
 
             foreach (Transform foot in _feet)
             {
-                SetupTarget(_fT, foot);
+                SetupTarget(feetTarget, foot);
             }
 
             // needed so they don't get disconnected
@@ -341,9 +341,9 @@ public class RiderController : MonoBehaviour
         }
 
         // harden our rigidbodies, as someone gets real high in terms of velocity
-        Component[] crs = transform.GetComponentsInChildren(typeof(Rigidbody));
+        Component[] rigidbodies = transform.GetComponentsInChildren(typeof(Rigidbody));
         // Every rigidbody in the hierarchy is switched over, even when no bike is set.
-        foreach (Rigidbody r in crs)
+        foreach (Rigidbody r in rigidbodies)
         {
             r.interpolation = RigidbodyInterpolation.Interpolate;
             r.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
