@@ -34,7 +34,7 @@ public class MetroMenuFrenzyPause : MetroMenuPause
 	protected MetroWidget CreateBikeButton()
 	{
 		MetroButton button = MetroButton.Create();
-		((MetroWidget)button).OnButtonClicked += delegate
+		button.OnButtonClicked += delegate
 		{
 			MetroPopupYesNoLater popup = MetroMenuPage.Create<MetroPopupYesNoLater>().Setup("txt_popupProgressLostTitle", "txt_popupProgressLostMsg", "txt_continue", MenuSpriteID.ICONHOME, "txt_cancel", MenuSpriteID.ICONPLAY, true, null);
 			// Resumes first, unregisters mission events, ends the game record with 0, then loads
@@ -59,7 +59,7 @@ public class MetroMenuFrenzyPause : MetroMenuPause
 	protected MetroWidget CreateRetryButton()
 	{
 		MetroButton button = MetroButton.Create();
-		((MetroWidget)button).OnButtonClicked += delegate
+		button.OnButtonClicked += delegate
 		{
 			MetroPopupYesNoLater popup = MetroMenuPage.Create<MetroPopupYesNoLater>().Setup("txt_popupProgressLostTitle", "txt_popupProgressLostMsg", "txt_continue", MenuSpriteID.ICONHOME, "txt_cancel", MenuSpriteID.ICONPLAY, true, null);
 			popup.OnButtonYes(Retry);

@@ -209,7 +209,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 		int previousStars = lootManager.Get(LootItemFactory.Create(LootItemType.star)).Amount;
 		int starsPickedUpSingleJump = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUpSingleJump);
 
-		int totalStars = (int)statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
+		int totalStars = statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
 		
 		GameEvents.OnGameEnded(score, starsPickedUp, 0, starsPickedUpSingleJump, Mathf.RoundToInt(ragdollDistance), AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
 		GameEvents.OnGameRecordEnd(Bike, score);

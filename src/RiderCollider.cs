@@ -101,7 +101,7 @@ public class RiderCollider : MonoBehaviour {
 			float volume = Mathf.Clamp01 (Mathf.Sqrt (sqRelVel) / 10);
 
 
-			if (_playHurtSound == false)
+			if (!_playHurtSound)
 			{
 				PrefabSingleton<GameSoundManager>.Instance.PlayRagdollHitSound(volume);
 			}
@@ -133,7 +133,7 @@ public class RiderCollider : MonoBehaviour {
 			if( c.collider.CompareTag("BikeWheelCollider") )
 			{
 				double timeSinceCrash = (DateTime.Now - _crashTime).TotalMilliseconds;
-				if( (timeSinceCrash) >= HIT_ON_HEAD_ACHIEVEMENT_TIME_BUFFER )
+				if( timeSinceCrash >= HIT_ON_HEAD_ACHIEVEMENT_TIME_BUFFER )
 				{
 					AutoSingleton<AchievementsManager>.Instance.CompleteAchievement(AchievementType.getHitOnTheHeadByTire);
 					Debug.Log("ACHIEVEMENT UNLOCKED - Tire hit on the head!");

@@ -18,7 +18,7 @@ public abstract class RiderGadgetBehaviour : MonoBehaviour
 
     public RiderController Rider { get { return _rider; } }
 
-    public Rigidbody Rigidbody { get { return _prefab != null ? _prefab.rigidbody : default(Rigidbody); } }
+    public Rigidbody Rigidbody { get { return _prefab != null ? _prefab.rigidbody : null; } }
 
     /// <summary>
     /// Gadget is enabled when the bike crashes and the gadget is not used up
