@@ -95,7 +95,7 @@ public class MultiPlayerGameManager : AutoSingleton<MultiPlayerGameManager>
 	IEnumerator PlayGameCR()
 	{
 		yield return new WaitForFixedUpdate();
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		_startTime = Time.time;
 		Replay opponentReplay = _match.GetOpponentReplay();
