@@ -263,21 +263,21 @@ public class BikeController : MonoBehaviour
 				// During setup, a lean of 30 degrees or more with no input or input pushing
 				// further drops the input and damps spin: x0.9 at 30 degrees, down to x0.6 at 50
 				// degrees and beyond.
-				float a = Mathf.DeltaAngle(0.0f, _rigidbody.rotation.eulerAngles.z);
-				if (Mathf.Abs(a) >= 30.0f && a * newTilt >= 0.0f)
+				float lean = Mathf.DeltaAngle(0.0f, _rigidbody.rotation.eulerAngles.z);
+				if (Mathf.Abs(lean) >= 30.0f && lean * newTilt >= 0.0f)
 				{
 					newTilt = 0.0f;
-					_rigidbody.angularVelocity *= Mathf.Lerp(0.9f, 0.6f, Mathf.InverseLerp(30.0f, 50.0f, Mathf.Abs(a)));
+					_rigidbody.angularVelocity *= Mathf.Lerp(0.9f, 0.6f, Mathf.InverseLerp(30.0f, 50.0f, Mathf.Abs(lean)));
 				}
 			}
 
 			if (newTilt != 0)
 			{
-				float z1 = _rigidbody.angularVelocity.z;
+				float spin = _rigidbody.angularVelocity.z;
 				float boost = 1.0f;
 				// Tilting against the current spin is scaled by _tiltOppositeBoost for a quicker
 				// reversal.
-				if (newTilt * z1 < 0)
+				if (newTilt * spin < 0)
 				{
 					boost = Settings._tiltOppositeBoost;
 				}
@@ -332,10 +332,10 @@ public class BikeController : MonoBehaviour
 		{
 			// Force is scaled by mass, so the boost acceleration does not depend on mass;
 			// ResistanceFactor fades it to zero at the cap.
-			float acceleration = BikeBoost.IsMegaBoosting() ? Settings._megaBoostFactor : 1.0f;
+			float boostFactor = BikeBoost.IsMegaBoosting() ? Settings._megaBoostFactor : 1.0f;
 	
 			// Acceleration
-			_rigidbody.AddForce(Settings._boostAcceleration * acceleration * Settings._mass * ResistanceFactor(), 0, 0);
+			_rigidbody.AddForce(Settings._boostAcceleration * boostFactor * Settings._mass * ResistanceFactor(), 0, 0);
 		}
 		else
 		{
@@ -366,8 +366,8 @@ public class BikeController : MonoBehaviour
 			// Push runs from 10 at rest to 100 at speed 10, for example 55 at speed 5. Lerp
 			// clamps, so backward speed gives 10. The push is along the bike's own x, so it
 			// follows the slope.
-			float v = Mathf.Lerp(10.0f, 100.0f, Velocity.x / 10.0f);
-            _rigidbody.AddRelativeForce(v * Settings._mass * ResistanceFactor(), 0, 0);
+			float push = Mathf.Lerp(10.0f, 100.0f, Velocity.x / 10.0f);
+            _rigidbody.AddRelativeForce(push * Settings._mass * ResistanceFactor(), 0, 0);
             yield return new WaitForFixedUpdate();
 		}
 		_hillClimb = false;
