@@ -215,14 +215,14 @@ public class BikeWheel : MonoBehaviour {
 			Vector3 vel = _bike.Velocity;
 			// Suspension only ever lengthens. At speed 30 heading straight down, the limit is
 			// 0.99, and the configured distance is the floor.
-			float maxDeltaSuspenstionDistance = vel.magnitude * 0.033f;
+			float maxDeltaSuspensionDistance = vel.magnitude * 0.033f;
 			float downwardness = Mathf.Max(0, Vector3.Dot(_bike.Velocity.normalized, _bike.Down)); //[0 - 1] Downness
-			float originalSuspensionDistane = _bike.Settings._suspensionDistance;
-			float adjustedSuspensionDistance = Mathf.Max(originalSuspensionDistane, downwardness*maxDeltaSuspenstionDistance);
+			float originalSuspensionDistance = _bike.Settings._suspensionDistance;
+			float adjustedSuspensionDistance = Mathf.Max(originalSuspensionDistance, downwardness*maxDeltaSuspensionDistance);
 			_wheelCollider.suspensionDistance = adjustedSuspensionDistance;
 
-			//Adjust the suspension's damping using the ratio  originalSuspensionDistane/adjustedSuspensionDistance
-			float dampingMultiplier = originalSuspensionDistane/adjustedSuspensionDistance;
+			//Adjust the suspension's damping using the ratio  originalSuspensionDistance/adjustedSuspensionDistance
+			float dampingMultiplier = originalSuspensionDistance/adjustedSuspensionDistance;
 			float originalDamper = _bike.Settings._suspensionDamper;
 			JointSpring spring = _wheelCollider.suspensionSpring;
 			spring.damper = originalDamper*dampingMultiplier;
@@ -256,18 +256,18 @@ public class BikeWheel : MonoBehaviour {
 			
 			if(hitGround)
 			{
-				float s = _pivotTransform.localPosition.y;
-				Vector3 a = _pivotTransform.position;
-				Vector3 b = wheelHit.point;
+				float previousHeight = _pivotTransform.localPosition.y;
+				Vector3 pivotPosition = _pivotTransform.position;
+				Vector3 contactPoint = wheelHit.point;
 				
 				// Puts the pivot one radius above the contact point, keeping its z.
-				_pivotTransform.position = new Vector3(b.x, b.y + _radius, a.z);
+				_pivotTransform.position = new Vector3(contactPoint.x, contactPoint.y + _radius, pivotPosition.z);
 				
 				Vector3 lastPosition = _pivotTransform.localPosition;
 				lastPosition.x = 0f;
 				// Then eases the local height from its previous value toward the new one, never
 				// going below full suspension extension.
-				lastPosition.y = Mathf.Lerp(s, Mathf.Max(lastPosition.y, -_bike.Settings._suspensionDistance), 20f * Time.deltaTime);
+				lastPosition.y = Mathf.Lerp(previousHeight, Mathf.Max(lastPosition.y, -_bike.Settings._suspensionDistance), 20f * Time.deltaTime);
 				_pivotTransform.localPosition = lastPosition;
 				
 				float time = Time.time;
@@ -288,7 +288,7 @@ public class BikeWheel : MonoBehaviour {
 					PlayGroundChunkFX();
 				}
 				
-				PlaySkidFX(b, wheelHit.forwardSlip);
+				PlaySkidFX(contactPoint, wheelHit.forwardSlip);
 			}
 			else
 			{
@@ -296,10 +296,10 @@ public class BikeWheel : MonoBehaviour {
 				_pivotTransform.localPosition = Vector3.Lerp(_pivotTransform.localPosition, new Vector3(_pivotTransform.localPosition.x, -_bike.Settings._suspensionDistance, 0f), 3f * Time.deltaTime);
 			}
 			
-			float r = transform.rotation.eulerAngles.z;		
+			float angle = transform.rotation.eulerAngles.z;		
 			// rpm times 6 gives degrees per second (360 / 60).
-			r -= _wheelCollider.rpm * Time.deltaTime * 6f;
-			transform.rotation = Quaternion.Euler(0f, 0f, r);
+			angle -= _wheelCollider.rpm * Time.deltaTime * 6f;
+			transform.rotation = Quaternion.Euler(0f, 0f, angle);
 			
 			_hitLastFrame = hitGround;
 		}
