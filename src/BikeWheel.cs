@@ -204,7 +204,7 @@ public class BikeWheel : MonoBehaviour {
 
 	public bool IsOnGround()
 	{
-		return (_wheelCollider.isGrounded);
+		return _wheelCollider.isGrounded;
 	}
 
 	void FixedUpdate()
