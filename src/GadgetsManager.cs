@@ -68,17 +68,17 @@ public class GadgetsManager : AutoSingleton<GadgetsManager>
         // are left out of the map.
         _allGadgets = new Dictionary<GadgetID, Gadget>();
 
-        foreach (GadgetID val in Enum.GetValues(typeof(GadgetID)))
+        foreach (GadgetID id in Enum.GetValues(typeof(GadgetID)))
         {
-            if (val != GadgetID.invalid)
+            if (id != GadgetID.invalid)
             {
-                Gadget gadget = GadgetFactory.Create(val);
+                Gadget gadget = GadgetFactory.Create(id);
                 if (gadget != null)
-                    _allGadgets.Add(val, gadget);
+                    _allGadgets.Add(id, gadget);
             }
         }
 
-        _lastGadgetActivated = new PersistentInt("LastGadgetActivated", 3);
+        _lastGadgetActivated = new PersistentInt("LastGadgetActivated", (int)GadgetID.stuntBall);
         // Init must run before the base awake so the battery timer is already running when the
         // singleton becomes usable.
         Init();
