@@ -25,7 +25,7 @@ public class BikesProfile
 	
 	private static BikesProfile FromJsonData(Hashtable data)
 	{
-		BikesProfile bikeprofile = new BikesProfile();
+		BikesProfile profile = new BikesProfile();
 		
 		ArrayList bikes = data.ExtractArrayList("Inventory");
 		
@@ -40,7 +40,7 @@ public class BikesProfile
 				Bike b = Bike.FromJsonData(bikeData);
 				if(b != null)
 				{
-					bikeprofile._inventory.Add(b);
+					profile._inventory.Add(b);
 				}
 			}
 		}
@@ -55,11 +55,11 @@ public class BikesProfile
 				string paintJobId = id as string;
 				if(paintJobId != null)
 				{
-					bikeprofile._paintJobIds.Add(paintJobId);
+					profile._paintJobIds.Add(paintJobId);
 				}
 			}
 		}
-		return bikeprofile;	
+		return profile;	
 	}
 
 	private Hashtable ToJsonData()

@@ -54,7 +54,7 @@ public class RewardGroup {
 
 	public ArrayList ToJsonData()
 	{
-		ArrayList arrayList = new ArrayList ();
+		ArrayList groups = new ArrayList ();
 
 		// Fixed Rewards
 		if (_fixedRewards != null && _fixedRewards.Count > 0) 
@@ -67,7 +67,7 @@ public class RewardGroup {
 				rewardJsonList.Add( r.ToJson() );
 
 			fixedRewardGroup["Rewards"] = rewardJsonList;
-			arrayList.Add( fixedRewardGroup );
+			groups.Add( fixedRewardGroup );
 		}
 
 		// Random Rewards
@@ -83,9 +83,9 @@ public class RewardGroup {
 			foreach( var e in list )
 				rewardJsonList.Add( e.obj.ToJson() );
 			randomRewardGroup["Rewards"] = rewardJsonList;
-			arrayList.Add( randomRewardGroup );
+			groups.Add( randomRewardGroup );
 		}
 
-		return arrayList;
+		return groups;
 	}
 }
