@@ -32,33 +32,33 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 
 	protected override void SetupMiddleLayout(MetroLayout middle)
 	{
-		MetroLayout val = MetroLayout.Create(Direction.vertical);
-		middle.Add(val);
-		MetroLayout val2 = MetroLayout.Create(Direction.horizontal);
-		val2.SetMass(8f);
-		val.Add(val2);
-		MetroLayout val3 = MetroLayout.Create(Direction.horizontal);
-		val3.SetMass(5f);
-		val2.Add(val3);
-		val3.Add(MetroSpacer.Create(6f));
-		MetroLayout val4 = MetroLayout.Create(Direction.vertical);
-		val4.SetMass(8f);
-		val3.Add(val4);
-		val4.Add(MetroSpacer.Create(3f));
+		MetroLayout column = MetroLayout.Create(Direction.vertical);
+		middle.Add(column);
+		MetroLayout topRow = MetroLayout.Create(Direction.horizontal);
+		topRow.SetMass(8f);
+		column.Add(topRow);
+		MetroLayout resultsRow = MetroLayout.Create(Direction.horizontal);
+		resultsRow.SetMass(5f);
+		topRow.Add(resultsRow);
+		resultsRow.Add(MetroSpacer.Create(6f));
+		MetroLayout resultsColumn = MetroLayout.Create(Direction.vertical);
+		resultsColumn.SetMass(8f);
+		resultsRow.Add(resultsColumn);
+		resultsColumn.Add(MetroSpacer.Create(3f));
 		_newBestScoreBackground = MetroSpacer.Create(4f);
-		val4.Add(_newBestScoreBackground);
-		MetroGlue val5 = MetroGlue.Create(Direction.horizontal);
-		MetroIcon val6 = MetroIcon.Create(GameSpriteID.BANNERRESULTS01, 1.5f);
-		val6.SetOffset(new Vector3(-12f, 0f, 0f));
-		val5.Add(val6);
-		MetroIcon val7 = MetroIcon.Create(GameSpriteID.BANNERRESULTS02, 1.5f);
-		val7.SetOffset(new Vector3(-12f, 0f, 0f));
-		val5.Add(val7);
-		_newBestScoreBackground.Add(val5);
+		resultsColumn.Add(_newBestScoreBackground);
+		MetroGlue bannerGlue = MetroGlue.Create(Direction.horizontal);
+		MetroIcon banner1 = MetroIcon.Create(GameSpriteID.BANNERRESULTS01, 1.5f);
+		banner1.SetOffset(new Vector3(-12f, 0f, 0f));
+		bannerGlue.Add(banner1);
+		MetroIcon banner2 = MetroIcon.Create(GameSpriteID.BANNERRESULTS02, 1.5f);
+		banner2.SetOffset(new Vector3(-12f, 0f, 0f));
+		bannerGlue.Add(banner2);
+		_newBestScoreBackground.Add(bannerGlue);
 		// Language 0 picks the EN banner; every other language value falls back to the FR banner.
-		MetroIcon val8 = MetroIcon.Create(AutoSingleton<PersistenceManager>.Instance.Language == 0 ? GameSpriteID.ICONNEWHIGHSCOREEN : GameSpriteID.ICONNEWHIGHSCOREFR, 1.5f);
-		val8.SetOffset(new Vector3(-10f, 0f, 0f));
-		_newBestScoreBackground.Add(val8);
+		MetroIcon newHighScoreIcon = MetroIcon.Create(AutoSingleton<PersistenceManager>.Instance.Language == 0 ? GameSpriteID.ICONNEWHIGHSCOREEN : GameSpriteID.ICONNEWHIGHSCOREFR, 1.5f);
+		newHighScoreIcon.SetOffset(new Vector3(-10f, 0f, 0f));
+		_newBestScoreBackground.Add(newHighScoreIcon);
 		_newBestScoreBackground.SetActive(false);
 		_distanceLbl = MetroLabel.Create(string.Empty);
 		_distanceLbl.SetStyle(MetroStyle.CenteredTitle);
@@ -66,39 +66,39 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		_distanceLbl.SetFont(MetroSkin.FontVeryBig);
 		_distanceLbl.SetOffset(new Vector3(0f, 0f, -0.3f));
 		_newBestScoreBackground.Add(_distanceLbl);
-		MetroIcon val9 = MetroIcon.Create(MenuSpriteID.ICONBUCKS, 2f);
-		val9.SetOffset(new Vector3(5f, 0f, -1f));
-		_newBestScoreBackground.Add(val9);
-		MetroLayout val10 = MetroLayout.Create(Direction.vertical);
-		val10.SetMass(6f);
-		val3.Add(val10);
-		val10.Add(MetroSpacer.Create());
-		val10.Add(MetroSpacer.Create());
-		val4.Add(MetroSpacer.Create());
-		MetroLayout val11 = MetroLayout.Create(Direction.horizontal);
-		val11.SetMass(6f);
-		val4.Add(val11);
+		MetroIcon bucksIcon = MetroIcon.Create(MenuSpriteID.ICONBUCKS, 2f);
+		bucksIcon.SetOffset(new Vector3(5f, 0f, -1f));
+		_newBestScoreBackground.Add(bucksIcon);
+		MetroLayout rightColumn = MetroLayout.Create(Direction.vertical);
+		rightColumn.SetMass(6f);
+		resultsRow.Add(rightColumn);
+		rightColumn.Add(MetroSpacer.Create());
+		rightColumn.Add(MetroSpacer.Create());
+		resultsColumn.Add(MetroSpacer.Create());
+		MetroLayout bestRow = MetroLayout.Create(Direction.horizontal);
+		bestRow.SetMass(6f);
+		resultsColumn.Add(bestRow);
 		// Shows the previous best at first; ShowDistanceCR rewrites it only when this run beats
 		// it.
 		_best = MetroLabel.Create(string.Format(StringLocalizationExtension.Localize("txt_frenzyEndRunBest"), _previousBest));
 		_best.SetStyle(MetroStyle.SubTitle);
 		_best.AddOutline();
 		_best.SetMass(9f);
-		val11.Add(_best);
+		bestRow.Add(_best);
 		_best.SetAlignment(MetroAlign.Right);
 		_best.SetColor(Color.white);
-		val11.Add(MetroSpacer.Create(2f));
-		MetroLayout val12 = MetroLayout.Create(Direction.horizontal);
-		val12.SetMass(9f);
-		val11.Add(val12);
-		MetroIcon val13 = MetroIcon.Create(MenuSpriteID.ICONSTARS, 1.25f);
-		val13.SetMass(3f);
-		val12.Add(val13);
+		bestRow.Add(MetroSpacer.Create(2f));
+		MetroLayout starsRow = MetroLayout.Create(Direction.horizontal);
+		starsRow.SetMass(9f);
+		bestRow.Add(starsRow);
+		MetroIcon starsIcon = MetroIcon.Create(MenuSpriteID.ICONSTARS, 1.25f);
+		starsIcon.SetMass(3f);
+		starsRow.Add(starsIcon);
 		_starsLbl = MetroLabel.Create($"{_stars}");
 		_starsLbl.SetStyle(MetroStyle.SubTitle);
 		_starsLbl.AddOutline();
 		_starsLbl.SetMass(16f);
-		val12.Add(_starsLbl);
+		starsRow.Add(_starsLbl);
 		_starsLbl.SetAlignment(MetroAlign.Left);
 		_starsLbl.SetColor(Color.white);
 		_starsLbl.AlignmentOffset = 0.5f;
@@ -110,7 +110,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		{
 			_starsDoublerIcon = MetroIcon.Create(GameSpriteID.X2, 1f);
 			_starsDoublerIcon.SetMass(28f);
-			val12.Add(_starsDoublerIcon);
+			starsRow.Add(_starsDoublerIcon);
 			// Counts of 500 or more get a larger offset for the icon.
 			_starsDoublerIcon.AlignmentOffset = ((_stars >= 500) ? 1.5f : 1f);
 			_starsDoublerIcon.SetAlignment(MetroAlign.Left);
@@ -118,31 +118,31 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		}
 		else
 		{
-			val12.Add(MetroSpacer.Create(28f));
+			starsRow.Add(MetroSpacer.Create(28f));
 		}
-		MetroLayout val14 = MetroLayout.Create(Direction.horizontal);
-		val14.SetMass(12f);
-		val.Add(val14);
+		MetroLayout bottomRow = MetroLayout.Create(Direction.horizontal);
+		bottomRow.SetMass(12f);
+		column.Add(bottomRow);
 		_freeStuff = FreeStuffUIHandler.GetEndrunButton(FreeStuffManager.FreeStuffPlacementId.menuEndRunFrenzy);
 		if (_freeStuff != null)
 		{
 			// Spacer mass is half the button count minus one: 3 buttons give 0.5, and 5 (when
 			// signed in to Play Games) give 1.5.
-			float num = (float)GetNbButtons() / 2f - 1f;
-			MetroLayout val15 = MetroLayout.Create(Direction.vertical);
-			MetroLayout val16 = MetroLayout.Create(Direction.horizontal);
-			val15.Add(MetroSpacer.Create(1f));
-			val15.Add(val16);
-			val16.Add(_freeStuff);
-			val16.Add(MetroSpacer.Create(num));
-			val14.Add(val15);
+			float spacerMass = (float)GetNbButtons() / 2f - 1f;
+			MetroLayout freeStuffColumn = MetroLayout.Create(Direction.vertical);
+			MetroLayout freeStuffRow = MetroLayout.Create(Direction.horizontal);
+			freeStuffColumn.Add(MetroSpacer.Create(1f));
+			freeStuffColumn.Add(freeStuffRow);
+			freeStuffRow.Add(_freeStuff);
+			freeStuffRow.Add(MetroSpacer.Create(spacerMass));
+			bottomRow.Add(freeStuffColumn);
 			_freeStuff.SetActive(false);
 		}
 		else
 		{
-			val14.Add(MetroSpacer.Create());
+			bottomRow.Add(MetroSpacer.Create());
 		}
-		val14.Add(MetroPanelLeaderboards.Create(LeaderboardType.mostBucksPickedUpSingleRun));
+		bottomRow.Add(MetroPanelLeaderboards.Create(LeaderboardType.mostBucksPickedUpSingleRun));
 	}
 
 	/// <summary>
@@ -156,14 +156,14 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		if (PlayGameServices.isSignedIn())
 		{
 			_socialBtn.SetMass(2f);
-			MetroButton val = MetroSkin.CreateMenuButton("txt_googleAchievements", GameSpriteID.ICONGOOGLEPLAYWHITE, 1.5f, true);
-			val.SetStyle(MetroStyle.GooglePlay);
-			((MetroWidget)val).OnButtonClicked += new System.Action(PlayGameServices.showAchievements);
-			_socialBtn.Add(val);
-			MetroButton val2 = MetroSkin.CreateMenuButton("txt_googleLeaderboards", GameSpriteID.ICONGOOGLEPLAYGREY, 1.5f, true);
-			val2.SetStyle(MetroStyle.GooglePlay);
-			((MetroWidget)val2).OnButtonClicked += new System.Action(PlayGameServices.showLeaderboards);
-			_socialBtn.Add(val2);
+			MetroButton achievementsBtn = MetroSkin.CreateMenuButton("txt_googleAchievements", GameSpriteID.ICONGOOGLEPLAYWHITE, 1.5f, true);
+			achievementsBtn.SetStyle(MetroStyle.GooglePlay);
+			((MetroWidget)achievementsBtn).OnButtonClicked += new System.Action(PlayGameServices.showAchievements);
+			_socialBtn.Add(achievementsBtn);
+			MetroButton leaderboardsBtn = MetroSkin.CreateMenuButton("txt_googleLeaderboards", GameSpriteID.ICONGOOGLEPLAYGREY, 1.5f, true);
+			leaderboardsBtn.SetStyle(MetroStyle.GooglePlay);
+			((MetroWidget)leaderboardsBtn).OnButtonClicked += new System.Action(PlayGameServices.showLeaderboards);
+			_socialBtn.Add(leaderboardsBtn);
 		}
 		else
 		{
@@ -178,12 +178,12 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 	/// </summary>
 	private int GetNbButtons()
 	{
-		int num = 3;
+		int count = 3;
 		if (PlayGameServices.isSignedIn())
 		{
-			num += 2;
+			count += 2;
 		}
-		return num;
+		return count;
 	}
 
 	protected override void SetupBottomLayout(MetroLayout bottom)
@@ -202,14 +202,14 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			if (_previousLevel.Value < Database.KeyValuesDB.Get<int>(MULTIPLAYER.UNLOCK_LEVEL, 3))
 			{
 				((MetroWidget)_mpBtn).OnButtonClicked += MultiplayerLockedFunc;
-				MetroLayout val = MetroLayout.Create(Direction.horizontal);
-				_mpBtn.Add(val);
-				val.Add(MetroSpacer.Create(3f));
-				MetroLayout val2 = MetroLayout.Create(Direction.vertical);
-				val.Add(val2);
+				MetroLayout lockRow = MetroLayout.Create(Direction.horizontal);
+				_mpBtn.Add(lockRow);
+				lockRow.Add(MetroSpacer.Create(3f));
+				MetroLayout lockColumn = MetroLayout.Create(Direction.vertical);
+				lockRow.Add(lockColumn);
 				_lockIcon = MetroIcon.Create(MenuSpriteID.ICONLOCK, 1.5f);
-				val2.Add(_lockIcon);
-				val2.Add(MetroSpacer.Create(3f));
+				lockColumn.Add(_lockIcon);
+				lockColumn.Add(MetroSpacer.Create(3f));
 			}
 			else
 			{
@@ -290,8 +290,8 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			{
 				break;
 			}
-			int val = Mathf.RoundToInt(Mathf.Lerp(0f, _distance, delay.Value01()));
-			_distanceLbl.SetText($"{val}");
+			int shownDistance = Mathf.RoundToInt(Mathf.Lerp(0f, _distance, delay.Value01()));
+			_distanceLbl.SetText($"{shownDistance}");
 			yield return null;
 		}
 		PrefabSingleton<GameSoundManager>.Instance.StopLoopingSound(false);
@@ -435,26 +435,26 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 				return;
 			}
 			string timerString = AutoSingleton<FrenzyModeManager>.Instance.GetTimerString();
-			MetroLabel componentInChildren = ((Component)_actionBtn).GetComponentInChildren<MetroLabel>();
-			if ((Object)(object)componentInChildren != null)
+			MetroLabel label = ((Component)_actionBtn).GetComponentInChildren<MetroLabel>();
+			if ((Object)(object)label != null)
 			{
-				componentInChildren.SetFont(MetroSkin.FontVerySmall);
-				componentInChildren.SetScale(0.8f);
+				label.SetFont(MetroSkin.FontVerySmall);
+				label.SetScale(0.8f);
 				// Three states: a running countdown shows the timer; no countdown and an
 				// unvalidated timer shows unavailable; otherwise the badge caption and remaining
 				// text.
 				if (timerString != string.Empty)
 				{
 					timerString = StringLocalizationExtension.Localize("txt_frenzyBtnTimer") + "\n" + timerString;
-					componentInChildren.SetText(timerString);
+					label.SetText(timerString);
 				}
 				else if (!AutoSingleton<TimerManager>.Instance.IsValidated)
 				{
-					componentInChildren.SetText(StringLocalizationExtension.Localize("txt_frenzyRunUnavailable"));
+					label.SetText(StringLocalizationExtension.Localize("txt_frenzyRunUnavailable"));
 				}
 				else
 				{
-					componentInChildren.SetText(AutoSingleton<FrenzyModeManager>.Instance.GetBadgeCaption() + " \n" + StringLocalizationExtension.Localize("txt_frenzyEndRunRemaining"));
+					label.SetText(AutoSingleton<FrenzyModeManager>.Instance.GetBadgeCaption() + " \n" + StringLocalizationExtension.Localize("txt_frenzyEndRunRemaining"));
 				}
 			}
 		}
