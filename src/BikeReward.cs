@@ -31,11 +31,11 @@ public class BikeReward : Reward
 
     public override Hashtable ToJson()
     {
-        Hashtable hashtable = new Hashtable();
-        hashtable["Weight"] = this.Weight;
-        hashtable["RewardType"] = RewardType.bikeReward.ToString();
-        hashtable["BikeID"] = this.GetName();
-        return hashtable;
+        Hashtable jsonData = new Hashtable();
+        jsonData["Weight"] = this.Weight;
+        jsonData["RewardType"] = RewardType.bikeReward.ToString();
+        jsonData["BikeID"] = this.GetName();
+        return jsonData;
     }
 
     public override string GetName()

@@ -56,10 +56,10 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	{
 		Bike = AutoSingleton<BikesManager>.Instance.GetRandomUnlockedBike();
 
-		var obj = Bike.GameInstance;
-		obj.name = "Bike";
+		var bikeObject = Bike.GameInstance;
+		bikeObject.name = "Bike";
 
-		var bikeController = obj.GetComponent<BikeController>() ?? obj.GetComponentInChildren<BikeController>();
+		var bikeController = bikeObject.GetComponent<BikeController>() ?? bikeObject.GetComponentInChildren<BikeController>();
 		bikeController.Setup(Bike);
 
 		bikeController.RiderController.AddGadget(GadgetID.jetPack);
@@ -120,7 +120,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		GameStatsManager statsManager = AutoSingleton<GameStatsManager>.Instance;
 
 		// calculate stats
-		int starsPickeUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
+		int starsPickedUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
 		// Taken before EndGame, so it holds the overall record from before this run's stats
 		// update.
 		int previousBest = statsManager.Overall.GetMax(GameStats.BikeStats.Type.bucksPickedUp);
@@ -168,12 +168,12 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 
 		int totalStars = (int)statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
 
-		GameEvents.OnGameEnded(distance, starsPickeUp, currentRunBucks, 0, 0, AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
+		GameEvents.OnGameEnded(distance, starsPickedUp, currentRunBucks, 0, 0, AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
 		GameEvents.OnGameRecordEnd(Bike, distance);
 		
 		MetroMenuEndRun endRun = MetroMenuPage.Create<MetroMenuFrenzyModeEndRun>();
 		endRun.Setup(Bike, currentRunBucks, 0, previousBest, AutoSingleton<LevelsManager>.Instance.Current, xpGained,
-		             previousBucks, previousStars, starsPickeUp, 0, null);
+		             previousBucks, previousStars, starsPickedUp, 0, null);
 		
 		AutoSingleton<MetroMenuStack>.Instance.Push(endRun, MetroAnimation.slideDown);
 
