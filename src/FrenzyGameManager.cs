@@ -13,7 +13,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	float _startTime;
 	int _bikeDistance;
 	FrenzyGameHud _hud;
-	bool _runAsEnded;
+	bool _runHasEnded;
 	#endregion
 
 	#region Properties
@@ -92,7 +92,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		float frenzyTime = Database.KeyValuesDB.Get(FRENZY.TIMER, 45.0f);
 		float timer = 0.0f;
 
-		_runAsEnded = false;
+		_runHasEnded = false;
 
 		StartCoroutine(UpdatePickups());
 
@@ -115,7 +115,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		}
 		// Ends the UpdatePickups loop only once the rider has stopped, so pickups keep refreshing
 		// while the rider is still sliding.
-		_runAsEnded = true;
+		_runHasEnded = true;
 		
 		GameStatsManager statsManager = AutoSingleton<GameStatsManager>.Instance;
 
@@ -182,12 +182,12 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	}
 
 	/// <summary>
-	/// Refreshes pickup colliders around the rider every 0.25 s until _runAsEnded is set. The first
+	/// Refreshes pickup colliders around the rider every 0.25 s until _runHasEnded is set. The first
 	/// refresh comes after the first wait.
 	/// </summary>
 	IEnumerator UpdatePickups()
 	{
-		while (!_runAsEnded)
+		while (!_runHasEnded)
 		{
 			// Update colliders around the player
 			yield return new WaitForSeconds(0.25f);

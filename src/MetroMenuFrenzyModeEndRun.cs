@@ -103,7 +103,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		_starsLbl.SetColor(Color.white);
 		_starsLbl.AlignmentOffset = 0.5f;
 		// The doubler icon exists only when the player knows the starDoubler item. Otherwise a
-		// spacer of the same mass (28) keeps the row identical. ShowCoindDoublerCR tests the same
+		// spacer of the same mass (28) keeps the row identical. ShowStarDoublerCR tests the same
 		// condition before touching _starsDoublerIcon, so the two checks must stay in step or that
 		// field is null there.
 		if (AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create("starDoubler")))
@@ -256,7 +256,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		_statusBar.XPWidget.OnLevelUp += OnLevelUp;
 		yield return StartCoroutine(ShowDistanceCR());
 		yield return StartCoroutine(ShowXPCR());
-		yield return StartCoroutine(ShowCoindDoublerCR());
+		yield return StartCoroutine(ShowStarDoublerCR());
 		yield return StartCoroutine(HandleTutorialCR(TutorialType.slamming));
 		if (_mpBtn != null)
 		{
@@ -309,7 +309,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 	/// Shows twice the stars once the icon animation finishes, e.g. 120 becomes 240. Only the label
 	/// changes, not _stars. Nothing happens for 0 stars.
 	/// </summary>
-	private IEnumerator ShowCoindDoublerCR()
+	private IEnumerator ShowStarDoublerCR()
 	{
 		if (AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create("starDoubler")) && _stars > 0)
 		{
