@@ -268,7 +268,7 @@ public class AchievementsManager : AutoSingleton<AchievementsManager>
                 if (_metadataGP.ContainsKey(achID))
                 {
                     // progress = percent !!
-                    int completeStepsRequest = Mathf.FloorToInt(percentage) - (int)Mathf.Floor((float)_metadataGP[achID].completedSteps);
+                    int completeStepsRequest = Mathf.FloorToInt(percentage) - (int)Mathf.Floor(_metadataGP[achID].completedSteps);
                     // Google Play steps are treated as percent, so this assumes the incremental
                     // achievement has 100 steps. Example: percentage 60.7 with 40 steps done
                     // requests 60 - 40 = 20. Lower or equal progress gives zero or less and sends

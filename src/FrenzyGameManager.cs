@@ -166,7 +166,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		int previousBucks = lootManager.Get(LootItemFactory.Create(LootItemType.buck)).Amount;
 		int previousStars = lootManager.Get(LootItemFactory.Create(LootItemType.star)).Amount;
 
-		int totalStars = (int)statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
+		int totalStars = statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
 
 		GameEvents.OnGameEnded(distance, starsPickedUp, currentRunBucks, 0, 0, AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
 		GameEvents.OnGameRecordEnd(Bike, distance);

@@ -112,7 +112,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			_starsDoublerIcon.SetMass(28f);
 			starsRow.Add(_starsDoublerIcon);
 			// Counts of 500 or more get a larger offset for the icon.
-			_starsDoublerIcon.AlignmentOffset = ((_stars >= 500) ? 1.5f : 1f);
+			_starsDoublerIcon.AlignmentOffset = _stars >= 500 ? 1.5f : 1f;
 			_starsDoublerIcon.SetAlignment(MetroAlign.Left);
 			_starsDoublerIcon.SetActive(false);
 		}
@@ -128,7 +128,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		{
 			// Spacer mass is half the button count minus one: 3 buttons give 0.5, and 5 (when
 			// signed in to Play Games) give 1.5.
-			float spacerMass = (float)GetNbButtons() / 2f - 1f;
+			float spacerMass = GetNbButtons() / 2f - 1f;
 			MetroLayout freeStuffColumn = MetroLayout.Create(Direction.vertical);
 			MetroLayout freeStuffRow = MetroLayout.Create(Direction.horizontal);
 			freeStuffColumn.Add(MetroSpacer.Create(1f));
@@ -158,11 +158,11 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			_socialBtn.SetMass(2f);
 			MetroButton achievementsBtn = MetroSkin.CreateMenuButton("txt_googleAchievements", GameSpriteID.ICONGOOGLEPLAYWHITE, 1.5f, true);
 			achievementsBtn.SetStyle(MetroStyle.GooglePlay);
-			((MetroWidget)achievementsBtn).OnButtonClicked += new System.Action(PlayGameServices.showAchievements);
+			achievementsBtn.OnButtonClicked += PlayGameServices.showAchievements;
 			_socialBtn.Add(achievementsBtn);
 			MetroButton leaderboardsBtn = MetroSkin.CreateMenuButton("txt_googleLeaderboards", GameSpriteID.ICONGOOGLEPLAYGREY, 1.5f, true);
 			leaderboardsBtn.SetStyle(MetroStyle.GooglePlay);
-			((MetroWidget)leaderboardsBtn).OnButtonClicked += new System.Action(PlayGameServices.showLeaderboards);
+			leaderboardsBtn.OnButtonClicked += PlayGameServices.showLeaderboards;
 			_socialBtn.Add(leaderboardsBtn);
 		}
 		else
@@ -201,7 +201,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			// level is reached.
 			if (_previousLevel.Value < Database.KeyValuesDB.Get<int>(MULTIPLAYER.UNLOCK_LEVEL, 3))
 			{
-				((MetroWidget)_mpBtn).OnButtonClicked += MultiplayerLockedFunc;
+				_mpBtn.OnButtonClicked += MultiplayerLockedFunc;
 				MetroLayout lockRow = MetroLayout.Create(Direction.horizontal);
 				_mpBtn.Add(lockRow);
 				lockRow.Add(MetroSpacer.Create(3f));
@@ -213,12 +213,12 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 			}
 			else
 			{
-				((MetroWidget)_mpBtn).OnButtonClicked += GoToMultiplayerFunc;
+				_mpBtn.OnButtonClicked += GoToMultiplayerFunc;
 			}
 		}
 		ShowSocialButtons(bottom);
 		_bikeShopBtn = MetroSkin.CreateMenuButton("txt_endRunBikeShop", MenuSpriteID.ICONCHANGEBIKE, 1.75f, true);
-		((MetroWidget)_bikeShopBtn).OnButtonClicked += GoToBikeShopFunc;
+		_bikeShopBtn.OnButtonClicked += GoToBikeShopFunc;
 		_bikeShopBtn.Label.AlignmentOffset = 0.5f;
 		// The badge counts locked bikes that are both affordable now and within the current
 		// license.
@@ -234,7 +234,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		// Escape triggers skip as well.
 		_actionBtn.AddSpecialKey(KeyCode.Escape);
 		_actionBtn.SetStyle(MetroStyle.Highlight);
-		((MetroWidget)_actionBtn).OnButtonClicked += SkipFunc;
+		_actionBtn.OnButtonClicked += SkipFunc;
 		bottom.Add(_actionBtn);
 	}
 
@@ -270,8 +270,8 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		}
 		_actionBtn.Clear();
 		_actionBtn.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunRetry", MenuSpriteID.ICONRESTART, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
-		((MetroWidget)_actionBtn).OnButtonClicked -= SkipFunc;
-		((MetroWidget)_actionBtn).OnButtonClicked += RetryFunc;
+		_actionBtn.OnButtonClicked -= SkipFunc;
+		_actionBtn.OnButtonClicked += RetryFunc;
 		_actionBtn.Reflow();
 		_animDone = true;
 	}
@@ -379,10 +379,10 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		if (_mpBtn != null && level == Database.KeyValuesDB.Get<int>(MULTIPLAYER.UNLOCK_LEVEL, 3))
 		{
 			_mpBtn.Remove(_lockIcon).Destroy();
-			((MetroWidget)_mpBtn).SetStyle(MetroStyle.Highlight);
-			((MetroWidget)_mpBtn).OnButtonClicked -= MultiplayerLockedFunc;
-			((MetroWidget)_mpBtn).OnButtonClicked += GoToMultiplayerFunc;
-			((MetroWidget)_mpBtn).Reflow();
+			_mpBtn.SetStyle(MetroStyle.Highlight);
+			_mpBtn.OnButtonClicked -= MultiplayerLockedFunc;
+			_mpBtn.OnButtonClicked += GoToMultiplayerFunc;
+			_mpBtn.Reflow();
 		}
 	}
 
@@ -428,15 +428,15 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 
 	private void UpdateNextFrenzyButtonText()
 	{
-		if ((Object)(object)_actionBtn != null)
+		if (_actionBtn != null)
 		{
 			if (!_animDone)
 			{
 				return;
 			}
 			string timerString = AutoSingleton<FrenzyModeManager>.Instance.GetTimerString();
-			MetroLabel label = ((Component)_actionBtn).GetComponentInChildren<MetroLabel>();
-			if ((Object)(object)label != null)
+			MetroLabel label = _actionBtn.GetComponentInChildren<MetroLabel>();
+			if (label != null)
 			{
 				label.SetFont(MetroSkin.FontVerySmall);
 				label.SetScale(0.8f);

@@ -34,8 +34,7 @@ public class RiderAnalyser : MonoBehaviour
 	private void Start()
 	{
 		_bike = transform.parent.GetComponent<BikeController> ();
-		RiderCollider[] rc = GetComponentsInChildren<RiderCollider> ();
-		foreach( RiderCollider r in rc )
+		foreach( RiderCollider r in GetComponentsInChildren<RiderCollider> () )
 		{
 			if( !r._isRidersHead )
 				_collider = r;
