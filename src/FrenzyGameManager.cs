@@ -76,12 +76,12 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	#region Enumerator
 	/// <summary>
 	/// Waits one fixed update so the bike has had a physics step before the timer starts. A
-	/// sleepTimeout of -1 keeps the screen awake during the run.
+	/// sleepTimeout of NeverSleep keeps the screen awake during the run.
 	/// </summary>
 	IEnumerator PlayGameCR()
 	{
 		yield return new WaitForFixedUpdate();
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		_startTime = Time.time;
 		GameEvents.OnGameRecordStart();

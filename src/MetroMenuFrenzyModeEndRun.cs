@@ -55,8 +55,8 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		banner2.SetOffset(new Vector3(-12f, 0f, 0f));
 		bannerGlue.Add(banner2);
 		_newBestScoreBackground.Add(bannerGlue);
-		// Language 0 picks the EN banner; every other language value falls back to the FR banner.
-		MetroIcon newHighScoreIcon = MetroIcon.Create(AutoSingleton<PersistenceManager>.Instance.Language == 0 ? GameSpriteID.ICONNEWHIGHSCOREEN : GameSpriteID.ICONNEWHIGHSCOREFR, 1.5f);
+		// English picks the EN banner; every other language value falls back to the FR banner.
+		MetroIcon newHighScoreIcon = MetroIcon.Create(AutoSingleton<PersistenceManager>.Instance.Language == Language.en ? GameSpriteID.ICONNEWHIGHSCOREEN : GameSpriteID.ICONNEWHIGHSCOREFR, 1.5f);
 		newHighScoreIcon.SetOffset(new Vector3(-10f, 0f, 0f));
 		_newBestScoreBackground.Add(newHighScoreIcon);
 		_newBestScoreBackground.SetActive(false);
