@@ -78,7 +78,7 @@ public abstract class CollidableItem : Item
         {
             // The magnet collider only triggers collectibles; bumper and ragdoll colliders trigger
             // any item.
-            if (((other.CompareTag("BikeMagnetCollider") && IsCollectible) || other.CompareTag("BikeBumperCollider") || other.CompareTag("RagdollCollider")))
+            if ((other.CompareTag("BikeMagnetCollider") && IsCollectible) || other.CompareTag("BikeBumperCollider") || other.CompareTag("RagdollCollider"))
             {
                 // Searches from the root because the trigger collider may sit on a child object.
                 Transform root = other.transform.root;

@@ -80,7 +80,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		resultsColumn.Add(bestRow);
 		// Shows the previous best at first; ShowDistanceCR rewrites it only when this run beats
 		// it.
-		_best = MetroLabel.Create(string.Format(StringLocalizationExtension.Localize("txt_frenzyEndRunBest"), _previousBest));
+		_best = MetroLabel.Create(string.Format("txt_frenzyEndRunBest".Localize(), _previousBest));
 		_best.SetStyle(MetroStyle.SubTitle);
 		_best.AddOutline();
 		_best.SetMass(9f);
@@ -299,7 +299,7 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 		// Strictly greater: tying the previous best does not show the new-best banner.
 		if (_distance > _previousBest)
 		{
-			_best.SetText(string.Format(StringLocalizationExtension.Localize("txt_frenzyEndRunBest"), _distance));
+			_best.SetText(string.Format("txt_frenzyEndRunBest".Localize(), _distance));
 			_newBestScoreBackground.SetActive(true);
 		}
 		yield return null;
@@ -445,16 +445,16 @@ public class MetroMenuFrenzyModeEndRun : MetroMenuEndRun
 				// text.
 				if (timerString != string.Empty)
 				{
-					timerString = StringLocalizationExtension.Localize("txt_frenzyBtnTimer") + "\n" + timerString;
+					timerString = "txt_frenzyBtnTimer".Localize() + "\n" + timerString;
 					label.SetText(timerString);
 				}
 				else if (!AutoSingleton<TimerManager>.Instance.IsValidated)
 				{
-					label.SetText(StringLocalizationExtension.Localize("txt_frenzyRunUnavailable"));
+					label.SetText("txt_frenzyRunUnavailable".Localize());
 				}
 				else
 				{
-					label.SetText(AutoSingleton<FrenzyModeManager>.Instance.GetBadgeCaption() + " \n" + StringLocalizationExtension.Localize("txt_frenzyEndRunRemaining"));
+					label.SetText(AutoSingleton<FrenzyModeManager>.Instance.GetBadgeCaption() + " \n" + "txt_frenzyEndRunRemaining".Localize());
 				}
 			}
 		}

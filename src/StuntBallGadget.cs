@@ -7,9 +7,9 @@ public class StuntBallGadget : Gadget {
 	private int _bounces;
 
 	public StuntBallGadget(GadgetConfig gc) : base(gc) {
-		Slam = JsonUtil.ExtractFloat(MiniJsonExtensions.hashtableFromJson(gc.Data), "slam", -1f, true);
-		Force = JsonUtil.ExtractFloat(MiniJsonExtensions.hashtableFromJson(gc.Data), "force", 10f, true);
-		_bounces = JsonUtil.ExtractInt(MiniJsonExtensions.hashtableFromJson(gc.Data), "bounces", 3, true);
+		Slam = JsonUtil.ExtractFloat(gc.Data.hashtableFromJson(), "slam", -1f, true);
+		Force = JsonUtil.ExtractFloat(gc.Data.hashtableFromJson(), "force", 10f, true);
+		_bounces = JsonUtil.ExtractInt(gc.Data.hashtableFromJson(), "bounces", 3, true);
 		Reset();
 	}
 
