@@ -144,9 +144,9 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		int currentRunStars = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
 		
 		// double stars for starDoubler
-		var modifier = AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create(LootItemType.starDoubler)) ? 2 : 1;
+		var starMultiplier = AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create(LootItemType.starDoubler)) ? 2 : 1;
 		// For example, 12 stars with starDoubler known adds 24. Without it, 12 are added.
-		AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create(LootItemType.star), currentRunStars * modifier));
+		AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create(LootItemType.star), currentRunStars * starMultiplier));
 		
 		int currentRunBucks = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.bucksPickedUp);
 		AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create(LootItemType.buck), currentRunBucks));

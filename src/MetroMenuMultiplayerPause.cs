@@ -41,13 +41,13 @@ public class MetroMenuMultiplayerPause : MetroMenuPause
 			s.Add(vs);
 
             string opponentStr = mm.Matchup.Opponent.TotalWins.ToString();
-            MetroLabel label = MetroLabel.Create(opponentStr);
-            label.SetMass(9);
-            label.SetOffset(new Vector3(0.3f, 5, 0));
-            label.SetAlignment(MetroAlign.Left);
-            label.SetFont((opponentStr.Length <= 3) ? MetroSkin.FontVeryBig : MetroSkin.FontBig);
-            label.AddOutline();
-            s.Add(label);
+            MetroLabel opponentScore = MetroLabel.Create(opponentStr);
+            opponentScore.SetMass(9);
+            opponentScore.SetOffset(new Vector3(0.3f, 5, 0));
+            opponentScore.SetAlignment(MetroAlign.Left);
+            opponentScore.SetFont((opponentStr.Length <= 3) ? MetroSkin.FontVeryBig : MetroSkin.FontBig);
+            opponentScore.AddOutline();
+            s.Add(opponentScore);
 		}
 
 		l.Add(MetroSpacer.Create(3));
