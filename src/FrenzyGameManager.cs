@@ -13,7 +13,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	float _startTime;
 	int _bikeDistance;
 	FrenzyGameHud _hud;
-	bool _runAsEnded;
+	bool _runHasEnded;
 	#endregion
 
 	#region Properties
@@ -56,10 +56,10 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	{
 		Bike = AutoSingleton<BikesManager>.Instance.GetRandomUnlockedBike();
 
-		var obj = Bike.GameInstance;
-		obj.name = "Bike";
+		var bikeObject = Bike.GameInstance;
+		bikeObject.name = "Bike";
 
-		var bikeController = obj.GetComponent<BikeController>() ?? obj.GetComponentInChildren<BikeController>();
+		var bikeController = bikeObject.GetComponent<BikeController>() ?? bikeObject.GetComponentInChildren<BikeController>();
 		bikeController.Setup(Bike);
 
 		bikeController.RiderController.AddGadget(GadgetID.jetPack);
@@ -76,12 +76,12 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	#region Enumerator
 	/// <summary>
 	/// Waits one fixed update so the bike has had a physics step before the timer starts. A
-	/// sleepTimeout of -1 keeps the screen awake during the run.
+	/// sleepTimeout of NeverSleep keeps the screen awake during the run.
 	/// </summary>
 	IEnumerator PlayGameCR()
 	{
 		yield return new WaitForFixedUpdate();
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		_startTime = Time.time;
 		GameEvents.OnGameRecordStart();
@@ -92,7 +92,7 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		float frenzyTime = Database.KeyValuesDB.Get(FRENZY.TIMER, 45.0f);
 		float timer = 0.0f;
 
-		_runAsEnded = false;
+		_runHasEnded = false;
 
 		StartCoroutine(UpdatePickups());
 
@@ -115,12 +115,12 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		}
 		// Ends the UpdatePickups loop only once the rider has stopped, so pickups keep refreshing
 		// while the rider is still sliding.
-		_runAsEnded = true;
+		_runHasEnded = true;
 		
 		GameStatsManager statsManager = AutoSingleton<GameStatsManager>.Instance;
 
 		// calculate stats
-		int starsPickeUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
+		int starsPickedUp = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
 		// Taken before EndGame, so it holds the overall record from before this run's stats
 		// update.
 		int previousBest = statsManager.Overall.GetMax(GameStats.BikeStats.Type.bucksPickedUp);
@@ -144,9 +144,9 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		int currentRunStars = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.starsPickedUp);
 		
 		// double stars for starDoubler
-		var modifier = AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create(LootItemType.starDoubler)) ? 2 : 1;
+		var starMultiplier = AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create(LootItemType.starDoubler)) ? 2 : 1;
 		// For example, 12 stars with starDoubler known adds 24. Without it, 12 are added.
-		AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create(LootItemType.star), currentRunStars * modifier));
+		AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create(LootItemType.star), currentRunStars * starMultiplier));
 		
 		int currentRunBucks = statsManager.CurrentRun.GetValue(Bike, GameStats.BikeStats.Type.bucksPickedUp);
 		AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create(LootItemType.buck), currentRunBucks));
@@ -166,14 +166,14 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 		int previousBucks = lootManager.Get(LootItemFactory.Create(LootItemType.buck)).Amount;
 		int previousStars = lootManager.Get(LootItemFactory.Create(LootItemType.star)).Amount;
 
-		int totalStars = (int)statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
+		int totalStars = statsManager.Overall.GetValue(Bike, GameStats.BikeStats.Type.totalStars);
 
-		GameEvents.OnGameEnded(distance, starsPickeUp, currentRunBucks, 0, 0, AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
+		GameEvents.OnGameEnded(distance, starsPickedUp, currentRunBucks, 0, 0, AutoSingleton<LevelsManager>.Instance.Current.Value, totalStars, Bike.BikeConfig.BikeID);
 		GameEvents.OnGameRecordEnd(Bike, distance);
 		
 		MetroMenuEndRun endRun = MetroMenuPage.Create<MetroMenuFrenzyModeEndRun>();
 		endRun.Setup(Bike, currentRunBucks, 0, previousBest, AutoSingleton<LevelsManager>.Instance.Current, xpGained,
-		             previousBucks, previousStars, starsPickeUp, 0, null);
+		             previousBucks, previousStars, starsPickedUp, 0, null);
 		
 		AutoSingleton<MetroMenuStack>.Instance.Push(endRun, MetroAnimation.slideDown);
 
@@ -182,12 +182,12 @@ public class FrenzyGameManager : AutoSingleton<FrenzyGameManager>
 	}
 
 	/// <summary>
-	/// Refreshes pickup colliders around the rider every 0.25 s until _runAsEnded is set. The first
+	/// Refreshes pickup colliders around the rider every 0.25 s until _runHasEnded is set. The first
 	/// refresh comes after the first wait.
 	/// </summary>
 	IEnumerator UpdatePickups()
 	{
-		while (!_runAsEnded)
+		while (!_runHasEnded)
 		{
 			// Update colliders around the player
 			yield return new WaitForSeconds(0.25f);
