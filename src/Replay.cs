@@ -53,10 +53,10 @@ public class Replay
         {
             _samples.Add(path, new List<ReplayFrame>());
         }
-        List<ReplayFrame> list = _samples[path];
-        list.Add(sample);
+        List<ReplayFrame> frames = _samples[path];
+        frames.Add(sample);
         // Paths can hold different numbers of samples, so the length follows the longest list.
-        _length = Math.Max(_length, list.Count);
+        _length = Math.Max(_length, frames.Count);
     }
 
     public void AddEvent(ReplayEvent.Type type)
@@ -84,27 +84,27 @@ public class Replay
 
     public string ToJsonData()
     {
-        Hashtable hashtable = new Hashtable();
-        hashtable["Version"] = _version;
-        hashtable["Rate"] = _rate;
-        hashtable["Samples"] = SaveSamples();
-        hashtable["Events"] = SaveEvents();
-        return MiniJsonExtensions.toJson(hashtable);
+        Hashtable json = new Hashtable();
+        json["Version"] = _version;
+        json["Rate"] = _rate;
+        json["Samples"] = SaveSamples();
+        json["Events"] = SaveEvents();
+        return MiniJsonExtensions.toJson(json);
     }
 
     public static Replay FromJsonData(string data)
     {
         if (!string.IsNullOrEmpty(data))
         {
-            Hashtable hashtable = MiniJsonExtensions.hashtableFromJson(data);
-            if (hashtable != null)
+            Hashtable json = MiniJsonExtensions.hashtableFromJson(data);
+            if (json != null)
             {
-                int version = JsonUtil.ExtractInt(hashtable, "Version", 1, true);
+                int version = JsonUtil.ExtractInt(json, "Version", 1, true);
                 // A stored replay without Rate plays at 60 samples per second, while new
                 // recordings use 15.
-                int rate = JsonUtil.ExtractInt(hashtable, "Rate", 60, true);
-                Hashtable samples = JsonUtil.ExtractHashtable(hashtable, "Samples", null, true);
-                string events = JsonUtil.ExtractString(hashtable, "Events", null, true);
+                int rate = JsonUtil.ExtractInt(json, "Rate", 60, true);
+                Hashtable samples = JsonUtil.ExtractHashtable(json, "Samples", null, true);
+                string events = JsonUtil.ExtractString(json, "Events", null, true);
                 return new Replay(version, rate, samples, events);
             }
         }
@@ -112,76 +112,74 @@ public class Replay
         return null;
     }
 
-    private void LoadSamples(Hashtable ht)
+    private void LoadSamples(Hashtable samples)
     {
         _samples = new Dictionary<string, List<ReplayFrame>>();
-        if (ht != null)
+        if (samples != null)
         {
-            foreach (object obj in ht.Keys)
+            foreach (object key in samples.Keys)
             {
-                string text = obj as string;
-                if (!string.IsNullOrEmpty(text))
+                string path = key as string;
+                if (!string.IsNullOrEmpty(path))
                 {
-                    List<ReplayFrame> list = new List<ReplayFrame>();
-                    byte[] byteArray = Convert.FromBase64String(ht[obj] as string);
+                    List<ReplayFrame> frames = new List<ReplayFrame>();
+                    byte[] bytes = Convert.FromBase64String(samples[key] as string);
                     // Frames are 12 bytes each, and trailing bytes short of a full frame are
                     // dropped, e.g. 30 bytes give 2 frames. Invalid Base64 throws here and is not
                     // caught.
-                    int num = byteArray.Length / 12;
-                    byte[] array = new byte[12];
-                    for (int i = 0; i < num; i++)
+                    int frameCount = bytes.Length / ReplayFrame.Size;
+                    byte[] frameBytes = new byte[ReplayFrame.Size];
+                    for (int i = 0; i < frameCount; i++)
                     {
-                        Buffer.BlockCopy(byteArray, i * 12, array, 0, 12);
-                        list.Add(new ReplayFrame(array));
+                        Buffer.BlockCopy(bytes, i * ReplayFrame.Size, frameBytes, 0, ReplayFrame.Size);
+                        frames.Add(new ReplayFrame(frameBytes));
                     }
-                    _length = Math.Max(_length, list.Count);
-                    _samples.Add(text, list);
+                    _length = Math.Max(_length, frames.Count);
+                    _samples.Add(path, frames);
                 }
             }
         }
     }
 
-    private void LoadEvents(string s)
+    private void LoadEvents(string events)
     {
         _events = new List<ReplayEvent>();
-        if (!string.IsNullOrEmpty(s))
+        if (!string.IsNullOrEmpty(events))
         {
-            byte[] array = Convert.FromBase64String(s);
-            int num = array.Length / 8;
-            byte[] array2 = new byte[8];
-            for (int i = 0; i < num; i++)
+            byte[] bytes = Convert.FromBase64String(events);
+            int eventCount = bytes.Length / ReplayEvent.Size;
+            byte[] eventBytes = new byte[ReplayEvent.Size];
+            for (int i = 0; i < eventCount; i++)
             {
-                Buffer.BlockCopy(array, i * 8, array2, 0, 8);
-                // Reusing array2 for every event works because this constructor copies the 8 bytes
+                Buffer.BlockCopy(bytes, i * ReplayEvent.Size, eventBytes, 0, ReplayEvent.Size);
+                // Reusing eventBytes for every event works because this constructor copies the 8 bytes
                 // into its own array.
-                _events.Add(new ReplayEvent(array2));
+                _events.Add(new ReplayEvent(eventBytes));
             }
         }
     }
 
     private Hashtable SaveSamples()
     {
-        Hashtable hashtable = new Hashtable();
-        foreach (string text in _samples.Keys)
+        Hashtable samples = new Hashtable();
+        foreach (string path in _samples.Keys)
         {
-            byte[] byteArray = GetByteArray(_samples[text]);
-            hashtable[text] = Convert.ToBase64String(byteArray);
+            samples[path] = Convert.ToBase64String(GetByteArray(_samples[path]));
         }
-        return hashtable;
+        return samples;
     }
 
     private byte[] GetByteArray(List<ReplayFrame> transformSamples)
     {
-        int count = transformSamples.Count;
         // Frames are written back to back in list order, e.g. 3 frames take 36 bytes.
-        byte[] array = new byte[count * 12];
-        int num = 0;
+        byte[] bytes = new byte[transformSamples.Count * ReplayFrame.Size];
+        int offset = 0;
         foreach (ReplayFrame replayFrame in transformSamples)
         {
-            Buffer.BlockCopy(replayFrame.ToByteArray(), 0, array, num, 12);
-            num += 12;
+            Buffer.BlockCopy(replayFrame.ToByteArray(), 0, bytes, offset, ReplayFrame.Size);
+            offset += ReplayFrame.Size;
         }
-        return array;
+        return bytes;
     }
 
     /// <summary>
@@ -190,14 +188,13 @@ public class Replay
     /// </summary>
     private string SaveEvents()
     {
-        int count = _events.Count;
-        byte[] array = new byte[count * 8];
-        int num = 0;
+        byte[] bytes = new byte[_events.Count * ReplayEvent.Size];
+        int offset = 0;
         foreach (ReplayEvent replayEvent in _events)
         {
-            Buffer.BlockCopy(replayEvent.ToByteArray(), 0, array, num, 8);
-            num += 8;
+            Buffer.BlockCopy(replayEvent.ToByteArray(), 0, bytes, offset, ReplayEvent.Size);
+            offset += ReplayEvent.Size;
         }
-        return Convert.ToBase64String(array);
+        return Convert.ToBase64String(bytes);
     }
 }
