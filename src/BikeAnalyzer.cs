@@ -125,10 +125,10 @@ public class BikeAnalyzer : MonoBehaviour {
         if ( _frontWheelTouching != _frontWheel.IsOnGround() )
             _frontWheelTouching = !_frontWheelTouching;
 
-        bool wHeels     = _backWheelTouching && _frontWheelTouching; 
+        bool bothWheels = _backWheelTouching && _frontWheelTouching; 
         bool atLeastOne = _backWheelTouching || _frontWheelTouching;
 
-        if ( wHeels ) 
+        if ( bothWheels ) 
             _nextState = State.bothOnGround;
         else if ( !atLeastOne )
             _nextState = State.airborne;
@@ -170,13 +170,13 @@ public class BikeAnalyzer : MonoBehaviour {
                 StartOnGroundMeter();
                 // This is the duration of the previous state, which may be a one-wheel state
                 // rather than air time.
-                float lastAirTimeLength = _stateTime - _prevStateTime;
+                float prevStateDuration = _stateTime - _prevStateTime;
                 // Touching one wheel for under 0.02 s between the air and both wheels still counts
                 // as a landing from the air.
                 if ( _prevState == State.airborne 
                   || ((_prevState == State.backOnGround 
                     || _prevState == State.frontOnGround)  
-                        && lastAirTimeLength < 0.02f)
+                        && prevStateDuration < 0.02f)
                    ) 
                 {
                     // The landing is hands free only after at least 0.5 s of no tilt and no slam
@@ -190,11 +190,11 @@ public class BikeAnalyzer : MonoBehaviour {
                 {
                     // After a one-wheel touchdown, the landing grade depends on how long only one
                     // wheel was down. Past 0.75 s it is a wheelie landing.
-                    if ( lastAirTimeLength < 0.06f )
+                    if ( prevStateDuration < 0.06f )
                         HandleStuntEvent(StuntID.greatLanding);
-                    else if ( lastAirTimeLength < 0.09f )
+                    else if ( prevStateDuration < 0.09f )
                         HandleStuntEvent(StuntID.goodLanding);
-                    else if ( lastAirTimeLength < 0.75f )
+                    else if ( prevStateDuration < 0.75f )
                         HandleStuntEvent(StuntID.landing);
                     else
                         HandleStuntEvent(StuntID.wheelieLanding);
@@ -254,11 +254,9 @@ public class BikeAnalyzer : MonoBehaviour {
                 HandleStuntEvent(StuntID.hangTime);
                 _hangTime = true;
             }
-            Vector3 position;
             if (!_bigAir) 
             {
-                position = _bike.Position;
-                if (position.y > (20 + _airborneStartHeight)) 
+                if (_bike.Position.y > (20 + _airborneStartHeight)) 
                 {
                     HandleStuntEvent(StuntID.bigAir);
                     _bigAir = true;
@@ -268,16 +266,14 @@ public class BikeAnalyzer : MonoBehaviour {
             // Altitude is recorded only near the apex, where vertical speed is within ±0.5.
             if (velocity.y > -0.5f && velocity.y < 0.5f)
             {
-                position = _bike.Position;
-                float yDif = Mathf.Abs(position.y - _airborneStartHeight);
+                float yDif = Mathf.Abs(_bike.Position.y - _airborneStartHeight);
                 _gameStats.RecordAltitude( _bike.Bike, yDif );
             }
 
             // long jump
             if ( !_longJump ) 
             {
-                position = _bike.Position;
-                if ((position.x - _airborneStartOffset) > 100f) 
+                if ((_bike.Position.x - _airborneStartOffset) > 100f) 
                 {
                     HandleStuntEvent(StuntID.longJump);
                     _longJump = true;
@@ -308,8 +304,7 @@ public class BikeAnalyzer : MonoBehaviour {
             else
                 _handsFreeDelay = 0f;
             // flips
-            Vector3 euler = _transform.eulerAngles;
-            float angle = euler.z;
+            float angle = _transform.eulerAngles.z;
             // Mathf.Sign returns 1 for zero, so direction is always +1 or -1. A step with no
             // rotation counts as positive.
             float direction = Mathf.Sign(Mathf.DeltaAngle(_lastAngle, angle));
@@ -317,14 +312,11 @@ public class BikeAnalyzer : MonoBehaviour {
             // close call / near miss
             if ( angle >= 100 && angle <= 260 ) 
             {
-                position = _bike.Position;
-                if ((position.x - _closeCallDistance) > 20) 
+                if ((_bike.Position.x - _closeCallDistance) > 20) 
                 {
-                    velocity = _bike.Velocity;
-                    if (velocity.y <= 5) 
+                    if (_bike.Velocity.y <= 5) 
                     {
-                        position = _bike.Position;
-                        if ((position.y - AutoSingleton<GroundManager>.Instance.GetGroundHeight(_bike.Position.x)) <= 6) 
+                        if ((_bike.Position.y - AutoSingleton<GroundManager>.Instance.GetGroundHeight(_bike.Position.x)) <= 6) 
                         {
                             // Moving the baseline spaces out repeated near misses within one jump
                             // by 20 units.
@@ -452,10 +444,10 @@ public class BikeAnalyzer : MonoBehaviour {
         {
             // Jump length is horizontal distance only. It is rounded for the achievement check but
             // recorded unrounded.
-            float len = _bike.Position.x - _airborneStartOffset;
-            AutoSingleton<AchievementsManager>.Instance.CheckJumpAchievement( Mathf.RoundToInt(len) );
-            _gameStats.RecordJumpLength( _bike.Bike, len );
-            _gameStats.RecordTotalJumpLength( _bike.Bike, len );
+            float jumpLength = _bike.Position.x - _airborneStartOffset;
+            AutoSingleton<AchievementsManager>.Instance.CheckJumpAchievement( Mathf.RoundToInt(jumpLength) );
+            _gameStats.RecordJumpLength( _bike.Bike, jumpLength );
+            _gameStats.RecordTotalJumpLength( _bike.Bike, jumpLength );
         }
     }
 
