@@ -18,7 +18,7 @@ public class StuntBallCollider : MonoBehaviour
 
     public bool IsTouchingGround { get; private set; }
    
-    Transform _transform; // Main Wheel Transform
+    Transform _pivot; // Main Wheel Transform
     Transform _meshTransform;
 
     void Awake()
@@ -29,21 +29,21 @@ public class StuntBallCollider : MonoBehaviour
         _collider.radius = _radius;
         _collider.material = _material;
 
-        _transform = transform.Find("MeshPivot").transform;
-        _meshTransform = _transform.GetComponentInChildren<MeshFilter>().transform;
+        _pivot = transform.Find("MeshPivot").transform;
+        _meshTransform = _pivot.GetComponentInChildren<MeshFilter>().transform;
     }
 
-    void OnCollisionEnter(Collision c)
+    void OnCollisionEnter(Collision collision)
     {
         // This holds the result of the latest contact only. Any exit clears it, even one from a
         // collider that isn't ground.
-        IsTouchingGround = c.collider.CompareTag("GroundCollider");
+        IsTouchingGround = collision.collider.CompareTag("GroundCollider");
 
         if (IsTouchingGround)
         {
             PrefabSingleton<GameSoundManager>.Instance.PlayStuntBallBounceSound();
 
-            Vector3 normal = _transform.InverseTransformDirection(-c.contacts[0].normal);
+            Vector3 normal = _pivot.InverseTransformDirection(-collision.contacts[0].normal);
             
             Vector2 normalxy = new Vector2(normal.x, normal.y);
             normalxy.Normalize();
@@ -61,11 +61,11 @@ public class StuntBallCollider : MonoBehaviour
             {
                 // The pivot turns to the contact and the mesh turns back by the same angle, so
                 // only the squash axis moves.
-                _transform.localEulerAngles += new Vector3(0,0,angle);
+                _pivot.localEulerAngles += new Vector3(0,0,angle);
                 _meshTransform.localEulerAngles -= new Vector3(0,0,angle);
             }
 
-            float force = c.relativeVelocity.magnitude;
+            float force = collision.relativeVelocity.magnitude;
             StartCoroutine(PlayBounceCR(force));
         }
     }
@@ -77,13 +77,13 @@ public class StuntBallCollider : MonoBehaviour
         float squeeze = force / 300;
 
         Vector3 vecSqueeze = new Vector3(squeeze, -squeeze, 0);
-        _transform.localScale = Vector3.one;
+        _pivot.localScale = Vector3.one;
 
         RealtimeDuration delay = new RealtimeDuration(0.15f);
         while(!delay.IsDone())
         {
             float y = Mathfx.Berp(0, 1, delay.Value01());
-            _transform.localScale = Vector3.one + vecSqueeze * y;
+            _pivot.localScale = Vector3.one + vecSqueeze * y;
             yield return null;
         }
 
@@ -91,11 +91,11 @@ public class StuntBallCollider : MonoBehaviour
         while(!delay.IsDone())
         {
             float y = Mathfx.Berp(1, 0, delay.Value01());
-            _transform.localScale = Vector3.one + vecSqueeze * y;
+            _pivot.localScale = Vector3.one + vecSqueeze * y;
             yield return null;
         }
 
-        _transform.localScale = Vector3.one;
+        _pivot.localScale = Vector3.one;
         yield return null;
     }
 
