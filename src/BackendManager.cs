@@ -5,8 +5,8 @@
 public class BackendManager : AutoSingleton<BackendManager> {
 
 	public bool ArePlayerCredentialsValid() {
-		Credentials c = AutoSingleton<BackendCredentialsManager>.Instance.GetCurrentCredentials();
-		string name = !string.IsNullOrEmpty(c.FacebookNick) ? c.FacebookNick : !string.IsNullOrEmpty(c.GooglePlayNick) ? c.GooglePlayNick : "Rider " + c.Rid.Substring(0, 4);
-		return GameServer.SignIn(c.Rid, c.Pwd, name);
+		Credentials credentials = AutoSingleton<BackendCredentialsManager>.Instance.GetCurrentCredentials();
+		string name = !string.IsNullOrEmpty(credentials.FacebookNick) ? credentials.FacebookNick : !string.IsNullOrEmpty(credentials.GooglePlayNick) ? credentials.GooglePlayNick : "Rider " + credentials.Rid.Substring(0, 4);
+		return GameServer.SignIn(credentials.Rid, credentials.Pwd, name);
 	}
 }

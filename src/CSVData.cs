@@ -40,12 +40,12 @@ public class CSVData {
 	}
 
 	public int GetInt(int row, string column) {
-		string text = GetString(row, column);
-		return text == string.Empty ? 0 : int.Parse(text, CultureInfo.InvariantCulture);
+		string cell = GetString(row, column);
+		return cell == string.Empty ? 0 : int.Parse(cell, CultureInfo.InvariantCulture);
 	}
 
 	public float GetFloat(int row, string column) {
-		string text = GetString(row, column);
-		return text == string.Empty ? 0f : float.Parse(text, CultureInfo.InvariantCulture);
+		string cell = GetString(row, column);
+		return cell == string.Empty ? 0f : float.Parse(cell, CultureInfo.InvariantCulture);
 	}
 }

@@ -22,11 +22,11 @@ public class GameSpecialFXManager : PrefabSingleton<GameSpecialFXManager>
 
 	private Transform Attach(Transform prefab, Transform parent)
 	{
-		Transform t = Instantiate(prefab) as Transform;
-		t.parent = parent;
-		t.localPosition = Vector3.zero;
-		t.localRotation = Quaternion.identity;
-		return t;
+		Transform instance = Instantiate(prefab) as Transform;
+		instance.parent = parent;
+		instance.localPosition = Vector3.zero;
+		instance.localRotation = Quaternion.identity;
+		return instance;
 	}
 
 	private void PlayAt(Transform prefab, Vector3 position)

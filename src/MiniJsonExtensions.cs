@@ -17,9 +17,9 @@ public static class MiniJsonExtensions {
 		return Parse(json) as ArrayList;
 	}
 
-	public static string toJson(this Hashtable obj) {
+	public static string toJson(this Hashtable table) {
 		var builder = new StringBuilder();
-		Write(obj, builder);
+		Write(table, builder);
 		return builder.ToString();
 	}
 

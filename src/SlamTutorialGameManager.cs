@@ -14,9 +14,9 @@ public class SlamTutorialGameManager : AutoSingleton<SlamTutorialGameManager> {
 		PrefabSingleton<CameraGame>.Instance.Create();
 		PrefabSingleton<CameraBackground>.Instance.Create();
 		PrefabSingleton<GameSpecialFXManager>.Instance.Create();
-		GameObject obj = configGame.Bike.GameInstance;
-		obj.name = "Bike";
-		BikeController bike = obj.GetComponent<BikeController>() ?? obj.GetComponentInChildren<BikeController>();
+		GameObject bikeObject = configGame.Bike.GameInstance;
+		bikeObject.name = "Bike";
+		BikeController bike = bikeObject.GetComponent<BikeController>() ?? bikeObject.GetComponentInChildren<BikeController>();
 		bike.Setup(configGame.Bike);
 		SeedUtil.ResetSeed();
 		AutoSingleton<WorldManager>.Instance.Create(GameMode.slammingTutorial, true, true, false);
