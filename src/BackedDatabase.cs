@@ -109,7 +109,7 @@ public abstract class BackedDatabase {
 		var dbContent = DatabaseContent.FromJsonData(parsedData);
 		bool parseResults = TryParseDB(dbContent);
 		
-		if (parseResults == true) {
+		if (parseResults) {
 			databaseInitialized = true;
 		}
 		
@@ -127,7 +127,7 @@ public abstract class BackedDatabase {
 				parsedData = MiniJsonExtensions.hashtableFromJson(jsonData);
 				dbContent = DatabaseContent.FromJsonData(parsedData);
 				parseResults = TryParseDB(dbContent);
-				if (parseResults == true) {
+				if (parseResults) {
 					databaseInitialized = true;
 				} else {
 					Debug.LogWarning("*** CURRENT DISK CONFIG IS NOT VALID ***");
@@ -164,8 +164,7 @@ public abstract class BackedDatabase {
 	}
 	
 	public void Load(DatabaseContent databaseContent) {
-		bool parseResults = TryParseDB(databaseContent);
-		if (parseResults == true) {
+		if (TryParseDB(databaseContent)) {
 			// Only content that parsed is cached, so rejected content never overwrites the last
 			// good copy.
 			PlayerPrefs.SetString(GetConfigName(), MiniJsonExtensions.toJson(databaseContent.ToJsonData()));
