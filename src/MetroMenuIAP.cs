@@ -24,20 +24,20 @@ public class MetroMenuIAP : MetroPopupPage
 		// Cleanup removes this handler. Each Setup call adds one more subscription, so Setup
 		// should run once per page.
 		SystemEvents.PurchaseSuccessful += OnPurchaseSuccessful;
-		MetroLayout val = MetroLayout.Create("center", Direction.vertical);
-		Add(val);
-		MetroWidget val2 = MetroLayout.Create(Direction.vertical).SetMass(9f);
-		val.Add(val2);
+		MetroLayout centerLayout = MetroLayout.Create("center", Direction.vertical);
+		Add(centerLayout);
+		MetroWidget column = MetroLayout.Create(Direction.vertical).SetMass(9f);
+		centerLayout.Add(column);
 		// Any item ID other than "buck" is titled as stars.
-		MetroLabel val3 = MetroLabel.Create(StringLocalizationExtension.Localize("txt_IAPPurchaseMore") + " " + ((price.LootItem.ID != "buck") ? StringLocalizationExtension.Localize("txt_IAPStars") : StringLocalizationExtension.Localize("txt_IAPBucks")));
-		val3.SetStyle(MetroStyle.UnderlinedCenteredTitle);
-		val3.SetMass(0.15f);
-		val2.Add(val3);
-		val2.Add(MetroSpacer.Create(0.05f));
-		MetroWidget val4 = MetroLayout.Create(Direction.vertical).SetMass(0.65f);
-		val2.Add(val4);
-		MetroLayout val5 = MetroLayout.Create(Direction.horizontal);
-		val4.Add(val5);
+		MetroLabel title = MetroLabel.Create(StringLocalizationExtension.Localize("txt_IAPPurchaseMore") + " " + ((price.LootItem.ID != "buck") ? StringLocalizationExtension.Localize("txt_IAPStars") : StringLocalizationExtension.Localize("txt_IAPBucks")));
+		title.SetStyle(MetroStyle.UnderlinedCenteredTitle);
+		title.SetMass(0.15f);
+		column.Add(title);
+		column.Add(MetroSpacer.Create(0.05f));
+		MetroWidget packsColumn = MetroLayout.Create(Direction.vertical).SetMass(0.65f);
+		column.Add(packsColumn);
+		MetroLayout packsRow = MetroLayout.Create(Direction.horizontal);
+		packsColumn.Add(packsRow);
 		_messageLabel = MetroLabel.Create(string.Empty);
 		_messageLabel.SetMass(3f);
 		LootItem lootItem = price.LootItem;
@@ -45,7 +45,7 @@ public class MetroMenuIAP : MetroPopupPage
 		// comes first in the row.
 		if (lootItem.ID == "buck")
 		{
-			CreateFacebookFreeOfferButton(val5);
+			CreateFacebookFreeOfferButton(packsRow);
 		}
 		List<IAP> purchases = AutoSingleton<IAPManager>.Instance.GetPurchases(price.LootItem.ID);
 		foreach (IAP item in purchases)
@@ -53,61 +53,61 @@ public class MetroMenuIAP : MetroPopupPage
 			// Per-iteration copy so each Buy closure gets its own pack; older C# compilers share
 			// one foreach variable across closures.
 			IAP iapCopy = item;
-			MetroLayout val6 = MetroLayout.Create(Direction.vertical);
-			val6.AddSlice9Background(MetroSkin.Slice9MenuFrame, MetroSlice9.Slice9Content.full);
-			val6.SetPadding(0.25f, 1f);
-			val5.Add(val6);
-			MetroIcon val7 = MetroIcon.Create(iapCopy.Icon, (!Device.IsTablet()) ? 1f : 0.75f);
+			MetroLayout card = MetroLayout.Create(Direction.vertical);
+			card.AddSlice9Background(MetroSkin.Slice9MenuFrame, MetroSlice9.Slice9Content.full);
+			card.SetPadding(0.25f, 1f);
+			packsRow.Add(card);
+			MetroIcon icon = MetroIcon.Create(iapCopy.Icon, Device.IsTablet() ? 0.75f : 1f);
 			// A spacer of the same mass stands in for a missing icon so the cards stay aligned.
-			if ((Object)(object)val7 != (Object)null)
+			if (icon != null)
 			{
-				val7.SetMass(2f);
-				val6.Add(val7);
+				icon.SetMass(2f);
+				card.Add(icon);
 			}
 			else
 			{
-				val6.Add(MetroSpacer.Create(2f));
+				card.Add(MetroSpacer.Create(2f));
 			}
-			foreach (Reward current in iapCopy.GetRewards())
+			foreach (Reward reward in iapCopy.GetRewards())
 			{
 				// Only loot-item rewards get a price widget; other reward types are not listed.
-				if (current is LootItemReward)
+				if (reward is LootItemReward)
 				{
-					LootItemReward lootItemReward = (LootItemReward)current;
-					MetroWidgetPrice val8 = MetroWidgetPrice.Create(new Price(lootItemReward.Inventory.LootItem, current.GetAmount()), false, 1f);
-					val6.Add(val8);
+					LootItemReward lootItemReward = (LootItemReward)reward;
+					MetroWidgetPrice priceWidget = MetroWidgetPrice.Create(new Price(lootItemReward.Inventory.LootItem, reward.GetAmount()), false, 1f);
+					card.Add(priceWidget);
 				}
 			}
 			if (iapCopy.Bonus > 0)
 			{
 				// E.g. Bonus 20 gives "20% BONUS!", wrapped at 8 characters on tablets.
-				string text = iapCopy.Bonus + "% BONUS!";
-				MetroLabel val9 = MetroLabel.Create(Device.IsTablet() ? text.Wrap(8) : text);
-				val9.SetFont(MetroSkin.FontVerySmall);
-				val9.SetColor(Color.yellow);
-				val9.SetMass(0.6f);
-				val6.Add(val9);
+				string bonusText = iapCopy.Bonus + "% BONUS!";
+				MetroLabel bonusLabel = MetroLabel.Create(Device.IsTablet() ? bonusText.Wrap(8) : bonusText);
+				bonusLabel.SetFont(MetroSkin.FontVerySmall);
+				bonusLabel.SetColor(Color.yellow);
+				bonusLabel.SetMass(0.6f);
+				card.Add(bonusLabel);
 			}
 			else
 			{
-				val6.Add(MetroSpacer.Create(0.5f));
+				card.Add(MetroSpacer.Create(0.5f));
 			}
-			MetroButton val10 = MetroButton.Create(AutoSingleton<IAPManager>.Instance.GetPurchasePriceString(iapCopy));
-			val6.Add(val10);
-			val10.SetPadding(0f, 0f);
-			((MetroWidget)val10).OnButtonClicked += delegate
+			MetroButton buyButton = MetroButton.Create(AutoSingleton<IAPManager>.Instance.GetPurchasePriceString(iapCopy));
+			card.Add(buyButton);
+			buyButton.SetPadding(0f, 0f);
+			buyButton.OnButtonClicked += delegate
 			{
 				AutoSingleton<IAPManager>.Instance.Buy(iapCopy);
 			};
 		}
-		val2.Add(MetroSpacer.Create(0.03f));
-		MetroLayout val11 = MetroLayout.Create(Direction.horizontal);
-		val11.SetMass(0.17f);
-		val2.Add(val11);
-		MetroButton val12 = MetroButton.Create("txt_back");
-		val12.AddSpecialKey(KeyCode.Escape);
-		val12.SetMass(0.4f);
-		((MetroWidget)val12).OnButtonClicked += delegate
+		column.Add(MetroSpacer.Create(0.03f));
+		MetroLayout bottomRow = MetroLayout.Create(Direction.horizontal);
+		bottomRow.SetMass(0.17f);
+		column.Add(bottomRow);
+		MetroButton backButton = MetroButton.Create("txt_back");
+		backButton.AddSpecialKey(KeyCode.Escape);
+		backButton.SetMass(0.4f);
+		backButton.OnButtonClicked += delegate
 		{
 			// Leaving with Back counts as failure for the caller.
 			AutoSingleton<MetroMenuStack>.Instance.Pop(MetroAnimation.slideUp);
@@ -116,15 +116,15 @@ public class MetroMenuIAP : MetroPopupPage
 				_onFailure();
 			}
 		};
-		val11.Add(val12);
-		val11.Add(MetroSpacer.Create(0.6f));
+		bottomRow.Add(backButton);
+		bottomRow.Add(MetroSpacer.Create(0.6f));
 		if (price.LootItem.ID == "buck")
 		{
 			MetroButton freeStuffStoreButton = FreeStuffUIHandler.GetFreeStuffStoreButton();
-			if ((Object)(object)freeStuffStoreButton != (Object)null)
+			if (freeStuffStoreButton != null)
 			{
 				freeStuffStoreButton.SetMass(0.6f);
-				val11.Add(freeStuffStoreButton);
+				bottomRow.Add(freeStuffStoreButton);
 			}
 		}
 		return this;
@@ -144,8 +144,8 @@ public class MetroMenuIAP : MetroPopupPage
 		{
 			return;
 		}
-		string property = Database.KeyValuesDB.Get<string>(FACEBOOK.LIKE_REWARD, string.Empty);
-		List<Reward> rewards = RewardFactory.FromArrayList(MiniJsonExtensions.arrayListFromJson(property)).GetRewards();
+		string likeRewardJson = Database.KeyValuesDB.Get<string>(FACEBOOK.LIKE_REWARD, string.Empty);
+		List<Reward> rewards = RewardFactory.FromArrayList(MiniJsonExtensions.arrayListFromJson(likeRewardJson)).GetRewards();
 		if (rewards == null || rewards.Count <= 0)
 		{
 			return;
@@ -154,34 +154,34 @@ public class MetroMenuIAP : MetroPopupPage
 		content.AddSlice9Background(MetroSkin.Slice9MenuFrame, MetroSlice9.Slice9Content.full);
 		content.SetPadding(0.25f, 1f);
 		parent.Add(content);
-		MetroIcon val = MetroIcon.Create(MenuSpriteID.BUCKS, 1f);
-		val.SetMass(2f);
-		content.Add(val);
+		MetroIcon bucksIcon = MetroIcon.Create(MenuSpriteID.BUCKS, 1f);
+		bucksIcon.SetMass(2f);
+		content.Add(bucksIcon);
 		// Only the first reward is shown and granted, and it must be a LootItemReward or the cast
 		// throws.
-		LootItemReward obj = (LootItemReward)rewards[0];
-		MetroWidgetPrice val2 = MetroWidgetPrice.Create(new Price(obj.Inventory.LootItem, rewards[0].GetAmount()), false, 1f);
-		content.Add(val2);
+		LootItemReward lootReward = (LootItemReward)rewards[0];
+		MetroWidgetPrice priceWidget = MetroWidgetPrice.Create(new Price(lootReward.Inventory.LootItem, rewards[0].GetAmount()), false, 1f);
+		content.Add(priceWidget);
 		content.Add(MetroSpacer.Create(0.5f));
-		MetroButton val3 = MetroButton.Create();
-		val3.SetStyle(MetroStyle.Facebook);
-		content.Add(val3);
-		val3.SetPadding(0f, 0f);
-		MetroLayout val4 = MetroLayout.Create(Direction.horizontal);
-		val3.Add(val4);
-		val4.Add(MetroSpacer.Create(Device.IsTablet() ? 0.2f : 0.4f));
-		val4.Add(MetroIcon.Create(MenuSpriteID.ICONFACEBOOK, 1.5f));
-		MetroWidget val5 = MetroLabel.Create("txt_otherFacebookLike").SetFont(Device.IsTablet() ? MetroSkin.FontVerySmall : MetroSkin.FontSmall);
-		val4.Add(val5);
-		val4.Add(MetroSpacer.Create(0.4f));
-		FacebookLikeReward fb = ((Component)val3).gameObject.AddComponent<FacebookLikeReward>();
+		MetroButton likeButton = MetroButton.Create();
+		likeButton.SetStyle(MetroStyle.Facebook);
+		content.Add(likeButton);
+		likeButton.SetPadding(0f, 0f);
+		MetroLayout likeRow = MetroLayout.Create(Direction.horizontal);
+		likeButton.Add(likeRow);
+		likeRow.Add(MetroSpacer.Create(Device.IsTablet() ? 0.2f : 0.4f));
+		likeRow.Add(MetroIcon.Create(MenuSpriteID.ICONFACEBOOK, 1.5f));
+		MetroWidget likeLabel = MetroLabel.Create("txt_otherFacebookLike").SetFont(Device.IsTablet() ? MetroSkin.FontVerySmall : MetroSkin.FontSmall);
+		likeRow.Add(likeLabel);
+		likeRow.Add(MetroSpacer.Create(0.4f));
+		FacebookLikeReward fb = likeButton.gameObject.AddComponent<FacebookLikeReward>();
 		// The callback removes the card and reflows the row so the packs close the gap.
 		fb.Setup(rewards[0], delegate
 		{
 			content.Destroy();
 			parent.Reflow();
 		});
-		val3.OnButtonClicked += delegate
+		likeButton.OnButtonClicked += delegate
 		{
 			fb.LikeBikeTrip();
 		};
