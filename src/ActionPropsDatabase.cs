@@ -34,7 +34,7 @@ public class ActionPropsDatabase : BackedDatabase {
 		
 		for (int index = 0; index < data.Count; index++) {
 			string id = data.GetString(index, "ActionPropsID");
-			ArrayList prefabList = MiniJsonExtensions.arrayListFromJson(data.GetString(index, "Prefabs"));
+			ArrayList prefabList = data.GetString(index, "Prefabs").arrayListFromJson();
 			
 			if (id != string.Empty) {
 				ActionPropsConfig actionPropsConfig = new ActionPropsConfig();

@@ -105,7 +105,7 @@ public abstract class BackedDatabase {
 		AutoSingleton<Database>.Instance.RegisterDatabase(GetConfigName(), this);
 		
 		string jsonData = PlayerPrefs.GetString(GetConfigName(), string.Empty);
-		var parsedData = MiniJsonExtensions.hashtableFromJson(jsonData);
+		var parsedData = jsonData.hashtableFromJson();
 		var dbContent = DatabaseContent.FromJsonData(parsedData);
 		bool parseResults = TryParseDB(dbContent);
 		
@@ -124,7 +124,7 @@ public abstract class BackedDatabase {
 				var bytes = dbAsset.bytes;
 				var encoding = new System.Text.UTF8Encoding();
 				jsonData = encoding.GetString(bytes);
-				parsedData = MiniJsonExtensions.hashtableFromJson(jsonData);
+				parsedData = jsonData.hashtableFromJson();
 				dbContent = DatabaseContent.FromJsonData(parsedData);
 				parseResults = TryParseDB(dbContent);
 				if (parseResults) {
@@ -167,7 +167,7 @@ public abstract class BackedDatabase {
 		if (TryParseDB(databaseContent)) {
 			// Only content that parsed is cached, so rejected content never overwrites the last
 			// good copy.
-			PlayerPrefs.SetString(GetConfigName(), MiniJsonExtensions.toJson(databaseContent.ToJsonData()));
+			PlayerPrefs.SetString(GetConfigName(), databaseContent.ToJsonData().toJson());
 		}
 	}
 	

@@ -69,7 +69,7 @@ public class BikesDatabase : BackedDatabase {
 				// Unknown category text becomes invalid instead of failing the row.
 				bikeConfig.Category = EnumUtil.Parse<BikeCategory>(data.GetString(index, "Category"), BikeCategory.invalid);
 				bikeConfig.DisplayName = data.GetString(index, "DisplayName");
-				bikeConfig.Price = Price.FromJsonData(MiniJsonExtensions.hashtableFromJson(data.GetString(index, "Price")));
+				bikeConfig.Price = Price.FromJsonData(data.GetString(index, "Price").hashtableFromJson());
 				bikeConfig.Mass = data.GetFloat(index, "Mass");
 				bikeConfig.SuspensionDistance = data.GetFloat(index, "SuspensionDistance");
 				bikeConfig.SuspensionSpring = data.GetFloat(index, "SuspensionSpring");

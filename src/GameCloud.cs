@@ -4,7 +4,7 @@ public class GameCloud
 {
 	public static Credentials CreateCredentials()
 	{
-		Hashtable backend = MiniJsonExtensions.hashtableFromJson(Preference.GetString("Backend", "{}"));
+		Hashtable backend = Preference.GetString("Backend", "{}").hashtableFromJson();
 		string rid = JsonUtil.ExtractString(backend, "Rid", null, false);
 		string rpwd = JsonUtil.ExtractString(backend, "Rpwd", null, false);
 		string gameCenterID = AutoSingleton<SocialManager>.Instance.GetGameCenterID();
@@ -79,7 +79,7 @@ public class GameCloud
 					string lootManagerJson = JsonUtil.ExtractString(conflictingProfile.PrivateData, "LootManager", null, false);
 					if (!string.IsNullOrEmpty(lootManagerJson))
 					{
-						Hashtable lootManagerData = MiniJsonExtensions.hashtableFromJson(lootManagerJson);
+						Hashtable lootManagerData = lootManagerJson.hashtableFromJson();
 						Hashtable inventoryData = JsonUtil.ExtractHashtable(lootManagerData, "LootInventory", new Hashtable(), false);
 						LootManager.LootInventory lootInventory = new LootManager.LootInventory(inventoryData);
 						cloudBucks = lootInventory.ContainsKey(lootItem) ? lootInventory[lootItem].Amount : 0;

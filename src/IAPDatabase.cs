@@ -61,7 +61,7 @@ public class IAPDatabase : BackedDatabase {
 				iapConfig.IsConsumable = Convert.ToBoolean(data.GetInt(index, "IsConsumable"));
 				iapConfig.CashValue = data.GetFloat(index, "CashValue");
 				iapConfig.IAPType = EnumUtil.Parse<IAPType>(data.GetString(index, "IAPType"), IAPType.invalid);
-				iapConfig.Rewards = RewardFactory.FromArrayList(MiniJsonExtensions.arrayListFromJson(data.GetString(index, "Rewards")));
+				iapConfig.Rewards = RewardFactory.FromArrayList(data.GetString(index, "Rewards").arrayListFromJson());
 				_iaps.Add(id, iapConfig);
 			}
 		}

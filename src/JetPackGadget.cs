@@ -8,10 +8,10 @@ public class JetPackGadget : Gadget
 
     public JetPackGadget(GadgetConfig gc) : base(gc)
     {
-        GasCapacity = JsonUtil.ExtractFloat(MiniJsonExtensions.hashtableFromJson(gc.Data), "amount", 3f, true);
-        Force = JsonUtil.ExtractFloat(MiniJsonExtensions.hashtableFromJson(gc.Data), "force", 150f, true);
-        MaxSpeed = JsonUtil.ExtractFloat(MiniJsonExtensions.hashtableFromJson(gc.Data), "maxSpeed", 50f, true);
-        MaxHeight = JsonUtil.ExtractFloat(MiniJsonExtensions.hashtableFromJson(gc.Data), "maxHeight", 40f, true);
+        GasCapacity = JsonUtil.ExtractFloat(gc.Data.hashtableFromJson(), "amount", 3f, true);
+        Force = JsonUtil.ExtractFloat(gc.Data.hashtableFromJson(), "force", 150f, true);
+        MaxSpeed = JsonUtil.ExtractFloat(gc.Data.hashtableFromJson(), "maxSpeed", 50f, true);
+        MaxHeight = JsonUtil.ExtractFloat(gc.Data.hashtableFromJson(), "maxHeight", 40f, true);
 
         GasLeft = GasCapacity;
     }

@@ -34,7 +34,7 @@ public class LevelsDatabase : BackedDatabase {
 				LevelConfig levelConfig = new LevelConfig();
 				levelConfig.Level = level;
 				levelConfig.XP = data.GetInt(index, "XP");
-				levelConfig.Rewards = MiniJsonExtensions.arrayListFromJson(data.GetString(index, "Rewards"));
+				levelConfig.Rewards = data.GetString(index, "Rewards").arrayListFromJson();
 				_levels.Add(level, levelConfig);
 			}
 		}

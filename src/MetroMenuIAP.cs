@@ -29,7 +29,7 @@ public class MetroMenuIAP : MetroPopupPage
 		MetroWidget column = MetroLayout.Create(Direction.vertical).SetMass(9f);
 		centerLayout.Add(column);
 		// Any item ID other than "buck" is titled as stars.
-		MetroLabel title = MetroLabel.Create(StringLocalizationExtension.Localize("txt_IAPPurchaseMore") + " " + ((price.LootItem.ID != "buck") ? StringLocalizationExtension.Localize("txt_IAPStars") : StringLocalizationExtension.Localize("txt_IAPBucks")));
+		MetroLabel title = MetroLabel.Create("txt_IAPPurchaseMore".Localize() + " " + ((price.LootItem.ID != "buck") ? "txt_IAPStars".Localize() : "txt_IAPBucks".Localize()));
 		title.SetStyle(MetroStyle.UnderlinedCenteredTitle);
 		title.SetMass(0.15f);
 		column.Add(title);
@@ -145,7 +145,7 @@ public class MetroMenuIAP : MetroPopupPage
 			return;
 		}
 		string likeRewardJson = Database.KeyValuesDB.Get<string>(FACEBOOK.LIKE_REWARD, string.Empty);
-		List<Reward> rewards = RewardFactory.FromArrayList(MiniJsonExtensions.arrayListFromJson(likeRewardJson)).GetRewards();
+		List<Reward> rewards = RewardFactory.FromArrayList(likeRewardJson.arrayListFromJson()).GetRewards();
 		if (rewards == null || rewards.Count <= 0)
 		{
 			return;

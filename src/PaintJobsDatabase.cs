@@ -51,7 +51,7 @@ public class PaintJobsDatabase : BackedDatabase {
 				paintJobConfig.Prefab = data.GetString(index, "Prefab");
 				paintJobConfig.Icon = data.GetString(index, "Icon");
 				paintJobConfig.CrashPrefab = data.GetString(index, "CrashPrefab");
-				paintJobConfig.Price = Price.FromJsonData(MiniJsonExtensions.hashtableFromJson(data.GetString(index, "Price")));
+				paintJobConfig.Price = Price.FromJsonData(data.GetString(index, "Price").hashtableFromJson());
 				paintJobConfig.Gas = data.GetInt(index, "Gas");
 				paintJobConfig.Slam = data.GetInt(index, "Slam");
 				paintJobConfig.MaxSpeed = data.GetFloat(index, "MaxSpeed");

@@ -89,14 +89,14 @@ public class Replay
         json["Rate"] = _rate;
         json["Samples"] = SaveSamples();
         json["Events"] = SaveEvents();
-        return MiniJsonExtensions.toJson(json);
+        return json.toJson();
     }
 
     public static Replay FromJsonData(string data)
     {
         if (!string.IsNullOrEmpty(data))
         {
-            Hashtable json = MiniJsonExtensions.hashtableFromJson(data);
+            Hashtable json = data.hashtableFromJson();
             if (json != null)
             {
                 int version = JsonUtil.ExtractInt(json, "Version", 1, true);

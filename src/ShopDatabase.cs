@@ -37,7 +37,7 @@ public class ShopDatabase : BackedDatabase {
 				shopConfig.ShopItemID = id;
 				shopConfig.LootItemID = data.GetString(index, "LootItemID");
 				shopConfig.Amount = data.GetInt(index, "Amount");
-				shopConfig.Price = Price.FromJsonData(MiniJsonExtensions.hashtableFromJson(data.GetString(index, "Price")));
+				shopConfig.Price = Price.FromJsonData(data.GetString(index, "Price").hashtableFromJson());
 				_items.Add(id, shopConfig);
 			}
 		}

@@ -45,7 +45,7 @@ public class SkinsDatabase : BackedDatabase {
 				skinConfig.SkinID = id;
 				skinConfig.Section = EnumUtil.Parse<SkinSection>(data.GetString(index, "Section"), SkinSection.invalid);
 				skinConfig.Path = data.GetString(index, "Path");
-				skinConfig.Price = Price.FromJsonData(MiniJsonExtensions.hashtableFromJson(data.GetString(index, "Price")));
+				skinConfig.Price = Price.FromJsonData(data.GetString(index, "Price").hashtableFromJson());
 				_skins.Add(id, skinConfig);
 			}
 		}
