@@ -23,7 +23,7 @@ public abstract class CollidableItem : Item
         {
             if (_collider == null)
             {
-                _collider = base.collider;
+                _collider = collider;
             }
             return _collider;
         }
@@ -35,7 +35,7 @@ public abstract class CollidableItem : Item
         {
             if (_rigidbody == null)
             {
-                _rigidbody = base.rigidbody;
+                _rigidbody = rigidbody;
             }
             return _rigidbody;
         }
@@ -44,7 +44,7 @@ public abstract class CollidableItem : Item
     public override void  Reset()
     {
         // Stops a running collision coroutine so it cannot move or push a reset item.
-        base.StopAllCoroutines();
+        StopAllCoroutines();
 		if (Collider != null)
 		{
 	        Collider.enabled = false;

@@ -19,8 +19,8 @@ public class MetroMenuIAP : MetroPopupPage
 		_pauseOnFocus = pauseOnFocus;
 		_onSuccess = onSuccess;
 		_onFailure = onFailure;
-		base._width = 1f;
-		base._height = 1f;
+		_width = 1f;
+		_height = 1f;
 		// Cleanup removes this handler. Each Setup call adds one more subscription, so Setup
 		// should run once per page.
 		SystemEvents.PurchaseSuccessful += OnPurchaseSuccessful;
