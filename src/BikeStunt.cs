@@ -134,7 +134,7 @@ public class BikeStunt : MonoBehaviour {
 	/// </summary>
 	void GrantStarsForStunts()
 	{
-		Dictionary<StuntID, float> dict = new Dictionary<StuntID, float>();
+		Dictionary<StuntID, float> stuntWeights = new Dictionary<StuntID, float>();
 		float stars = 0;
 		float multiplier = 0;
 		foreach(Stunt stunt in _stunts)
@@ -145,16 +145,16 @@ public class BikeStunt : MonoBehaviour {
 			}
 			else
 			{
-				if(!dict.ContainsKey(stunt.StuntID))
+				if(!stuntWeights.ContainsKey(stunt.StuntID))
 				{
-					dict[stunt.StuntID] = 1f;
+					stuntWeights[stunt.StuntID] = 1f;
 				}
 				
-				stars += stunt.Stars * dict[stunt.StuntID];
+				stars += stunt.Stars * stuntWeights[stunt.StuntID];
 				
-				if(dict[stunt.StuntID] >= _stuntMaxDecay)
+				if(stuntWeights[stunt.StuntID] >= _stuntMaxDecay)
 				{
-					dict[stunt.StuntID] -= _stuntDecay;
+					stuntWeights[stunt.StuntID] -= _stuntDecay;
 				}
 			}
 		}

@@ -30,25 +30,25 @@ public class BikeTrialManager : AutoSingleton<BikeTrialManager>
     {
         // A BikeController already in the scene takes priority over a new instance of the given
         // bike. Either way it is moved to the origin and set up with the given bike.
-        var playerScene = FindObjectOfType(typeof (BikeController)) as BikeController;
+        var bikeController = FindObjectOfType(typeof (BikeController)) as BikeController;
 
         var pos = Vector3.zero;
 
-        if (playerScene != null)
+        if (bikeController != null)
         {
             Debug.Log("Using bike already in the scene with provided bike settings");
         }
         else
         {
             var item = bike.GameInstance;
-            playerScene = item.GetComponentInChildren<BikeController>();
+            bikeController = item.GetComponentInChildren<BikeController>();
         }
 
-        playerScene.transform.root.position = pos;
-        playerScene.transform.root.rotation = Quaternion.identity;
-        playerScene.Setup(bike);
+        bikeController.transform.root.position = pos;
+        bikeController.transform.root.rotation = Quaternion.identity;
+        bikeController.Setup(bike);
                  
-        return playerScene;
+        return bikeController;
     }
 
     IEnumerator PlayGameCR()

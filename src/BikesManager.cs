@@ -203,15 +203,15 @@ public class BikesManager : AutoSingleton<BikesManager>
 	{
 		int maxSpeed = 0;
 		
-		Dictionary<string, PaintJobConfig> dict = Database.PaintJobsDB.GetConfigs();
+		Dictionary<string, PaintJobConfig> paintJobConfigs = Database.PaintJobsDB.GetConfigs();
 		
-		foreach(Bike b in _allBikes)
+		foreach(Bike bike in _allBikes)
 		{			
-			foreach(PaintJobConfig c in dict.Values)
+			foreach(PaintJobConfig paintJobConfig in paintJobConfigs.Values)
 			{
-				if(c.BikeID == b.BikeConfig.BikeID)
+				if(paintJobConfig.BikeID == bike.BikeConfig.BikeID)
 				{
-					maxSpeed = Mathf.Max(maxSpeed, b.BikeConfig.Speed + c.Speed);
+					maxSpeed = Mathf.Max(maxSpeed, bike.BikeConfig.Speed + paintJobConfig.Speed);
 				}
 			}
 		}
@@ -223,15 +223,15 @@ public class BikesManager : AutoSingleton<BikesManager>
 	{
 		int maxFlip = 0;
 		
-		Dictionary<string, PaintJobConfig> dict = Database.PaintJobsDB.GetConfigs();
+		Dictionary<string, PaintJobConfig> paintJobConfigs = Database.PaintJobsDB.GetConfigs();
 		
-		foreach(Bike b in _allBikes)
+		foreach(Bike bike in _allBikes)
 		{			
-			foreach(PaintJobConfig c in dict.Values)
+			foreach(PaintJobConfig paintJobConfig in paintJobConfigs.Values)
 			{
-				if(c.BikeID == b.BikeConfig.BikeID)
+				if(paintJobConfig.BikeID == bike.BikeConfig.BikeID)
 				{
-					maxFlip = Mathf.Max(maxFlip, b.BikeConfig.Flip + c.Flip);
+					maxFlip = Mathf.Max(maxFlip, bike.BikeConfig.Flip + paintJobConfig.Flip);
 				}
 			}
 		}
@@ -243,15 +243,15 @@ public class BikesManager : AutoSingleton<BikesManager>
 	{
 		int maxBoost = 0;
 		
-		Dictionary<string, PaintJobConfig> dict = Database.PaintJobsDB.GetConfigs();
+		Dictionary<string, PaintJobConfig> paintJobConfigs = Database.PaintJobsDB.GetConfigs();
 		
-		foreach(Bike b in _allBikes)
+		foreach(Bike bike in _allBikes)
 		{			
-			foreach(PaintJobConfig c in dict.Values)
+			foreach(PaintJobConfig paintJobConfig in paintJobConfigs.Values)
 			{
-				if(c.BikeID == b.BikeConfig.BikeID)
+				if(paintJobConfig.BikeID == bike.BikeConfig.BikeID)
 				{
-					maxBoost = Mathf.Max(maxBoost, b.BikeConfig.Boost + c.Boost);
+					maxBoost = Mathf.Max(maxBoost, bike.BikeConfig.Boost + paintJobConfig.Boost);
 				}
 			}
 		}

@@ -36,12 +36,12 @@ public class LootItemReward : Reward
 
     public override Hashtable ToJson()
     {
-        Hashtable hashtable = new Hashtable();
-        hashtable["Weight"] = this.Weight;
+        Hashtable data = new Hashtable();
+        data["Weight"] = this.Weight;
         // The enum name is saved as a string, so renaming the member changes saved data.
-        hashtable["RewardType"] = RewardType.lootItemReward.ToString();
-        hashtable["Inventory"] = this.Inventory.ToJsonData();
-        return hashtable;
+        data["RewardType"] = RewardType.lootItemReward.ToString();
+        data["Inventory"] = this.Inventory.ToJsonData();
+        return data;
     }
 
     public override string GetName()

@@ -65,10 +65,10 @@ public class MetroMenuLobby : MetroMenuPage {
 
 	private void AddRow(MultiplayerMatch mm, string status, bool opens) {
 		MetroButton row = MetroButton.Create();
-		MetroLayout l = MetroLayout.Create(Direction.horizontal);
-		row.Add(l);
-		l.Add(MetroLabel.Create((mm.OpponentInfo == null) ? "txt_endRunPendingOpponent" : mm.OpponentInfo._displayName));
-		l.Add(MetroLabel.Create(status).SetMass(2f));
+		MetroLayout layout = MetroLayout.Create(Direction.horizontal);
+		row.Add(layout);
+		layout.Add(MetroLabel.Create((mm.OpponentInfo == null) ? "txt_endRunPendingOpponent" : mm.OpponentInfo._displayName));
+		layout.Add(MetroLabel.Create(status).SetMass(2f));
 		if (opens) {
 			row.SetStyle(MetroStyle.Highlight);
 			row.OnButtonClicked += delegate {

@@ -44,20 +44,20 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
         _isOver = _match.Matchup.State == MatchupState.OVER;
         _turnFinalized = _match.IsPlayerTurnFinalized();
 
-        MetroLayout l = MetroLayout.Create(Direction.horizontal);
-        Add(l);
+        MetroLayout layout = MetroLayout.Create(Direction.horizontal);
+        Add(layout);
 
         {
-            MetroIcon h = MetroIcon.Create(GameSpriteID.BANNERMULTIPLAYER, 2f);
-            l.Add(h);
+            MetroIcon banner = MetroIcon.Create(GameSpriteID.BANNERMULTIPLAYER, 2f);
+            layout.Add(banner);
 
             _leftFlag = MetroIcon.Create(GameSpriteID.BANNERMULTIPLAYERFLAG, 2f);
             _leftFlag.SetOffset(new Vector3(-7.8f, 12, 0.25f));
-            h.Add(_leftFlag);
+            banner.Add(_leftFlag);
 
             _rightFlag = MetroIcon.Create(GameSpriteID.BANNERMULTIPLAYERFLAG, 2f);
             _rightFlag.SetOffset(new Vector3(7.8f, 12, 0.25f));
-            h.Add(_rightFlag);
+            banner.Add(_rightFlag);
         }
 
         // Every handler added here is removed in Cleanup, so the handlers do not outlive the
@@ -145,9 +145,9 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
             m = MetroLayout.Create(Direction.vertical);
             middle.Add(m);
 
-            MetroIcon ri = MetroIcon.Create((AutoSingleton<PersistenceManager>.Instance.Language == Language.en) ? GameSpriteID.ICONRACEOVEREN : GameSpriteID.ICONRACEOVERFR, 2f);
-            ri.SetMass(8);
-            m.Add(ri);
+            MetroIcon raceOverIcon = MetroIcon.Create((AutoSingleton<PersistenceManager>.Instance.Language == Language.en) ? GameSpriteID.ICONRACEOVEREN : GameSpriteID.ICONRACEOVERFR, 2f);
+            raceOverIcon.SetMass(8);
+            m.Add(raceOverIcon);
 
             MetroLayout s = MetroLayout.Create(Direction.horizontal);
             s.SetMass(2);
@@ -345,21 +345,21 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
                 _bottom.Add(MetroSpacer.Create(2));
             }
 
-            MetroButton pb = MetroButton.Create();
-            pb.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunPlayTurn", MenuSpriteID.ICONPLAY, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
-            pb.SetStyle(MetroStyle.Highlight);
+            MetroButton playButton = MetroButton.Create();
+            playButton.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunPlayTurn", MenuSpriteID.ICONPLAY, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
+            playButton.SetStyle(MetroStyle.Highlight);
 
             if (_isOver)
             {
-                pb.OnButtonClicked += Rematch;
+                playButton.OnButtonClicked += Rematch;
             }
 
             else
             {
-                pb.OnButtonClicked += PlayTurn;
+                playButton.OnButtonClicked += PlayTurn;
             }
 
-            _bottom.Add(pb);
+            _bottom.Add(playButton);
         }
 
         else if (!_turnFinalized)
@@ -370,21 +370,21 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
             {
                 // Wide screens split the buy button. For example, 1920/1080 gives 1.78 and splits,
                 // while 1024/768 gives 1.33 and does not.
-                bool splited = (float)Screen.width / (float)Screen.height > 1.5f;
+                bool split = (float)Screen.width / (float)Screen.height > 1.5f;
 
-                MetroButtonBuy rb = MetroButtonBuy.Create("txt_endRunRetry", _match.GetRetryPrice(), RetryFunc, true, splited, MenuSpriteID.ICONRESTART);
-                rb.SetMass(4);
-                rb.SetStyle(MetroStyle.Highlight);
-                _bottom.Add(rb);
+                MetroButtonBuy retryButton = MetroButtonBuy.Create("txt_endRunRetry", _match.GetRetryPrice(), RetryFunc, true, split, MenuSpriteID.ICONRESTART);
+                retryButton.SetMass(4);
+                retryButton.SetStyle(MetroStyle.Highlight);
+                _bottom.Add(retryButton);
 
                 _bottom.Add(MetroSpacer.Create(1));
 
-                MetroButton cb = MetroButton.Create();
-                cb.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunSend", MenuSpriteID.ICONPLAY, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
-                cb.SetMass(4);
-                cb.SetStyle(MetroStyle.Highlight);
-                cb.OnButtonClicked += FinalizeTurn;
-                _bottom.Add(cb);
+                MetroButton sendButton = MetroButton.Create();
+                sendButton.Add(MetroSkin.CreateSquareButtonLayout("txt_endRunSend", MenuSpriteID.ICONPLAY, 1.75f, MetroStyle.SmallWhiteSquareButtonLabel));
+                sendButton.SetMass(4);
+                sendButton.SetStyle(MetroStyle.Highlight);
+                sendButton.OnButtonClicked += FinalizeTurn;
+                _bottom.Add(sendButton);
             }
         }
     }
@@ -612,36 +612,36 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
         {
             bool isPlayer = result == Result.win;
 
-            MetroIcon ball = MetroIcon.Create(MenuSpriteID.TROPHY, 1.5f);
-            ball.SetOffset(new Vector3(isPlayer ? -3 : 3, 2, -0.2f));
+            MetroIcon trophy = MetroIcon.Create(MenuSpriteID.TROPHY, 1.5f);
+            trophy.SetOffset(new Vector3(isPlayer ? -3 : 3, 2, -0.2f));
 
             if (isPlayer)
             {
-                _playerIcon.Add(ball);
+                _playerIcon.Add(trophy);
                 _playerWinsLbl.SetText((_playerWins + 1).ToString());
             }
 
             else
             {
-                _opponentIcon.Add(ball);
+                _opponentIcon.Add(trophy);
                 _opponentWinsLbl.SetText((_opponentWins + 1).ToString());
             }
 
-            ball.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, isPlayer ? 20 : -20));
+            trophy.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, isPlayer ? 20 : -20));
 
             _playerIcon.Reflow();
             _opponentIcon.Reflow();
 
             // The emitter position is taken after Reflow, so it follows the trophy's final world
             // position.
-            Vector3 emitterPos = new Vector3(ball.transform.position.x + (isPlayer ? -3.2f : 3.2f), ball.transform.position.y + 1, ball.transform.position.z + 3.1f);
+            Vector3 emitterPos = new Vector3(trophy.transform.position.x + (isPlayer ? -3.2f : 3.2f), trophy.transform.position.y + 1, trophy.transform.position.z + 3.1f);
 
-            StartCoroutine(BerpFromTo(ball, 4, 1.5f, () =>
+            StartCoroutine(BerpFromTo(trophy, 4, 1.5f, () =>
                 {
                     StartCoroutine(PlayTrophyFX(emitterPos, 2));
                 }));
 
-            PrefabSingleton<GameSpecialFXManager>.Instance.AddCollectibleTrail(ball.transform, CollectibleType.star);
+            PrefabSingleton<GameSpecialFXManager>.Instance.AddCollectibleTrail(trophy.transform, CollectibleType.star);
         }
     }
 

@@ -106,8 +106,8 @@ public class ReplayRecorder : MonoBehaviour
         for (int i = 0; i < rbs.Length; i++)
         {
             Rigidbody rb = rbs[i];
-            Transform transform = rb.transform;
-            targets.Add(transform, transform.GetPath());
+            Transform bodyTransform = rb.transform;
+            targets.Add(bodyTransform, bodyTransform.GetPath());
         }
         while (!_stop)
         {
