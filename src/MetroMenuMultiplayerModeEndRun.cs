@@ -23,7 +23,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
     MetroIcon _opponentIcon;
 
     MetroLabel _distancePlayerLbl;
-    MetroLabel _starsPlayertLbl;
+    MetroLabel _starsPlayerLbl;
 
     MetroLabel _playerWinsLbl;
     MetroLabel _opponentWinsLbl;
@@ -237,27 +237,27 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
                         left.SetPadding(10, 0);
                         p.Add(left);
 
-                        _starsPlayertLbl = MetroLabel.Create(string.Empty);
-                        _starsPlayertLbl.SetStyle(MetroStyle.StarCounter);
-                        _starsPlayertLbl.SetMass(2);
-                        _starsPlayertLbl.SetOffset(new Vector3(-1.75f, 0, 0));
-                        _starsPlayertLbl.SetAlignment(MetroAlign.Center);
-                        p.Add(_starsPlayertLbl);
+                        _starsPlayerLbl = MetroLabel.Create(string.Empty);
+                        _starsPlayerLbl.SetStyle(MetroStyle.StarCounter);
+                        _starsPlayerLbl.SetMass(2);
+                        _starsPlayerLbl.SetOffset(new Vector3(-1.75f, 0, 0));
+                        _starsPlayerLbl.SetAlignment(MetroAlign.Center);
+                        p.Add(_starsPlayerLbl);
 
                         MetroIcon star = MetroIcon.Create(MenuSpriteID.ICONSTARS, 1f);
                         star.SetMass(3);
                         star.SetOffset(new Vector3(1, 0, 0));
 
-                        _starsPlayertLbl.Add(star);
+                        _starsPlayerLbl.Add(star);
 
                         _starsDoublerIcon = MetroIcon.Create(GameSpriteID.X2, 1f);
                         _starsDoublerIcon.SetOffset(new Vector3(5, 0, 0));
-                        // Stays hidden until ShowCoindDoublerCR reveals it, and only when a star
+                        // Stays hidden until ShowStarDoublerCR reveals it, and only when a star
                         // doubler is owned.
                         _starsDoublerIcon.SetActive(false);
                         _starsDoublerIcon.SetMass(2);
 
-                        _starsPlayertLbl.Add(_starsDoublerIcon);
+                        _starsPlayerLbl.Add(_starsDoublerIcon);
                     }
                 }
 
@@ -413,7 +413,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
 
                 v = Mathf.RoundToInt(Mathf.Lerp(0, starsGathered, delay.Value01()));
 
-                _starsPlayertLbl.SetText(v.ToString());
+                _starsPlayerLbl.SetText(v.ToString());
             }
 
             yield return null;
@@ -424,7 +424,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
         // The final values are set after the loop, so rounding in the last frame cannot leave the
         // labels short.
         _distancePlayerLbl.SetText(playerScore + " m");
-        _starsPlayertLbl.SetText(starsGathered.ToString());
+        _starsPlayerLbl.SetText(starsGathered.ToString());
     }
 
     protected override IEnumerator ShowDataCR()
@@ -478,7 +478,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
             }
 
             // Owning a star doubler credits twice the stars. For example, 15 stars become 30,
-            // matching the count ShowCoindDoublerCR displays.
+            // matching the count ShowStarDoublerCR displays.
             int starsDoubledBonus = AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create("starDoubler")) ? 2 : 1;
             AutoSingleton<LootManager>.Instance.Add(new Inventory(LootItemFactory.Create("star"), _stars * starsDoubledBonus));
         }
@@ -525,7 +525,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
         }
     }
 
-    IEnumerator ShowCoindDoublerCR()
+    IEnumerator ShowStarDoublerCR()
     {
         if (AutoSingleton<LootManager>.Instance.KnowsItem(LootItemFactory.Create("starDoubler")) && _stars > 0)
         {
@@ -535,7 +535,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
 
             StartCoroutine(BerpFromTo(_starsDoublerIcon, 7f, 1f, () =>
                 {
-                    _starsPlayertLbl.SetText(doubledStars.ToString());
+                    _starsPlayerLbl.SetText(doubledStars.ToString());
                 }));
 
             yield return new WaitForSeconds(MetroSkin.MetroAnimationDuration);
@@ -565,7 +565,7 @@ public class MetroMenuMultiplayerModeEndRun : MetroMenuEndRun
         _statusBar.XPWidget.OnLevelUp += OnLevelUp;
 
         yield return StartCoroutine(ShowXPCR());
-        yield return StartCoroutine(ShowCoindDoublerCR());
+        yield return StartCoroutine(ShowStarDoublerCR());
 
         yield return new WaitForSeconds(1);
 
