@@ -27,8 +27,7 @@ public class BikeCrashBehaviour : MonoBehaviour
             _bike = gameObject.GetComponent<ReplayPuppet>().Bike;
         }
         
-        PaintJobConfig p = _bike.PaintJobConfig;
-        if (!string.IsNullOrEmpty(p.CrashPrefab))
+        if (!string.IsNullOrEmpty(_bike.PaintJobConfig.CrashPrefab))
         {
             SetupEmitter(_bike.PaintJobConfig.CrashPrefab, 0, -1);
         }

@@ -32,19 +32,16 @@ public class BikeTrialManager : AutoSingleton<BikeTrialManager>
         // bike. Either way it is moved to the origin and set up with the given bike.
         var bikeController = FindObjectOfType(typeof (BikeController)) as BikeController;
 
-        var pos = Vector3.zero;
-
         if (bikeController != null)
         {
             Debug.Log("Using bike already in the scene with provided bike settings");
         }
         else
         {
-            var item = bike.GameInstance;
-            bikeController = item.GetComponentInChildren<BikeController>();
+            bikeController = bike.GameInstance.GetComponentInChildren<BikeController>();
         }
 
-        bikeController.transform.root.position = pos;
+        bikeController.transform.root.position = Vector3.zero;
         bikeController.transform.root.rotation = Quaternion.identity;
         bikeController.Setup(bike);
                  

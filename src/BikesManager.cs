@@ -81,8 +81,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 			Bike currentBike = _allBikes.Find(
 					delegate(Bike b)
 					{
-						BikeConfig bikeConfig = b.BikeConfig;
-						return bikeConfig.BikeID == bike.BikeConfig.BikeID;
+						return b.BikeConfig.BikeID == bike.BikeConfig.BikeID;
 					}
 			);
 			if (currentBike != null)
@@ -127,7 +126,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 			{				
 				// Shows owned bikes at most one license above the current one. The PRT license
 				// shows all owned bikes.
-				if (currentLicense != LicenseID.PRT && ((int) bike.BikeConfig.LicenseID > (int) currentLicense + 1))
+				if (currentLicense != LicenseID.PRT && (bike.BikeConfig.LicenseID > currentLicense + 1))
 				{
 					continue;
 				}
@@ -150,7 +149,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 			if(!_profile.HasBike(bike))
 			{
 				// Only bikes at or below the CCPlus license are listed as locked.
-				if ( (int)bike.BikeConfig.LicenseID <= (int)LicenseID.CCPlus )
+				if ( bike.BikeConfig.LicenseID <= LicenseID.CCPlus )
 				{
 					lockedBikes.Add(bike);
 				}								

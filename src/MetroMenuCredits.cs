@@ -25,7 +25,6 @@ public class MetroMenuCredits : MetroMenuPage
 			// Back always returns to the options page, replacing this page rather than returning
 			// to whatever page came before.
 			AutoSingleton<MetroMenuStack>.Instance.Replace(MetroMenuPage.Create<MetroMenuOptions>(), MetroAnimation.slideLeft);
-			return;
 		};
 		base.OnStart();
 	}

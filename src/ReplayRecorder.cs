@@ -63,7 +63,7 @@ public class ReplayRecorder : MonoBehaviour
     {
         if (_replay != null)
         {
-            _replay.AddEvent((!slamming) ? ReplayEvent.Type.slamEnd : ReplayEvent.Type.slamStart);
+            _replay.AddEvent(slamming ? ReplayEvent.Type.slamStart : ReplayEvent.Type.slamEnd);
         }
     }
 
@@ -79,7 +79,7 @@ public class ReplayRecorder : MonoBehaviour
     {
         if (_replay != null)
         {
-            _replay.AddEvent((!entered) ? ReplayEvent.Type.forceItemStop : ReplayEvent.Type.forceItemStart);
+            _replay.AddEvent(entered ? ReplayEvent.Type.forceItemStart : ReplayEvent.Type.forceItemStop);
         }
     }
 
@@ -87,7 +87,7 @@ public class ReplayRecorder : MonoBehaviour
     {
         _stop = false;
         _replay = new Replay();
-        base.StartCoroutine(RecordReplayCR());
+        StartCoroutine(RecordReplayCR());
     }
 
     public void StopRecording()
@@ -102,7 +102,7 @@ public class ReplayRecorder : MonoBehaviour
         int deltaRate = fixedRate / rate;
         Dictionary<Transform, string> targets = new Dictionary<Transform, string>();
         // The set of recorded bodies is fixed here, and bodies added later are not sampled.
-        Rigidbody[] rbs = base.GetComponentsInChildren<Rigidbody>();
+        Rigidbody[] rbs = GetComponentsInChildren<Rigidbody>();
         for (int i = 0; i < rbs.Length; i++)
         {
             Rigidbody rb = rbs[i];
@@ -126,7 +126,6 @@ public class ReplayRecorder : MonoBehaviour
                 i++;
             }
         }
-        yield break;
     }
 
     public Replay GetReplay()
