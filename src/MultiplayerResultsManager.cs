@@ -68,7 +68,7 @@ public class MultiplayerResultsManager : AutoSingleton<MultiplayerResultsManager
 	IEnumerator ShowCR()
 	{
 		yield return new WaitForFixedUpdate();
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		_startTime = Time.time;
 
