@@ -81,8 +81,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 			Bike currentBike = _allBikes.Find(
 					delegate(Bike b)
 					{
-						BikeConfig bikeConfig = b.BikeConfig;
-						return bikeConfig.BikeID == bike.BikeConfig.BikeID;
+						return b.BikeConfig.BikeID == bike.BikeConfig.BikeID;
 					}
 			);
 			if (currentBike != null)
@@ -127,7 +126,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 			{				
 				// Shows owned bikes at most one license above the current one. The PRT license
 				// shows all owned bikes.
-				if (currentLicense != LicenseID.PRT && ((int) bike.BikeConfig.LicenseID > (int) currentLicense + 1))
+				if (currentLicense != LicenseID.PRT && (bike.BikeConfig.LicenseID > currentLicense + 1))
 				{
 					continue;
 				}
@@ -150,7 +149,7 @@ public class BikesManager : AutoSingleton<BikesManager>
 			if(!_profile.HasBike(bike))
 			{
 				// Only bikes at or below the CCPlus license are listed as locked.
-				if ( (int)bike.BikeConfig.LicenseID <= (int)LicenseID.CCPlus )
+				if ( bike.BikeConfig.LicenseID <= LicenseID.CCPlus )
 				{
 					lockedBikes.Add(bike);
 				}								
@@ -203,15 +202,15 @@ public class BikesManager : AutoSingleton<BikesManager>
 	{
 		int maxSpeed = 0;
 		
-		Dictionary<string, PaintJobConfig> dict = Database.PaintJobsDB.GetConfigs();
+		Dictionary<string, PaintJobConfig> paintJobConfigs = Database.PaintJobsDB.GetConfigs();
 		
-		foreach(Bike b in _allBikes)
+		foreach(Bike bike in _allBikes)
 		{			
-			foreach(PaintJobConfig c in dict.Values)
+			foreach(PaintJobConfig paintJobConfig in paintJobConfigs.Values)
 			{
-				if(c.BikeID == b.BikeConfig.BikeID)
+				if(paintJobConfig.BikeID == bike.BikeConfig.BikeID)
 				{
-					maxSpeed = Mathf.Max(maxSpeed, b.BikeConfig.Speed + c.Speed);
+					maxSpeed = Mathf.Max(maxSpeed, bike.BikeConfig.Speed + paintJobConfig.Speed);
 				}
 			}
 		}
@@ -223,15 +222,15 @@ public class BikesManager : AutoSingleton<BikesManager>
 	{
 		int maxFlip = 0;
 		
-		Dictionary<string, PaintJobConfig> dict = Database.PaintJobsDB.GetConfigs();
+		Dictionary<string, PaintJobConfig> paintJobConfigs = Database.PaintJobsDB.GetConfigs();
 		
-		foreach(Bike b in _allBikes)
+		foreach(Bike bike in _allBikes)
 		{			
-			foreach(PaintJobConfig c in dict.Values)
+			foreach(PaintJobConfig paintJobConfig in paintJobConfigs.Values)
 			{
-				if(c.BikeID == b.BikeConfig.BikeID)
+				if(paintJobConfig.BikeID == bike.BikeConfig.BikeID)
 				{
-					maxFlip = Mathf.Max(maxFlip, b.BikeConfig.Flip + c.Flip);
+					maxFlip = Mathf.Max(maxFlip, bike.BikeConfig.Flip + paintJobConfig.Flip);
 				}
 			}
 		}
@@ -243,15 +242,15 @@ public class BikesManager : AutoSingleton<BikesManager>
 	{
 		int maxBoost = 0;
 		
-		Dictionary<string, PaintJobConfig> dict = Database.PaintJobsDB.GetConfigs();
+		Dictionary<string, PaintJobConfig> paintJobConfigs = Database.PaintJobsDB.GetConfigs();
 		
-		foreach(Bike b in _allBikes)
+		foreach(Bike bike in _allBikes)
 		{			
-			foreach(PaintJobConfig c in dict.Values)
+			foreach(PaintJobConfig paintJobConfig in paintJobConfigs.Values)
 			{
-				if(c.BikeID == b.BikeConfig.BikeID)
+				if(paintJobConfig.BikeID == bike.BikeConfig.BikeID)
 				{
-					maxBoost = Mathf.Max(maxBoost, b.BikeConfig.Boost + c.Boost);
+					maxBoost = Mathf.Max(maxBoost, bike.BikeConfig.Boost + paintJobConfig.Boost);
 				}
 			}
 		}
